@@ -655,9 +655,8 @@ internal unsafe partial class Module1 {
         return 1058;
     }
     /// <summary>
-    /// Copies the 87056 records into slots starting at offset 8704, which is 1224 bytes (two
-    /// records) past the 7480 base used by Raid0SelectDisksBack. Afterwards 7464 takes the count
-    /// and page index 12 goes to dha.
+    /// Copies the 87056 records into the member slots starting at offset 7480, as
+    /// Raid0SelectDisksBack does. Afterwards 7464 takes the count and page index 12 goes to dha.
     /// </summary>
     internal static int Raid1SelectDisksBack(CWizardRaid1SelDisks* page)
     {
@@ -672,7 +671,7 @@ internal unsafe partial class Module1 {
             {
                 CWizardRaid* entry = (CWizardRaid* )((nint)theRaidWizard + offset);
                 source = (DiskInfo* )((nint)entry + 87056);
-                target = (DiskInfo* )((nint)entry + 8704);
+                target = (DiskInfo* )((nint)entry + 7480);
                 *(int* )target = *(int* )source;
                 *(int* )((nint)target + 4) = *(int* )((nint)source + 4);
                 *(int* )((nint)target + 8) = *(int* )((nint)source + 8);
@@ -796,7 +795,7 @@ internal unsafe partial class Module1 {
     }
     /// <summary>
     /// Removes the record selected in the list at offset 168 from the 50336 list. The record is
-    /// copied into the slot at 8704 and the count at 13608 rises by one. The records after it move
+    /// copied to the end of the 87056 list and the count at 13608 rises by one. The records after it move
     /// down one slot and the count at 13604 falls by one. Finally page index 9 goes to dha.
     /// </summary>
     internal static int Raid1SelectSourceRemoveDisk(CWizardRaid1SelSource* page)
@@ -813,8 +812,7 @@ internal unsafe partial class Module1 {
         // Example: a reply of 2 gives 1224, so the record read starts at 50336 + 1224 = 51560.
         int selectedOffset = selected * 612;
         selectedDisk = (DiskInfo* )((nint)theRaidWizard + selectedOffset + 50336);
-        // The destination is a fixed slot, whatever the count at 13608 is.
-        removedDisk = (DiskInfo* )((nint)theRaidWizard + 8704);
+        removedDisk = (DiskInfo* )((nint)theRaidWizard + *(int* )((nint)theRaidWizard + 13608) * 612 + 87056);
         *(int* )removedDisk = *(int* )selectedDisk;
         *(int* )((nint)removedDisk + 4) = *(int* )((nint)selectedDisk + 4);
         *(int* )((nint)removedDisk + 8) = *(int* )((nint)selectedDisk + 8);
@@ -1142,8 +1140,9 @@ internal unsafe partial class Module1 {
     }
     internal static int Raid1SpareNext(CWizardRaid1Spare* page)
     {
-        // Passes page index 1 to dha, the same index ControllerSelectionBack uses, then returns
-        // djk's result rather than djm's.
+        // Keeps control 1190's state in 7472 for Raid1SpareInit and czs, then passes page index 1
+        // to dha, the same index ControllerSelectionBack uses, and returns djk's result rather than djm's.
+        *(int* )((nint)theRaidWizard + 7472) = (ddx((CWnd* )page, 1190) != 0) ? 1 : 0;
         dha((CPropertySheet* )theRaidWizard, 1);
         return djk((CPropertyPage* )page);
     }
