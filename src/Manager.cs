@@ -168,8 +168,8 @@ internal partial class Module1
 	internal unsafe static void FillDeviceTree(TheDialog* dialog, CPropPageDevice* devicePage)
 	{
 		CTreeCtrl* tree = (CTreeCtrl*)((nuint)dialog + 3792U);
-		char* computerName = stackalloc char[64];
-		uint size = 64U;
+		char* computerName = stackalloc char[256];
+		uint size = 256U;
 		GetComputerNameW(computerName, &size);
 		_TREEITEM* computerItem = AddTreeItem(tree, null, computerName);
 		for (int chipIndex = 0; chipIndex < *(int*)controllerComputer; chipIndex++)

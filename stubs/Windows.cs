@@ -670,6 +670,10 @@ internal unsafe partial class Module1
 
 	internal static void ClickButton(int parent, int id)
 	{
-		SendMessageCore(parent, 273U, (uint)id, GetDlgItem(parent, id)); // WM_COMMAND, BN_CLICKED
+		int button = GetDlgItem(parent, id);
+		if (HandleObject<Window>(button).Enabled)
+		{
+			SendMessageCore(parent, 273U, (uint)id, button); // WM_COMMAND, BN_CLICKED
+		}
 	}
 }
