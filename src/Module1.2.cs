@@ -806,9 +806,12 @@ internal unsafe partial class Module1 {
         DiskInfo* selectedDisk;
         int offset;
         int index;
-        // Uses the same 4108 query as the list-change handlers, and the reply is used directly as
-        // the slot index.
+        // Uses the same 4108 query as the list-change handlers; a reply of -1 (no row selected)
+        // removes nothing, any other is used directly as the slot index.
         int selected = SendMessageW(*(int* )((nint)page + 168), 4108, uint.MaxValue, 2);
+        if (selected < 0) {
+            return djm((CPropertyPage* )page);
+        }
         // Example: a reply of 2 gives 1224, so the record read starts at 50336 + 1224 = 51560.
         int selectedOffset = selected * 612;
         selectedDisk = (DiskInfo* )((nint)theRaidWizard + selectedOffset + 50336);

@@ -675,12 +675,12 @@ internal partial class Module1
 
 	internal unsafe static int SetListItem(CListCtrl* list, tagLVITEMW* pItem)
 	{
-		return SendMessageW(*(int*)((nuint)list + (nuint)32U), 4173U, 0U, pItem);
+		return SendMessageW(*(int*)((nuint)list + (nuint)32U), 4172U, 0U, pItem);
 	}
 
 	internal unsafe static uint GetListItemCount2(CListCtrl* list)
 	{
-		return (uint)SendMessageW(*(int*)((nuint)list + (nuint)32U), 4151U, 0U, 0);
+		return (uint)SendMessageW(*(int*)((nuint)list + (nuint)32U), 4100U, 0U, 0);
 	}
 
 	internal unsafe static uint SetListExtendedStyle(CListCtrl* list, uint dwNewStyle)
@@ -690,12 +690,12 @@ internal partial class Module1
 
 	internal unsafe static int GetComboItemCount(CComboBox* combo)
 	{
-		return SendMessageW(*(int*)((nuint)combo + (nuint)32U), 327U, 0U, 0);
+		return SendMessageW(*(int*)((nuint)combo + (nuint)32U), 326U, 0U, 0);
 	}
 
 	internal unsafe static int FindComboString(CComboBox* combo, int nStartAfter, char* lpszString)
 	{
-		return SendMessageW(*(int*)((nuint)combo + (nuint)32U), 333U, (uint)nStartAfter, lpszString);
+		return SendMessageW(*(int*)((nuint)combo + (nuint)32U), 332U, (uint)nStartAfter, lpszString);
 	}
 
 	internal unsafe static int AddComboString(CComboBox* combo, char* lpszString)
@@ -710,12 +710,12 @@ internal partial class Module1
 
 	internal unsafe static int SetTreeItem(CTreeCtrl* tree, tagTVITEMW* pItem)
 	{
-		return SendMessageW(*(int*)((nuint)tree + (nuint)32U), 4414U, 0U, pItem);
+		return SendMessageW(*(int*)((nuint)tree + (nuint)32U), 4415U, 0U, pItem);
 	}
 
 	internal unsafe static _TREEITEM* GetRootTreeItem(CTreeCtrl* tree)
 	{
-		return (_TREEITEM*)SendMessageW(*(int*)((nuint)tree + (nuint)32U), 4362U, 9U, 0);
+		return (_TREEITEM*)SendMessageW(*(int*)((nuint)tree + (nuint)32U), 4362U, 0U, 0);
 	}
 
 	internal unsafe static _TREEITEM* GetNextTreeItem(CTreeCtrl* tree, _TREEITEM* hItem, uint nCode)
@@ -730,7 +730,7 @@ internal partial class Module1
 
 	internal unsafe static int DeleteTreeItem(CTreeCtrl* tree, _TREEITEM* hItem, uint nCode)
 	{
-		return SendMessageW(*(int*)((nuint)tree + (nuint)32U), 4354U, nCode, hItem);
+		return SendMessageW(*(int*)((nuint)tree + (nuint)32U), 4353U, nCode, hItem);
 	}
 
 	internal unsafe static void DoMainDialogDataExchange(TheDialog* dialog, CDataExchange* pDX)

@@ -323,7 +323,7 @@ internal unsafe partial class Module1
 		*(uint*)item = 1U; // LVIF_TEXT
 		*(int*)(item + 4) = row;
 		*(char**)(item + 24) = text;
-		SetListItem(list, (tagLVITEMW*)item);
+		SendMessageW(*(int*)((nint)list + 32), 4173, 0, item); // LVM_INSERTITEMW
 	}
 
 	/// <summary>

@@ -188,7 +188,8 @@ internal unsafe partial class Module1
 			case 323U: // CB_ADDSTRING
 				window.Rows.Add(new string((char*)lParam));
 				return window.Rows.Count - 1;
-			case 327U: // CB_GETCURSEL
+			case 326U: // CB_GETCOUNT
+				return window.Rows.Count;
 			case 392U: // LB_GETCURSEL
 				return window.Selected;
 			case 331U: // CB_RESETCONTENT
@@ -196,13 +197,13 @@ internal unsafe partial class Module1
 				window.Rows.Clear();
 				window.Selected = -1;
 				return 1;
-			case 333U: // CB_SELECTSTRING: the first row after wParam that starts with the text, wrapping round
+			case 332U: // CB_FINDSTRING: the first row after wParam that starts with the text, wrapping round
 				for (int step = 1; step <= window.Rows.Count; step++)
 				{
 					int row = (int)(((int)wParam + step + window.Rows.Count) % window.Rows.Count);
 					if (window.Rows[row].StartsWith(new string((char*)lParam), StringComparison.OrdinalIgnoreCase))
 					{
-						return window.Selected = row;
+						return row;
 					}
 				}
 				return -1;
@@ -249,8 +250,16 @@ internal unsafe partial class Module1
 				window.ExtendedStyle = (previous & ~mask) | ((int)lParam & mask);
 				return previous;
 			}
-			case 4151U: // LVM_GETEXTENDEDLISTVIEWSTYLE
-				return window.ExtendedStyle;
+			case 4172U: // LVM_SETITEMW: the text (LVIF_TEXT) of row iItem's first column
+				if (*(int*)(lParam + 4) < 0 || *(int*)(lParam + 4) >= window.Rows.Count || *(int*)(lParam + 8) != 0)
+				{
+					return 0;
+				}
+				if ((*(uint*)lParam & 1U) != 0U)
+				{
+					window.Rows[*(int*)(lParam + 4)] = new string(*(char**)(lParam + 24));
+				}
+				return 1;
 			case 4173U: // LVM_INSERTITEMW; tagLVITEMW as on x64: iItem +4, pszText +24
 			{
 				int row = Math.Clamp(*(int*)(lParam + 4), 0, window.Rows.Count);
@@ -261,7 +270,7 @@ internal unsafe partial class Module1
 				}
 				return row;
 			}
-			case 4354U: // TVM_DELETEITEM
+			case 4353U: // TVM_DELETEITEM
 				return DeleteTreeItem(window, (int)lParam);
 			case 4361U: // TVM_SETIMAGELIST
 			{
@@ -273,7 +282,7 @@ internal unsafe partial class Module1
 				return NextTreeItem(window, wParam, (int)lParam);
 			case 4402U: // TVM_INSERTITEMW; tagTVINSERTSTRUCTW as on x64: hParent +0, item at +16
 				return InsertTreeItem(hWnd, window, lParam);
-			case 4414U: // TVM_GETITEMW; tagTVITEMW as on x64: mask +0, hItem +8, pszText +24, cchTextMax +32, iImage +36, iSelectedImage +40
+			case 4415U: // TVM_SETITEMW; tagTVITEMW as on x64: mask +0, hItem +8, pszText +24, iImage +36, iSelectedImage +40
 			{
 				TreeItem item = HandleObject<TreeItem>(*(int*)(lParam + 8));
 				if (item == null || item.Window != hWnd)
@@ -283,17 +292,15 @@ internal unsafe partial class Module1
 				uint mask = *(uint*)lParam;
 				if ((mask & 1U) != 0U)
 				{
-					string text = item.Text.Substring(0, Math.Min(item.Text.Length, Math.Max(*(int*)(lParam + 32) - 1, 0)));
-					text.AsSpan().CopyTo(new Span<char>(*(char**)(lParam + 24), text.Length));
-					(*(char**)(lParam + 24))[text.Length] = '\0';
+					item.Text = new string(*(char**)(lParam + 24));
 				}
 				if ((mask & 2U) != 0U)
 				{
-					*(int*)(lParam + 36) = item.Image;
+					item.Image = *(int*)(lParam + 36);
 				}
 				if ((mask & 32U) != 0U)
 				{
-					*(int*)(lParam + 40) = item.SelectedImage;
+					item.SelectedImage = *(int*)(lParam + 40);
 				}
 				return 1;
 			}

@@ -186,6 +186,9 @@ public unsafe class WizardTests
 		Assert.Equal(new[] { "SATA-120GS0A1", "SATA-250GS1B1" }, WindowAt(Control(9, 1167)).Rows);
 		Assert.Equal(new[] { 2, 2 }, new[] { Field(13604), Field(13608) });
 		Assert.Equal(new[] { 0, 1, 1, 1 }, new[] { Field(87056 + 4), Field(87056 + 8), Field(87056 + 612 + 4), Field(87056 + 612 + 8) });
+		Pick(9, 1167, SourceRemoveButton, -1);
+		Assert.Equal(new[] { "SATA-120GS0A1", "SATA-250GS1B1" }, WindowAt(Control(9, 1167)).Rows);
+		Assert.Equal(new[] { 2, 2 }, new[] { Field(13604), Field(13608) });
 	}
 
 	[Fact]
