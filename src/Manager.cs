@@ -128,7 +128,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static int InitializeMainDialog(TheDialog* dialog)
 	{
-		des((CDialog*)dialog);
+		DialogOnInitDialog((CDialog*)dialog);
 		CPropertySheet* sheet = (CPropertySheet*)@new(84U);
 		*(CPropertySheet**)((nuint)dialog + 3880U) = sheet;
 		delegate*<CObject*>[] factories = { &CreateMyComputerPage, &CreateVxdPage, &CreateAdapterPage, &CreateEventsPage, &CreateChannelPage, &CreateChannel2Page, &CreateDevicePage, &CreateDeviceSmartPage, &CreateDeviceIdentifyPage, &CreateArraysPage, &CreateArrayPage, &CreateArraySmartPage, &CreateArrayMbrsPage };
@@ -175,7 +175,7 @@ internal partial class Module1
 		for (int chipIndex = 0; chipIndex < *(int*)controllerComputer; chipIndex++)
 		{
 			TheChip_t* chip = *(TheChip_t**)((nint)controllerComputer + 8 + chipIndex * 8);
-			_TREEITEM* chipItem = AddTreeItem(tree, computerItem, dht((TextView*)chip));
+			_TREEITEM* chipItem = AddTreeItem(tree, computerItem, SimpleStringGetString((TextView*)chip));
 			for (int channel = 0; channel < *(int*)((nint)chip + 4); channel++)
 			{
 				for (int device = 0; device < ControllerDevices; device++)
@@ -189,7 +189,7 @@ internal partial class Module1
 					uint iconIdx;
 					FillDeviceStrings(devicePage, theDev, (NativeHandle*)&deviceText);
 					GetChipIconIndex(controllerComputer, chip, (uint)channel, (uint)device, &iconIdx);
-					SetTreeItemImages(tree, AddTreeItem(tree, chipItem, dht((TextView*)&deviceText)), (int)iconIdx, (int)iconIdx);
+					SetTreeItemImages(tree, AddTreeItem(tree, chipItem, SimpleStringGetString((TextView*)&deviceText)), (int)iconIdx, (int)iconIdx);
 				}
 			}
 		}
@@ -394,6 +394,6 @@ internal partial class Module1
 	internal unsafe static int OnArrayMbrsPageSetActive(CPropPageArrayMbrs* page)
 	{
 		*(int*)((nuint)page + 136U) = (int)SetTimer(*(int*)((nuint)page + 32U), 1U, 1000U, null);
-		return dea((CPropertyPage*)page);
+		return PropertyPageOnSetActive((CPropertyPage*)page);
 	}
 }

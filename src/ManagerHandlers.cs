@@ -11,7 +11,7 @@ internal partial class Module1
 
 	internal unsafe static int OnMyComputerSetActive(CPropPageMyComputer* page)
 	{
-		return ddz((CPropertyPage*)page);
+		return PropertyPageOnKillActive((CPropertyPage*)page);
 	}
 
 	internal unsafe static CObject* CreateVxdPage()
@@ -36,7 +36,7 @@ internal partial class Module1
 
 	internal unsafe static CRuntimeClass* GetVxdPageRuntimeClass()
 	{
-		return deh();
+		return GetObjectRuntimeClass();
 	}
 
 	internal unsafe static void DoVxdPageDataExchange(CPropPageVxd* page, CDataExchange* pDX)
@@ -70,7 +70,7 @@ internal partial class Module1
 
 	internal unsafe static CRuntimeClass* GetAdapterPageRuntimeClass()
 	{
-		return deh();
+		return GetObjectRuntimeClass();
 	}
 
 	internal unsafe static void DoAdapterPageDataExchange(CPropPageAdapter* page, CDataExchange* pDX)
@@ -84,7 +84,7 @@ internal partial class Module1
 
 	internal unsafe static int OnAdapterPageSetActive(CPropPageAdapter* page)
 	{
-		return ddz((CPropertyPage*)page);
+		return PropertyPageOnKillActive((CPropertyPage*)page);
 	}
 
 	internal unsafe static CObject* CreateEventsPage()
@@ -109,7 +109,7 @@ internal partial class Module1
 
 	internal unsafe static CRuntimeClass* GetEventsPageRuntimeClass()
 	{
-		return deh();
+		return GetObjectRuntimeClass();
 	}
 
 	internal unsafe static void DoEventsPageDataExchange(CPropPageEvents* page, CDataExchange* pDX)
@@ -129,7 +129,7 @@ internal partial class Module1
 			SendMessageW(*(int*)((nuint)page + (nuint)168U), 4105U, 0U, 0);
 			SendMessageW(*(int*)((nuint)page + (nuint)168U), 4124U, 0U, 0);
 		}
-		return ddz((CPropertyPage*)page);
+		return PropertyPageOnKillActive((CPropertyPage*)page);
 	}
 
 	internal unsafe static CObject* CreateChannelPage()
@@ -154,7 +154,7 @@ internal partial class Module1
 
 	internal unsafe static CRuntimeClass* GetChannelPageRuntimeClass()
 	{
-		return deh();
+		return GetObjectRuntimeClass();
 	}
 
 	internal unsafe static void DoChannelPageDataExchange(CPropPageChannel* page, CDataExchange* pDX)
@@ -188,7 +188,7 @@ internal partial class Module1
 
 	internal unsafe static CRuntimeClass* GetChannel2PageRuntimeClass()
 	{
-		return deh();
+		return GetObjectRuntimeClass();
 	}
 
 	internal unsafe static void DoChannel2PageDataExchange(CPropPageChannel2* page, CDataExchange* pDX)
@@ -234,7 +234,7 @@ internal partial class Module1
 
 	internal unsafe static CRuntimeClass* GetDevicePageRuntimeClass()
 	{
-		return deh();
+		return GetObjectRuntimeClass();
 	}
 
 	internal unsafe static void DoDevicePageDataExchange(CPropPageDevice* page, CDataExchange* pDX)
@@ -248,13 +248,13 @@ internal partial class Module1
 
 	internal unsafe static void FillDeviceStrings(CPropPageDevice* page, TheDevice_t* theDev, NativeHandle* @string)
 	{
-		ded(@string, (NativeHandle*)((nuint)theDev + (nuint)532U));
-		dco(@string, (TextView*)((nuint)theDev + (nuint)536U));
+		StringAssign(@string, (NativeHandle*)((nuint)theDev + (nuint)532U));
+		StringAppend(@string, (TextView*)((nuint)theDev + (nuint)536U));
 	}
 
 	internal unsafe static int OnDevicePageSetActive(CPropPageDevice* page)
 	{
-		return ddz((CPropertyPage*)page);
+		return PropertyPageOnKillActive((CPropertyPage*)page);
 	}
 
 	internal unsafe static CObject* CreateDeviceSmartPage()
@@ -279,7 +279,7 @@ internal partial class Module1
 
 	internal unsafe static CRuntimeClass* GetDeviceSmartPageRuntimeClass()
 	{
-		return deh();
+		return GetObjectRuntimeClass();
 	}
 
 	internal unsafe static void DoDeviceSmartPageDataExchange(CPropPageDeviceSmart* page, CDataExchange* pDX)
@@ -294,14 +294,14 @@ internal partial class Module1
 
 	internal unsafe static void FillDeviceSmartStrings(CPropPageDeviceSmart* page, TheDevice_t* theDev, NativeHandle* @string)
 	{
-		ded(@string, (NativeHandle*)((nuint)theDev + (nuint)532U));
-		dco(@string, (TextView*)((nuint)theDev + (nuint)536U));
+		StringAssign(@string, (NativeHandle*)((nuint)theDev + (nuint)532U));
+		StringAppend(@string, (TextView*)((nuint)theDev + (nuint)536U));
 	}
 
 	internal unsafe static int OnDeviceSmartPageSetActive(CPropPageDeviceSmart* page)
 	{
 		SendMessageW(*(int*)((nuint)page + (nuint)168U), 331U, 0U, 0);
-		return ddz((CPropertyPage*)page);
+		return PropertyPageOnKillActive((CPropertyPage*)page);
 	}
 
 	internal unsafe static CObject* CreateDeviceIdentifyPage()
@@ -326,7 +326,7 @@ internal partial class Module1
 
 	internal unsafe static CRuntimeClass* GetDeviceIdentifyPageRuntimeClass()
 	{
-		return deh();
+		return GetObjectRuntimeClass();
 	}
 
 	internal unsafe static void DoDeviceIdentifyPageDataExchange(CPropPageDeviceIdentify* page, CDataExchange* pDX)
@@ -341,7 +341,7 @@ internal partial class Module1
 
 	internal unsafe static int OnDeviceIdentifyPageSetActive(CPropPageDeviceIdentify* page)
 	{
-		int columnCount = SendMessageW(*(int*)((nuint)dhe((CListCtrl*)((nuint)page + (nuint)136U)) + (nuint)32U), 4608U, 0U, 0);
+		int columnCount = SendMessageW(*(int*)((nuint)ListCtrlGetHeaderCtrl((CListCtrl*)((nuint)page + (nuint)136U)) + (nuint)32U), 4608U, 0U, 0);
 		SendMessageW(*(int*)((nuint)page + (nuint)168U), 4105U, 0U, 0);
 		if (0 < columnCount)
 		{
@@ -353,7 +353,7 @@ internal partial class Module1
 			}
 			while (remaining > 0U);
 		}
-		return ddz((CPropertyPage*)page);
+		return PropertyPageOnKillActive((CPropertyPage*)page);
 	}
 
 	internal unsafe static CObject* CreateArraysPage()
@@ -378,7 +378,7 @@ internal partial class Module1
 
 	internal unsafe static CRuntimeClass* GetArraysPageRuntimeClass()
 	{
-		return deh();
+		return GetObjectRuntimeClass();
 	}
 
 	internal unsafe static void DoArraysPageDataExchange(CPropPageArrays* page, CDataExchange* pDX)
@@ -392,7 +392,7 @@ internal partial class Module1
 
 	internal unsafe static int OnArraysPageSetActive(CPropPageArrays* page)
 	{
-		return ddz((CPropertyPage*)page);
+		return PropertyPageOnKillActive((CPropertyPage*)page);
 	}
 
 	internal unsafe static CObject* CreateArrayPage()
@@ -417,7 +417,7 @@ internal partial class Module1
 
 	internal unsafe static CRuntimeClass* GetArrayPageRuntimeClass()
 	{
-		return deh();
+		return GetObjectRuntimeClass();
 	}
 
 	internal unsafe static void DoArrayPageDataExchange(CPropPageArray* page, CDataExchange* pDX)
@@ -433,12 +433,12 @@ internal partial class Module1
 
 	internal unsafe static int OnArrayPageSetActive(CPropPageArray* page)
 	{
-		return ddz((CPropertyPage*)page);
+		return PropertyPageOnKillActive((CPropertyPage*)page);
 	}
 
 	internal unsafe static void OnArrayPageNotify(CPropPageArray* page, tagNMHDR* pNMHDR, int* pResult)
 	{
-		ddw(ddv((CWnd*)page, 1376), 1);
+		WndEnableWindow(WndGetDlgItem((CWnd*)page, 1376), 1);
 		*pResult = 0;
 	}
 
@@ -464,7 +464,7 @@ internal partial class Module1
 
 	internal unsafe static CRuntimeClass* GetArraySmartPageRuntimeClass()
 	{
-		return deh();
+		return GetObjectRuntimeClass();
 	}
 
 	internal unsafe static void DoArraySmartPageDataExchange(CPropPageArraySmart* page, CDataExchange* pDX)
@@ -478,16 +478,16 @@ internal partial class Module1
 
 	internal unsafe static void EnableArraySmartControl(CPropPageArraySmart* page)
 	{
-		ddw(ddv((CWnd*)page, 1381), 1);
+		WndEnableWindow(WndGetDlgItem((CWnd*)page, 1381), 1);
 	}
 
 	internal unsafe static int OnArraySmartPageKillActive(CPropPageArraySmart* page)
 	{
-		if (dhb(ddv((CWnd*)page, 1381)) != 0)
+		if (ButtonGetCheck(WndGetDlgItem((CWnd*)page, 1381)) != 0)
 		{
 			*(int*)((nuint)page + (nuint)136U) = -1;
 		}
-		return ddz((CPropertyPage*)page);
+		return PropertyPageOnKillActive((CPropertyPage*)page);
 	}
 
 	internal unsafe static CObject* CreateArrayMbrsPage()
@@ -512,7 +512,7 @@ internal partial class Module1
 
 	internal unsafe static CRuntimeClass* GetArrayMbrsPageRuntimeClass()
 	{
-		return deh();
+		return GetObjectRuntimeClass();
 	}
 
 	internal unsafe static void DoArrayMbrsPageDataExchange(CPropPageArrayMbrs* page, CDataExchange* pDX)
@@ -528,7 +528,7 @@ internal partial class Module1
 	internal unsafe static int OnArrayMbrsPageDestroy(CPropPageArrayMbrs* page)
 	{
 		KillTimer(*(int*)((nuint)page + (nuint)32U), (uint)(*(int*)((nuint)page + (nuint)136U)));
-		return ddz((CPropertyPage*)page);
+		return PropertyPageOnKillActive((CPropertyPage*)page);
 	}
 
 	internal unsafe static int GetChipIconIndex(CTheComputer* computer, TheChip_t* theChip, uint chan, uint dev, uint* iconIdx)
@@ -589,19 +589,19 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool IsStringEqualTo(NativeHandle* str1, NativeHandle* str2)
 	{
-		return dcx(str1, ddr((TextView*)str2)) == 0;
+		return StringCompare(str1, SimpleStringGetString((TextView*)str2)) == 0;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool IsStringEqualTo(NativeHandle* str1, char* psz2)
 	{
-		return dcx(str1, psz2) == 0;
+		return StringCompare(str1, psz2) == 0;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool IsStringMatch(NativeHandle* str1, char* psz2)
 	{
-		return dcx(str1, psz2) != 0;
+		return StringCompare(str1, psz2) != 0;
 	}
 
 	internal unsafe static uint SuspendWinThread(CWinThread* thread)
@@ -616,7 +616,7 @@ internal partial class Module1
 
 	internal unsafe static int CreateSocket(CSocket* socket, uint nSocketPort, int nSocketType, char* lpszSocketAddress)
 	{
-		return dgt((CAsyncSocket*)socket, nSocketPort, nSocketType, 63, lpszSocketAddress);
+		return AsyncSocketCreate((CAsyncSocket*)socket, nSocketPort, nSocketType, 63, lpszSocketAddress);
 	}
 
 	internal unsafe static HWND__* GetSafeWindowHandle2(CWnd* wnd)
@@ -635,7 +635,7 @@ internal partial class Module1
 
 	internal unsafe static void ShowWaitCursor(CWaitCursor* cursor)
 	{
-		dgx(*(int*)((nuint)AfxGetModuleState() + (nuint)4U));
+		BeginWaitCursor(*(int*)((nuint)AfxGetModuleState() + (nuint)4U));
 	}
 
 	internal unsafe static char* FormatWideTime(long* time)
@@ -650,7 +650,7 @@ internal partial class Module1
 
 	internal unsafe static void CallDefaultWndProc(CWnd* wnd, uint nIDEvent)
 	{
-		dei(wnd);
+		WndDefault(wnd);
 	}
 
 	internal unsafe static int GetSliderPosition(CSliderCtrl* slider)
@@ -767,27 +767,27 @@ internal partial class Module1
 
 	internal unsafe static int SetTreeItemImages(CTreeCtrl* tree, _TREEITEM* hItem, int nImage, int nSelectedImage)
 	{
-		return dhw(tree, hItem, 34U, 0, nImage, nSelectedImage, 0U, 0U, 0);
+		return TreeCtrlSetItem(tree, hItem, 34U, 0, nImage, nSelectedImage, 0U, 0U, 0);
 	}
 
 	internal unsafe static void OnLeftButtonDownDefault(CWnd* wnd, uint nFlags, CPoint point)
 	{
-		dei(wnd);
+		WndDefault(wnd);
 	}
 
 	internal unsafe static void OnRightButtonDownDefault(CWnd* wnd, uint nFlags, CPoint point)
 	{
-		dei(wnd);
+		WndDefault(wnd);
 	}
 
 	internal unsafe static CWnd* GetChildWindowFromPoint(CWnd* wnd, tagPOINT point)
 	{
-		return dhy(ChildWindowFromPoint(*(int*)((nuint)wnd + (nuint)32U), point));
+		return WndFromHandle(ChildWindowFromPoint(*(int*)((nuint)wnd + (nuint)32U), point));
 	}
 
 	internal unsafe static CWnd* SetMouseCapture(CWnd* wnd)
 	{
-		return dhy(SetCapture(*(int*)((nuint)wnd + (nuint)32U)));
+		return WndFromHandle(SetCapture(*(int*)((nuint)wnd + (nuint)32U)));
 	}
 
 	internal unsafe static _TREEITEM* GetParentTreeItem(CTreeCtrl* tree, _TREEITEM* hItem)
@@ -850,7 +850,7 @@ internal partial class Module1
 
 	internal unsafe static CMenu* GetWindowMenu(CWnd* wnd)
 	{
-		return dfu(GetMenu(*(int*)((nuint)wnd + (nuint)32U)));
+		return MenuFromHandle(GetMenu(*(int*)((nuint)wnd + (nuint)32U)));
 	}
 
 	internal unsafe static int AppendMenuItem(CMenu* menu, uint nFlags, uint nIDNewItem, char* lpszNewItem)
@@ -860,7 +860,7 @@ internal partial class Module1
 
 	internal unsafe static int CreateEmptyPopupMenu(CMenu* menu)
 	{
-		return dfv(menu, CreatePopupMenu());
+		return MenuAttach(menu, CreatePopupMenu());
 	}
 
 	internal unsafe static CImageList* SetTreeImageList(CTreeCtrl* tree, CImageList* pImageList, int nImageListType)
@@ -874,7 +874,7 @@ internal partial class Module1
 		{
 			imageListHandle = (_IMAGELIST*)(*(int*)((nuint)pImageList + (nuint)4U));
 		}
-		return dic(SendMessageW(*(int*)((nuint)tree + (nuint)32U), 4361U, (uint)nImageListType, imageListHandle));
+		return ImageListFromHandle(SendMessageW(*(int*)((nuint)tree + (nuint)32U), 4361U, (uint)nImageListType, imageListHandle));
 	}
 
 	internal unsafe static _IMAGELIST* GetImageListHandle(CImageList* imageList)
@@ -908,11 +908,11 @@ internal partial class Module1
 		if (*(int*)((nuint)wrapper + (nuint)4U) == 0)
 		{
 			TextView* moduleName = (TextView*)((nuint)wrapper + (nuint)12U);
-			HINSTANCE__* module = GetModuleHandleW(dht(moduleName));
+			HINSTANCE__* module = GetModuleHandleW(SimpleStringGetString(moduleName));
 			*(int*)((nuint)wrapper + (nuint)4U) = (int)module;
 			if (module == null)
 			{
-				HINSTANCE__* loaded = LoadLibraryW(dht(moduleName));
+				HINSTANCE__* loaded = LoadLibraryW(SimpleStringGetString(moduleName));
 				*(int*)((nuint)wrapper + (nuint)4U) = (int)loaded;
 				*(sbyte*)((nuint)wrapper + (nuint)8U) = (sbyte)((loaded == null) ? 0 : 1);
 			}
@@ -922,7 +922,7 @@ internal partial class Module1
 
 	internal unsafe static int LoadToolBarByResourceId(CToolBar* toolBar, uint nIDResource)
 	{
-		return ckq(toolBar, (char*)(ushort)nIDResource);
+		return ToolBarLoadToolBar(toolBar, (char*)(ushort)nIDResource);
 	}
 
 	internal unsafe static CRect* CopyRectangle(CRect* rect, tagRECT* srcRect)
@@ -943,7 +943,7 @@ internal partial class Module1
 
 	internal unsafe static void InitializeRaidApplication(CWinRaidApp* app)
 	{
-		djc((CWinApp*)app);
+		WinAppInitApplication((CWinApp*)app);
 	}
 
 	internal unsafe static void DoAboutDataExchange(CAboutDlg* dialog, CDataExchange* pDX)
@@ -957,12 +957,12 @@ internal partial class Module1
 
 	internal unsafe static int OnAboutSetCursor(CAboutDlg* dialog, CWnd* pWnd, uint nHitTest, uint message)
 	{
-		if (1426 == diq(pWnd))
+		if (1426 == WndGetDlgCtrlID(pWnd))
 		{
 			SetCursor(*(int*)((nuint)theFrame + (nuint)224U));
 			return 1;
 		}
-		return dei((CWnd*)dialog);
+		return WndDefault((CWnd*)dialog);
 	}
 
 	internal unsafe static void DoHelpBoxDataExchange(CHelpBox* helpBox, CDataExchange* pDX)
@@ -982,7 +982,7 @@ internal partial class Module1
 			FreeLibrary(library);
 			RemoveTrayIcon(theFrame);
 		}
-		return dio((CWinApp*)app);
+		return WinAppExitInstance((CWinApp*)app);
 	}
 
 	internal unsafe static void ShutdownRaidApplication(CWinRaidApp* app)
@@ -991,7 +991,7 @@ internal partial class Module1
 		{
 			cit(theDialog);
 		}
-		din((CWinApp*)app);
+		WinAppTeardown((CWinApp*)app);
 	}
 
 	internal unsafe static int PreTranslateRaidMessage(CWinRaidApp* app, tagMSG* pMsg)
@@ -1000,7 +1000,7 @@ internal partial class Module1
 		{
 			return 1;
 		}
-		return dim((CWinThread*)app, pMsg);
+		return WinThreadPreTranslateMessage((CWinThread*)app, pMsg);
 	}
 
 	internal unsafe static HBITMAP__* GetBitmapHandle(CBitmap* bitmap)
@@ -1020,17 +1020,17 @@ internal partial class Module1
 	internal unsafe static int LoadBitmapResource(CBitmap* bitmap, uint nIDResource)
 	{
 		ushort resourceId = (ushort)nIDResource;
-		return dil((CGdiObject*)bitmap, (void*)LoadBitmapW(AfxFindResourceHandle(resourceId, 2), resourceId));
+		return GdiObjectAttach((CGdiObject*)bitmap, (void*)LoadBitmapW(AfxFindResourceHandle(resourceId, 2), resourceId));
 	}
 
 	internal unsafe static int OnSetCursorDefault(CWnd* wnd, CWnd* pWnd, uint nHitTest, uint message)
 	{
-		return dei(wnd);
+		return WndDefault(wnd);
 	}
 
 	internal unsafe static int CreateFontFromLogFont(CFont* font, tagLOGFONTW* lpLogFont)
 	{
-		return dil((CGdiObject*)font, (void*)CreateFontIndirectW(lpLogFont));
+		return GdiObjectAttach((CGdiObject*)font, (void*)CreateFontIndirectW(lpLogFont));
 	}
 
 	internal unsafe static int GetGdiObjectInfo(CGdiObject* gdiObject, int nCount, void* lpObject)
@@ -1040,12 +1040,12 @@ internal partial class Module1
 
 	internal unsafe static CFont* GetWindowFont(CWnd* wnd)
 	{
-		return (CFont*)dis((void*)SendMessageW(*(int*)((nuint)wnd + (nuint)32U), 49U, 0U, 0));
+		return (CFont*)GdiObjectFromHandle((void*)SendMessageW(*(int*)((nuint)wnd + (nuint)32U), 49U, 0U, 0));
 	}
 
 	internal unsafe static CFont* FromFontHandle(HFONT__* hFont)
 	{
-		return (CFont*)dis((void*)hFont);
+		return (CFont*)GdiObjectFromHandle((void*)hFont);
 	}
 
 	internal unsafe static int RunAsInitialInstance(CWinApp* app)
@@ -1060,7 +1060,7 @@ internal partial class Module1
 
 	internal unsafe static char* wcsstr(char* _Str, char* _SubStr)
 	{
-		return djv(_Str, _SubStr);
+		return FindWideSubstring(_Str, _SubStr);
 	}
 
 	internal unsafe static CObject* CreateWizardWelcomePage()
@@ -1085,7 +1085,7 @@ internal partial class Module1
 
 	internal unsafe static CRuntimeClass* GetWizardWelcomeRuntimeClass()
 	{
-		return deh();
+		return GetObjectRuntimeClass();
 	}
 
 	internal unsafe static void DoWizardWelcomeDataExchange(CWizardWelcome* page, CDataExchange* pDX)
@@ -1101,6 +1101,6 @@ internal partial class Module1
 	internal unsafe static int OnWizardWelcomeSetActive(CWizardWelcome* page)
 	{
 		PostMessageW(*(int*)((nuint)theRaidWizard + (nuint)32U), 1136U, 0U, 2);
-		return dea((CPropertyPage*)page);
+		return PropertyPageOnSetActive((CPropertyPage*)page);
 	}
 }

@@ -68,10 +68,10 @@ internal unsafe partial class Module1
 	/// </summary>
 	internal static int ControllerSelectionInit(CWizardSelController* page)
 	{
-		des((CDialog*)page);
+		DialogOnInitDialog((CDialog*)page);
 		for (int chipIndex = 0; chipIndex < *(int*)controllerComputer; chipIndex++)
 		{
-			AddListRow((CListCtrl*)((nint)page + 136), chipIndex, dht((TextView*)(*(TheChip_t**)((nint)controllerComputer + 8 + chipIndex * 8))));
+			AddListRow((CListCtrl*)((nint)page + 136), chipIndex, SimpleStringGetString((TextView*)(*(TheChip_t**)((nint)controllerComputer + 8 + chipIndex * 8))));
 		}
 		return 1;
 	}
@@ -173,7 +173,7 @@ internal unsafe partial class Module1
 	internal static int Raid0SelectDisksActivate(CWizardRaid0SelDisks* page)
 	{
 		ShowDiskLists((CPropertyPage*)page, 1376, 1377);
-		return dea((CPropertyPage*)page);
+		return PropertyPageOnSetActive((CPropertyPage*)page);
 	}
 
 	internal static void Raid0AddDisk(CWizardRaid0SelDisks* page)
@@ -228,7 +228,7 @@ internal unsafe partial class Module1
 	internal static int Raid1SelectDisksActivate(CWizardRaid1SelDisks* page)
 	{
 		ShowDiskLists((CPropertyPage*)page, 1175, 1176);
-		return dea((CPropertyPage*)page);
+		return PropertyPageOnSetActive((CPropertyPage*)page);
 	}
 
 	internal static void Raid1AddDisk(CWizardRaid1SelDisks* page)
@@ -336,7 +336,7 @@ internal unsafe partial class Module1
 		{
 			int deviceText = 0;
 			FillDeviceStrings(null, (TheDevice_t*)((nint)theRaidWizard + listOffset + index * 612 + 12), (NativeHandle*)&deviceText);
-			AddListRow(list, index, dht((TextView*)&deviceText));
+			AddListRow(list, index, SimpleStringGetString((TextView*)&deviceText));
 		}
 	}
 
@@ -348,8 +348,8 @@ internal unsafe partial class Module1
 	{
 		ShowDiskList((CListCtrl*)((nint)page + 220), 50336, 13604);
 		ShowDiskList((CListCtrl*)((nint)page + 136), 87056, 13608);
-		ddw(ddv((CWnd*)page, addButton), 0);
-		ddw(ddv((CWnd*)page, removeButton), 0);
+		WndEnableWindow(WndGetDlgItem((CWnd*)page, addButton), 0);
+		WndEnableWindow(WndGetDlgItem((CWnd*)page, removeButton), 0);
 	}
 
 	/// <summary>
@@ -358,7 +358,7 @@ internal unsafe partial class Module1
 	internal static int ShowOfferedDiskList(CPropertyPage* page)
 	{
 		ShowDiskList((CListCtrl*)((nint)page + 136), 50336, 13604);
-		return dea(page);
+		return PropertyPageOnSetActive(page);
 	}
 
 	/// <summary>

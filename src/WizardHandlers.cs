@@ -6,19 +6,19 @@
  * set-type value at 7452, flags at 7468 and 7472, a rate at 7476, and three 60-slot lists of
  * 612-byte DiskInfo records at 13616, 50336 and 87056, with counts at 13600, 13604 and 13608. Next
  * handlers copy the 13616 list into the 50336 list. Back handlers copy 87056 records back, then
- * pass a page index to dha before returning djm's result.
+ * pass a page index to PropertySheetSetActivePage before returning PropertyPageOnWizardNext's result.
  */
 using System;
 using Microsoft.VisualC;
 
 internal unsafe partial class Module1 {
     /// <summary>
-    /// Forwards to ddz with the page cast to its property-page base; every Show handler below does
+    /// Forwards to PropertyPageOnKillActive with the page cast to its property-page base; every Show handler below does
     /// the same.
     /// </summary>
     internal static int WelcomePageShow(CWizardWelcome* page)
     {
-        return ddz((CPropertyPage* )page);
+        return PropertyPageOnKillActive((CPropertyPage* )page);
     }
     internal static CObject* CreateControllerSelectionPage()
     {
@@ -40,11 +40,11 @@ internal unsafe partial class Module1 {
         return (CObject* )result;
     }
     /// <summary>
-    /// Every Get...Class method returns the same deh() value, whatever the page type.
+    /// Every Get...Class method returns the same GetObjectRuntimeClass() value, whatever the page type.
     /// </summary>
     internal static CRuntimeClass* GetControllerSelectionClass()
     {
-        return deh();
+        return GetObjectRuntimeClass();
     }
     /// <summary>
     /// Binds control ID 1149 to the control object embedded 136 bytes into the page.
@@ -59,24 +59,24 @@ internal unsafe partial class Module1 {
     }
     internal static int ControllerSelectionShow(CWizardSelController* page)
     {
-        return ddz((CPropertyPage* )page);
+        return PropertyPageOnKillActive((CPropertyPage* )page);
     }
     /// <summary>
-    /// Copies the int at page offset 220 into wizard offset 7444 before djk runs, so later pages
+    /// Copies the int at page offset 220 into wizard offset 7444 before PropertyPageOnWizardBack runs, so later pages
     /// can read the value from the wizard instead of from this page.
     /// </summary>
     internal static int ControllerSelectionNext(CWizardSelController* page)
     {
         *(int* )((nint)theRaidWizard + 7444) = *(int* )((nint)page + 220);
-        return djk((CPropertyPage* )page);
+        return PropertyPageOnWizardBack((CPropertyPage* )page);
     }
     /// <summary>
-    /// Passes page index 1 to dha on the wizard sheet, then returns djm's result.
+    /// Passes page index 1 to PropertySheetSetActivePage on the wizard sheet, then returns PropertyPageOnWizardNext's result.
     /// </summary>
     internal static int ControllerSelectionBack(CWizardSelController* page)
     {
-        dha((CPropertySheet* )theRaidWizard, 1);
-        return djm((CPropertyPage* )page);
+        PropertySheetSetActivePage((CPropertySheet* )theRaidWizard, 1);
+        return PropertyPageOnWizardNext((CPropertyPage* )page);
     }
     /// <summary>
     /// Same factory shape, with 136 bytes constructed by cny.
@@ -102,7 +102,7 @@ internal unsafe partial class Module1 {
     }
     internal static CRuntimeClass* GetActionSelectionClass()
     {
-        return deh();
+        return GetObjectRuntimeClass();
     }
     internal static void BindActionSelectionControls(CWizardSelAction* page, CDataExchange* pDX)
     {
@@ -120,34 +120,34 @@ internal unsafe partial class Module1 {
     {
         PostMessageW(*(int* )((nint)theRaidWizard + 32), 1136, 0, 3);
         if (*(int* )((nint)theRaidWizard + 7448) == 1150) {
-            ddy((CWnd* )page, 1151, 0);
-            ddy((CWnd* )page, 1150, 1);
+            WndCheckDlgButton((CWnd* )page, 1151, 0);
+            WndCheckDlgButton((CWnd* )page, 1150, 1);
         }
         else {
-            ddy((CWnd* )page, 1151, 1);
-            ddy((CWnd* )page, 1150, 0);
+            WndCheckDlgButton((CWnd* )page, 1151, 1);
+            WndCheckDlgButton((CWnd* )page, 1150, 0);
         }
-        return dea((CPropertyPage* )page);
+        return PropertyPageOnSetActive((CPropertyPage* )page);
     }
     internal static int ActionSelectionShow(CWizardSelAction* page)
     {
-        return ddz((CPropertyPage* )page);
+        return PropertyPageOnKillActive((CPropertyPage* )page);
     }
     /// <summary>
     /// Control 1151 is tested first. Its ID, or 1150 otherwise, is stored at 7448 and page index 3
-    /// or 2 goes to dha. Storing the ID itself lets ActionSelectionFinish compare it directly.
+    /// or 2 goes to PropertySheetSetActivePage. Storing the ID itself lets ActionSelectionFinish compare it directly.
     /// </summary>
     internal static int ActionSelectionNext(CWizardSelAction* page)
     {
-        if (ddx((CWnd* )page, 1151) != 0) {
+        if (WndIsDlgButtonChecked((CWnd* )page, 1151) != 0) {
             *(int* )((nint)theRaidWizard + 7448) = 1151;
-            dha((CPropertySheet* )theRaidWizard, 3);
+            PropertySheetSetActivePage((CPropertySheet* )theRaidWizard, 3);
         }
         else {
             *(int* )((nint)theRaidWizard + 7448) = 1150;
-            dha((CPropertySheet* )theRaidWizard, 2);
+            PropertySheetSetActivePage((CPropertySheet* )theRaidWizard, 2);
         }
-        return djm((CPropertyPage* )page);
+        return PropertyPageOnWizardNext((CPropertyPage* )page);
     }
     /// <summary>
     /// Same factory shape, with 304 bytes constructed by com.
@@ -173,7 +173,7 @@ internal unsafe partial class Module1 {
     }
     internal static CRuntimeClass* GetCreateRaidSetClass()
     {
-        return deh();
+        return GetObjectRuntimeClass();
     }
     /// <summary>
     /// Binds 1158 at offset 136 and 1157 at offset 220. The handles that handlers read at offsets
@@ -196,7 +196,7 @@ internal unsafe partial class Module1 {
         // Raid0StripeSizeBack later branches on it.
         int selectedType = SendMessageW(*(int* )((nint)page + 252), 392, 0, 0);
         *(int* )((nint)theRaidWizard + 7452) = selectedType;
-        return ddz((CPropertyPage* )page);
+        return PropertyPageOnKillActive((CPropertyPage* )page);
     }
     /// <summary>
     /// Returns the fixed value 1052 without calling any base handler.
@@ -208,19 +208,19 @@ internal unsafe partial class Module1 {
     internal static int CreateRaidSetValidate(CWizardCreateRaidSet* page)
     {
         // Queries the same control again rather than using 7452. A reply of 0 or 2 passes page
-        // index 4 to dha; 1 returns 1058 at once without calling djm; any other reply, including a
+        // index 4 to PropertySheetSetActivePage; 1 returns 1058 at once without calling PropertyPageOnWizardNext; any other reply, including a
         // negative one, passes index 15.
         int selectedType = SendMessageW(*(int* )((nint)page + 252), 392, 0, 0);
         if (selectedType == 0 || selectedType == 2) {
-            dha((CPropertySheet* )theRaidWizard, 4);
+            PropertySheetSetActivePage((CPropertySheet* )theRaidWizard, 4);
         }
         else if (selectedType == 1) {
             return 1058;
         }
         else {
-            dha((CPropertySheet* )theRaidWizard, 15);
+            PropertySheetSetActivePage((CPropertySheet* )theRaidWizard, 15);
         }
-        return djm((CPropertyPage* )page);
+        return PropertyPageOnWizardNext((CPropertyPage* )page);
     }
     /// <summary>
     /// Same factory shape, with 220 bytes constructed by cpb.
@@ -246,7 +246,7 @@ internal unsafe partial class Module1 {
     }
     internal static CRuntimeClass* GetRaid0StripeSizeClass()
     {
-        return deh();
+        return GetObjectRuntimeClass();
     }
     internal static void BindRaid0StripeSizeControls(CWizardRaid0StripeSize* page, CDataExchange* pDX)
     {
@@ -257,12 +257,12 @@ internal unsafe partial class Module1 {
         return cpg();
     }
     /// <summary>
-    /// Posts the same 1136 message with lParam 3 to the sheet window, then returns dea's result.
+    /// Posts the same 1136 message with lParam 3 to the sheet window, then returns PropertyPageOnSetActive's result.
     /// </summary>
     internal static int Raid0StripeSizeFinish(CWizardRaid0StripeSize* page)
     {
         PostMessageW(*(int* )((nint)theRaidWizard + 32), 1136, 0, 3);
-        return dea((CPropertyPage* )page);
+        return PropertyPageOnSetActive((CPropertyPage* )page);
     }
     internal static int Raid0StripeSizeNextPage(CWizardRaid0StripeSize* page)
     {
@@ -271,15 +271,15 @@ internal unsafe partial class Module1 {
     internal static int Raid0StripeSizeBack(CWizardRaid0StripeSize* page)
     {
         // Reads the value CreateRaidSetShow saved. 0 goes to page index 5 and 2 goes to index 17.
-        // Any other value calls no dha and only returns djm's result.
+        // Any other value calls no PropertySheetSetActivePage and only returns PropertyPageOnWizardNext's result.
         int selectedType = *(int* )((nint)theRaidWizard + 7452);
         if (selectedType == 0) {
-            dha((CPropertySheet* )theRaidWizard, 5);
+            PropertySheetSetActivePage((CPropertySheet* )theRaidWizard, 5);
         }
         else if (selectedType == 2) {
-            dha((CPropertySheet* )theRaidWizard, 17);
+            PropertySheetSetActivePage((CPropertySheet* )theRaidWizard, 17);
         }
-        return djm((CPropertyPage* )page);
+        return PropertyPageOnWizardNext((CPropertyPage* )page);
     }
     /// <summary>
     /// Same factory shape, with 304 bytes constructed by cpq.
@@ -305,7 +305,7 @@ internal unsafe partial class Module1 {
     }
     internal static CRuntimeClass* GetRaid0SelectDisksClass()
     {
-        return deh();
+        return GetObjectRuntimeClass();
     }
     internal static void BindRaid0SelectDisksControls(CWizardRaid0SelDisks* page, CDataExchange* pDX)
     {
@@ -319,19 +319,19 @@ internal unsafe partial class Module1 {
         return cpv();
     }
     /// <summary>
-    /// After des, passes 0 through ddw for controls 1376 and 1377. Both keep that value until one
+    /// After DialogOnInitDialog, passes 0 through WndEnableWindow for controls 1376 and 1377. Both keep that value until one
     /// of the list-change handlers below runs; it always returns 1.
     /// </summary>
     internal static int Raid0SelectDisksInit(CWizardRaid0SelDisks* page)
     {
-        des((CDialog* )page);
-        ddw(ddv((CWnd* )page, 1376), 0);
-        ddw(ddv((CWnd* )page, 1377), 0);
+        DialogOnInitDialog((CDialog* )page);
+        WndEnableWindow(WndGetDlgItem((CWnd* )page, 1376), 0);
+        WndEnableWindow(WndGetDlgItem((CWnd* )page, 1377), 0);
         return 1;
     }
     internal static int Raid0SelectDisksShow(CWizardRaid0SelDisks* page)
     {
-        return ddz((CPropertyPage* )page);
+        return PropertyPageOnKillActive((CPropertyPage* )page);
     }
     /// <summary>
     /// Resets the count at 13608 to 0 and copies the count at 13600 into 13604. Then copies each of
@@ -385,7 +385,7 @@ internal unsafe partial class Module1 {
     }
     /// <summary>
     /// Copies the first 13608 records of the 87056 list into slots starting at wizard offset 7480,
-    /// 612 bytes apart. Then copies the count at 13608 into 7464 and passes page index 6 to dha.
+    /// 612 bytes apart. Then copies the count at 13608 into 7464 and passes page index 6 to PropertySheetSetActivePage.
     /// </summary>
     internal static int Raid0SelectDisksBack(CWizardRaid0SelDisks* page)
     {
@@ -411,8 +411,8 @@ internal unsafe partial class Module1 {
             }             while ((index < *(int* )((nint)theRaidWizard + 13608)));
         }
         *(int* )((nint)theRaidWizard + 7464) = *(int* )((nint)theRaidWizard + 13608);
-        dha((CPropertySheet* )theRaidWizard, 6);
-        return djm((CPropertyPage* )page);
+        PropertySheetSetActivePage((CPropertySheet* )theRaidWizard, 6);
+        return PropertyPageOnWizardNext((CPropertyPage* )page);
     }
     /// <summary>
     /// Calls btk on the device member at offset 12 and returns the same record pointer.
@@ -431,16 +431,16 @@ internal unsafe partial class Module1 {
     }
     /// <summary>
     /// Sends message 4108 to the list whose handle is at page offset 252, with start value
-    /// uint.MaxValue (-1 as an int) and flag 2. Any reply other than -1 passes 1 through ddw for
+    /// uint.MaxValue (-1 as an int) and flag 2. Any reply other than -1 passes 1 through WndEnableWindow for
     /// control 1376; a reply of -1 passes 0. *pResult is 0 either way.
     /// </summary>
     internal static void Raid0OnSourceListChanged(CWizardRaid0SelDisks* page, tagNMHDR* pNMHDR, int* pResult)
     {
         if (SendMessageW(*(int* )((nint)page + 252), 4108, uint.MaxValue, 2) != -1) {
-            ddw(ddv((CWnd* )page, 1376), 1);
+            WndEnableWindow(WndGetDlgItem((CWnd* )page, 1376), 1);
         }
         else {
-            ddw(ddv((CWnd* )page, 1376), 0);
+            WndEnableWindow(WndGetDlgItem((CWnd* )page, 1376), 0);
         }
         *pResult = 0;
     }
@@ -450,10 +450,10 @@ internal unsafe partial class Module1 {
     internal static void Raid0OnTargetListChanged(CWizardRaid0SelDisks* page, tagNMHDR* pNMHDR, int* pResult)
     {
         if (SendMessageW(*(int* )((nint)page + 168), 4108, uint.MaxValue, 2) != -1) {
-            ddw(ddv((CWnd* )page, 1377), 1);
+            WndEnableWindow(WndGetDlgItem((CWnd* )page, 1377), 1);
         }
         else {
-            ddw(ddv((CWnd* )page, 1377), 0);
+            WndEnableWindow(WndGetDlgItem((CWnd* )page, 1377), 0);
         }
         *pResult = 0;
     }
@@ -481,7 +481,7 @@ internal unsafe partial class Module1 {
     }
     internal static CRuntimeClass* GetRaid0CreateClass()
     {
-        return deh();
+        return GetObjectRuntimeClass();
     }
     internal static void BindRaid0CreateControls(CWizardRaid0Create* page, CDataExchange* pDX)
     {
@@ -493,7 +493,7 @@ internal unsafe partial class Module1 {
     }
     internal static int Raid0CreateShow(CWizardRaid0Create* page)
     {
-        return ddz((CPropertyPage* )page);
+        return PropertyPageOnKillActive((CPropertyPage* )page);
     }
     /// <summary>
     /// Calls czs on the wizard, then returns 1055, the same value Raid0SelectDisksNext returns.
@@ -527,7 +527,7 @@ internal unsafe partial class Module1 {
     }
     internal static CRuntimeClass* GetRaid1DuplicateClass()
     {
-        return deh();
+        return GetObjectRuntimeClass();
     }
     internal static void BindRaid1DuplicateControls(CWizardRaid1Duplicate* page, CDataExchange* pDX)
     {
@@ -544,18 +544,18 @@ internal unsafe partial class Module1 {
     {
         PostMessageW(*(int* )((nint)theRaidWizard + 32), 1136, 0, 3);
         if (*(int* )((nint)theRaidWizard + 7468) != 0) {
-            ddy((CWnd* )page, 1166, 1);
-            ddy((CWnd* )page, 1167, 0);
+            WndCheckDlgButton((CWnd* )page, 1166, 1);
+            WndCheckDlgButton((CWnd* )page, 1167, 0);
         }
         else {
-            ddy((CWnd* )page, 1166, 0);
-            ddy((CWnd* )page, 1167, 1);
+            WndCheckDlgButton((CWnd* )page, 1166, 0);
+            WndCheckDlgButton((CWnd* )page, 1167, 1);
         }
-        return dea((CPropertyPage* )page);
+        return PropertyPageOnSetActive((CPropertyPage* )page);
     }
     internal static int Raid1DuplicateShow(CWizardRaid1Duplicate* page)
     {
-        return ddz((CPropertyPage* )page);
+        return PropertyPageOnKillActive((CPropertyPage* )page);
     }
     internal static int Raid1DuplicateNextPage(CWizardRaid1Duplicate* page)
     {
@@ -565,15 +565,15 @@ internal unsafe partial class Module1 {
     {
         // Stores control 1166's state in 7468 as 1 or 0. 1 selects page index 13 and 0 selects 11;
         // Raid1SelectSourceNext also branches on this flag.
-        if (ddx((CWnd* )page, 1166) != 0) {
+        if (WndIsDlgButtonChecked((CWnd* )page, 1166) != 0) {
             *(int* )((nint)theRaidWizard + 7468) = 1;
-            dha((CPropertySheet* )theRaidWizard, 13);
+            PropertySheetSetActivePage((CPropertySheet* )theRaidWizard, 13);
         }
         else {
             *(int* )((nint)theRaidWizard + 7468) = 0;
-            dha((CPropertySheet* )theRaidWizard, 11);
+            PropertySheetSetActivePage((CPropertySheet* )theRaidWizard, 11);
         }
-        return djm((CPropertyPage* )page);
+        return PropertyPageOnWizardNext((CPropertyPage* )page);
     }
     /// <summary>
     /// Same factory shape, with 304 bytes constructed by crp.
@@ -599,7 +599,7 @@ internal unsafe partial class Module1 {
     }
     internal static CRuntimeClass* GetRaid1SelectDisksClass()
     {
-        return deh();
+        return GetObjectRuntimeClass();
     }
     internal static void BindRaid1SelectDisksControls(CWizardRaid1SelDisks* page, CDataExchange* pDX)
     {
@@ -611,19 +611,19 @@ internal unsafe partial class Module1 {
         return cru();
     }
     /// <summary>
-    /// After des, controls 1175 and 1176 start with 0 through ddw and change only in the
+    /// After DialogOnInitDialog, controls 1175 and 1176 start with 0 through WndEnableWindow and change only in the
     /// list-change handlers.
     /// </summary>
     internal static int Raid1SelectDisksInit(CWizardRaid1SelDisks* page)
     {
-        des((CDialog* )page);
-        ddw(ddv((CWnd* )page, 1175), 0);
-        ddw(ddv((CWnd* )page, 1176), 0);
+        DialogOnInitDialog((CDialog* )page);
+        WndEnableWindow(WndGetDlgItem((CWnd* )page, 1175), 0);
+        WndEnableWindow(WndGetDlgItem((CWnd* )page, 1176), 0);
         return 1;
     }
     internal static int Raid1SelectDisksShow(CWizardRaid1SelDisks* page)
     {
-        return ddz((CPropertyPage* )page);
+        return PropertyPageOnKillActive((CPropertyPage* )page);
     }
     /// <summary>
     /// Same counts reset and 13616-to-50336 copy as Raid0SelectDisksNext, but returns 1058.
@@ -656,7 +656,7 @@ internal unsafe partial class Module1 {
     }
     /// <summary>
     /// Copies the 87056 records into the member slots starting at offset 7480, as
-    /// Raid0SelectDisksBack does. Afterwards 7464 takes the count and page index 12 goes to dha.
+    /// Raid0SelectDisksBack does. Afterwards 7464 takes the count and page index 12 goes to PropertySheetSetActivePage.
     /// </summary>
     internal static int Raid1SelectDisksBack(CWizardRaid1SelDisks* page)
     {
@@ -681,8 +681,8 @@ internal unsafe partial class Module1 {
             }             while ((index < *(int* )((nint)theRaidWizard + 13608)));
         }
         *(int* )((nint)theRaidWizard + 7464) = *(int* )((nint)theRaidWizard + 13608);
-        dha((CPropertySheet* )theRaidWizard, 12);
-        return djm((CPropertyPage* )page);
+        PropertySheetSetActivePage((CPropertySheet* )theRaidWizard, 12);
+        return PropertyPageOnWizardNext((CPropertyPage* )page);
     }
     /// <summary>
     /// Same -1 test on the list at offset 252 as Raid0OnSourceListChanged, driving control 1175.
@@ -690,10 +690,10 @@ internal unsafe partial class Module1 {
     internal static void Raid1OnSourceListChanged(CWizardRaid1SelDisks* page, tagNMHDR* pNMHDR, int* pResult)
     {
         if (SendMessageW(*(int* )((nint)page + 252), 4108, uint.MaxValue, 2) != -1) {
-            ddw(ddv((CWnd* )page, 1175), 1);
+            WndEnableWindow(WndGetDlgItem((CWnd* )page, 1175), 1);
         }
         else {
-            ddw(ddv((CWnd* )page, 1175), 0);
+            WndEnableWindow(WndGetDlgItem((CWnd* )page, 1175), 0);
         }
         *pResult = 0;
     }
@@ -703,10 +703,10 @@ internal unsafe partial class Module1 {
     internal static void Raid1OnTargetListChanged(CWizardRaid1SelDisks* page, tagNMHDR* pNMHDR, int* pResult)
     {
         if (SendMessageW(*(int* )((nint)page + 168), 4108, uint.MaxValue, 2) != -1) {
-            ddw(ddv((CWnd* )page, 1176), 1);
+            WndEnableWindow(WndGetDlgItem((CWnd* )page, 1176), 1);
         }
         else {
-            ddw(ddv((CWnd* )page, 1176), 0);
+            WndEnableWindow(WndGetDlgItem((CWnd* )page, 1176), 0);
         }
         *pResult = 0;
     }
@@ -734,7 +734,7 @@ internal unsafe partial class Module1 {
     }
     internal static CRuntimeClass* GetRaid1SelectSourceClass()
     {
-        return deh();
+        return GetObjectRuntimeClass();
     }
     internal static void BindRaid1SelectSourceControls(CWizardRaid1SelSource* page, CDataExchange* pDX)
     {
@@ -745,16 +745,16 @@ internal unsafe partial class Module1 {
         return csn();
     }
     /// <summary>
-    /// Only runs des, then returns 1 regardless of its result.
+    /// Only runs DialogOnInitDialog, then returns 1 regardless of its result.
     /// </summary>
     internal static int Raid1SelectSourceInit(CWizardRaid1SelSource* page)
     {
-        des((CDialog* )page);
+        DialogOnInitDialog((CDialog* )page);
         return 1;
     }
     internal static int Raid1SelectSourceShow(CWizardRaid1SelSource* page)
     {
-        return ddz((CPropertyPage* )page);
+        return PropertyPageOnKillActive((CPropertyPage* )page);
     }
     /// <summary>
     /// Performs the shared list copy first. The return value then comes from the flag at 7468: 0
@@ -796,7 +796,7 @@ internal unsafe partial class Module1 {
     /// <summary>
     /// Removes the record selected in the list at offset 168 from the 50336 list. The record is
     /// copied to the end of the 87056 list and the count at 13608 rises by one. The records after it move
-    /// down one slot and the count at 13604 falls by one. Finally page index 9 goes to dha.
+    /// down one slot and the count at 13604 falls by one. Finally page index 9 goes to PropertySheetSetActivePage.
     /// </summary>
     internal static int Raid1SelectSourceRemoveDisk(CWizardRaid1SelSource* page)
     {
@@ -810,7 +810,7 @@ internal unsafe partial class Module1 {
         // removes nothing, any other is used directly as the slot index.
         int selected = SendMessageW(*(int* )((nint)page + 168), 4108, uint.MaxValue, 2);
         if (selected < 0) {
-            return djm((CPropertyPage* )page);
+            return PropertyPageOnWizardNext((CPropertyPage* )page);
         }
         // Example: a reply of 2 gives 1224, so the record read starts at 50336 + 1224 = 51560.
         int selectedOffset = selected * 612;
@@ -846,8 +846,8 @@ internal unsafe partial class Module1 {
         }
         nint remainingCount = (nint)theRaidWizard + 13604;
         *(int* )remainingCount = *(int* )remainingCount + -1;
-        dha((CPropertySheet* )theRaidWizard, 9);
-        return djm((CPropertyPage* )page);
+        PropertySheetSetActivePage((CPropertySheet* )theRaidWizard, 9);
+        return PropertyPageOnWizardNext((CPropertyPage* )page);
     }
     /// <summary>
     /// Posts 1136 with lParam 3 to the sheet window and reports 0 through pResult; it changes no
@@ -882,7 +882,7 @@ internal unsafe partial class Module1 {
     }
     internal static CRuntimeClass* GetRaid1SelectTargetClass()
     {
-        return deh();
+        return GetObjectRuntimeClass();
     }
     internal static void BindRaid1SelectTargetControls(CWizardRaid1SelTarget* page, CDataExchange* pDX)
     {
@@ -894,12 +894,12 @@ internal unsafe partial class Module1 {
     }
     internal static int Raid1SelectTargetInit(CWizardRaid1SelTarget* page)
     {
-        des((CDialog* )page);
+        DialogOnInitDialog((CDialog* )page);
         return 1;
     }
     internal static int Raid1SelectTargetShow(CWizardRaid1SelTarget* page)
     {
-        return ddz((CPropertyPage* )page);
+        return PropertyPageOnKillActive((CPropertyPage* )page);
     }
     /// <summary>
     /// Same list copy as the other Next handlers, except that the count at 13608 starts at 1
@@ -960,7 +960,7 @@ internal unsafe partial class Module1 {
     }
     internal static CRuntimeClass* GetRaid1RebuildRateClass()
     {
-        return deh();
+        return GetObjectRuntimeClass();
     }
     internal static void BindRaid1RebuildRateControls(CWizardRaid1RebuildRate* page, CDataExchange* pDX)
     {
@@ -971,23 +971,23 @@ internal unsafe partial class Module1 {
         return ctt();
     }
     /// <summary>
-    /// Posts the 1136 message, then sets up the control object at offset 136. dcz gets 0, 100 and
-    /// 1, and dhc gets 0 and 100. Two messages then go straight to its handle at offset 168: 1029
-    /// with 1 and 100, and 1044 with 10. Returns dea's result.
+    /// Posts the 1136 message, then sets up the control object at offset 136. SliderCtrlSetRange gets 0, 100 and
+    /// 1, and SliderCtrlSetSelection gets 0 and 100. Two messages then go straight to its handle at offset 168: 1029
+    /// with 1 and 100, and 1044 with 10. Returns PropertyPageOnSetActive's result.
     /// </summary>
     internal static int Raid1RebuildRateInit(CWizardRaid1RebuildRate* page)
     {
         PostMessageW(*(int* )((nint)theRaidWizard + 32), 1136, 0, 3);
         CWizardRaid1RebuildRate* slider = (CWizardRaid1RebuildRate* )((nint)page + 136);
-        dcz((CSliderCtrl* )slider, 0, 100, 1);
-        dhc((CSliderCtrl* )slider, 0, 100);
+        SliderCtrlSetRange((CSliderCtrl* )slider, 0, 100, 1);
+        SliderCtrlSetSelection((CSliderCtrl* )slider, 0, 100);
         SendMessageW(*(int* )((nint)page + 168), 1029, 1, 100);
         SendMessageW(*(int* )((nint)page + 168), 1044, 10, 0);
-        return dea((CPropertyPage* )page);
+        return PropertyPageOnSetActive((CPropertyPage* )page);
     }
     internal static int Raid1RebuildRateShow(CWizardRaid1RebuildRate* page)
     {
-        return ddz((CPropertyPage* )page);
+        return PropertyPageOnKillActive((CPropertyPage* )page);
     }
     internal static int Raid1RebuildRateNextPage(CWizardRaid1RebuildRate* page)
     {
@@ -996,11 +996,11 @@ internal unsafe partial class Module1 {
     internal static int Raid1RebuildRateBack(CWizardRaid1RebuildRate* page)
     {
         // The reply of message 1024 is stored at 7476 only when this handler runs, before page
-        // index 8 goes to dha.
+        // index 8 goes to PropertySheetSetActivePage.
         int rate = SendMessageW(*(int* )((nint)page + 168), 1024, 0, 0);
         *(int* )((nint)theRaidWizard + 7476) = rate;
-        dha((CPropertySheet* )theRaidWizard, 8);
-        return djm((CPropertyPage* )page);
+        PropertySheetSetActivePage((CPropertySheet* )theRaidWizard, 8);
+        return PropertyPageOnWizardNext((CPropertyPage* )page);
     }
     /// <summary>
     /// Same factory shape, with 136 bytes constructed by cuc.
@@ -1026,7 +1026,7 @@ internal unsafe partial class Module1 {
     }
     internal static CRuntimeClass* GetRaid1CreateNoDupClass()
     {
-        return deh();
+        return GetObjectRuntimeClass();
     }
     internal static void BindRaid1CreateNoDupControls(CWizardRaid1CreateNoDup* page, CDataExchange* pDX)
     {
@@ -1037,7 +1037,7 @@ internal unsafe partial class Module1 {
     }
     internal static int Raid1CreateNoDupShow(CWizardRaid1CreateNoDup* page)
     {
-        return ddz((CPropertyPage* )page);
+        return PropertyPageOnKillActive((CPropertyPage* )page);
     }
     internal static int Raid1CreateNoDupFinish(CWizardRaid1CreateNoDup* page)
     {
@@ -1069,7 +1069,7 @@ internal unsafe partial class Module1 {
     }
     internal static CRuntimeClass* GetRaid1CreateDupClass()
     {
-        return deh();
+        return GetObjectRuntimeClass();
     }
     internal static void BindRaid1CreateDupControls(CWizardRaid1CreateDup* page, CDataExchange* pDX)
     {
@@ -1080,7 +1080,7 @@ internal unsafe partial class Module1 {
     }
     internal static int Raid1CreateDupShow(CWizardRaid1CreateDup* page)
     {
-        return ddz((CPropertyPage* )page);
+        return PropertyPageOnKillActive((CPropertyPage* )page);
     }
     internal static int Raid1CreateDupFinish(CWizardRaid1CreateDup* page)
     {
@@ -1111,7 +1111,7 @@ internal unsafe partial class Module1 {
     }
     internal static CRuntimeClass* GetRaid1SpareClass()
     {
-        return deh();
+        return GetObjectRuntimeClass();
     }
     internal static void BindRaid1SpareControls(CWizardRaid1Spare* page, CDataExchange* pDX)
     {
@@ -1128,25 +1128,25 @@ internal unsafe partial class Module1 {
     {
         PostMessageW(*(int* )((nint)theRaidWizard + 32), 1136, 0, 3);
         if (*(int* )((nint)theRaidWizard + 7472) != 0) {
-            ddy((CWnd* )page, 1190, 1);
-            ddy((CWnd* )page, 1191, 0);
+            WndCheckDlgButton((CWnd* )page, 1190, 1);
+            WndCheckDlgButton((CWnd* )page, 1191, 0);
         }
         else {
-            ddy((CWnd* )page, 1190, 0);
-            ddy((CWnd* )page, 1191, 1);
+            WndCheckDlgButton((CWnd* )page, 1190, 0);
+            WndCheckDlgButton((CWnd* )page, 1191, 1);
         }
-        return dea((CPropertyPage* )page);
+        return PropertyPageOnSetActive((CPropertyPage* )page);
     }
     internal static int Raid1SpareShow(CWizardRaid1Spare* page)
     {
-        return ddz((CPropertyPage* )page);
+        return PropertyPageOnKillActive((CPropertyPage* )page);
     }
     internal static int Raid1SpareNext(CWizardRaid1Spare* page)
     {
         // Keeps control 1190's state in 7472 for Raid1SpareInit and czs, then passes page index 1
-        // to dha, the same index ControllerSelectionBack uses, and returns djk's result rather than djm's.
-        *(int* )((nint)theRaidWizard + 7472) = (ddx((CWnd* )page, 1190) != 0) ? 1 : 0;
-        dha((CPropertySheet* )theRaidWizard, 1);
-        return djk((CPropertyPage* )page);
+        // to PropertySheetSetActivePage, the same index ControllerSelectionBack uses, and returns PropertyPageOnWizardBack's result rather than PropertyPageOnWizardNext's.
+        *(int* )((nint)theRaidWizard + 7472) = (WndIsDlgButtonChecked((CWnd* )page, 1190) != 0) ? 1 : 0;
+        PropertySheetSetActivePage((CPropertySheet* )theRaidWizard, 1);
+        return PropertyPageOnWizardBack((CPropertyPage* )page);
     }
 }

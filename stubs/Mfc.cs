@@ -97,34 +97,29 @@ internal unsafe partial class Module1
 		return strings[*(int*)cString];
 	}
 
-	internal static NativeHandle* ded(NativeHandle* target, NativeHandle* source)
+	internal static NativeHandle* StringAssign(NativeHandle* target, NativeHandle* source)
 	{
 		*(int*)target = *(int*)source;
 		return target;
 	}
 
-	internal static NativeHandle* dco(NativeHandle* target, TextView* source)
+	internal static NativeHandle* StringAppend(NativeHandle* target, TextView* source)
 	{
 		*(int*)target = NewString(StringOf(target) + StringOf(source));
 		return target;
 	}
 
-	internal static int dcx(NativeHandle* cString, char* psz)
+	internal static int StringCompare(NativeHandle* cString, char* psz)
 	{
 		return Math.Sign(string.CompareOrdinal(StringOf(cString), new string(psz)));
 	}
 
-	internal static char* ddr(TextView* cString)
+	internal static char* SimpleStringGetString(TextView* cString)
 	{
 		return (char*)stringBuffers[*(int*)cString];
 	}
 
-	internal static char* dht(TextView* cString)
-	{
-		return (char*)stringBuffers[*(int*)cString];
-	}
-
-	internal static char* djv(char* _Str, char* _SubStr)
+	internal static char* FindWideSubstring(char* _Str, char* _SubStr)
 	{
 		int found = new string(_Str).IndexOf(new string(_SubStr), StringComparison.Ordinal);
 		return (found < 0) ? null : _Str + found;
@@ -140,7 +135,7 @@ internal unsafe partial class Module1
 		return (HINSTANCE__*)(*(int*)((nuint)moduleState + 12U));
 	}
 
-	internal static CRuntimeClass* deh()
+	internal static CRuntimeClass* GetObjectRuntimeClass()
 	{
 		return objectRuntimeClass;
 	}
@@ -208,15 +203,15 @@ internal unsafe partial class Module1
 		switch (slot)
 		{
 			case SlotInitDialog:
-				return des((CDialog*)page);
+				return DialogOnInitDialog((CDialog*)page);
 			case SlotSetActive:
-				return dea((CPropertyPage*)page);
+				return PropertyPageOnSetActive((CPropertyPage*)page);
 			case SlotKillActive:
-				return ddz((CPropertyPage*)page);
+				return PropertyPageOnKillActive((CPropertyPage*)page);
 			case SlotWizardBack:
-				return djk((CPropertyPage*)page);
+				return PropertyPageOnWizardBack((CPropertyPage*)page);
 			case SlotWizardNext:
-				return djm((CPropertyPage*)page);
+				return PropertyPageOnWizardNext((CPropertyPage*)page);
 			default:
 				return 1;
 		}
@@ -283,28 +278,28 @@ internal unsafe partial class Module1
 		}
 	}
 
-	internal static int des(CDialog* dialog)
+	internal static int DialogOnInitDialog(CDialog* dialog)
 	{
 		UpdateData(dialog, 0);
 		return 1;
 	}
 
-	internal static int dea(CPropertyPage* page)
+	internal static int PropertyPageOnSetActive(CPropertyPage* page)
 	{
 		return 1;
 	}
 
-	internal static int ddz(CPropertyPage* page)
+	internal static int PropertyPageOnKillActive(CPropertyPage* page)
 	{
 		return UpdateData(page, 1);
 	}
 
-	internal static int djk(CPropertyPage* page)
+	internal static int PropertyPageOnWizardBack(CPropertyPage* page)
 	{
 		return 0;
 	}
 
-	internal static int djm(CPropertyPage* page)
+	internal static int PropertyPageOnWizardNext(CPropertyPage* page)
 	{
 		return 0;
 	}
@@ -332,14 +327,14 @@ internal unsafe partial class Module1
 	internal static int CreatePropertySheet(CPropertySheet* sheet, int parent)
 	{
 		AttachWindow(sheet, CreateChildWindow(parent, 0));
-		return dha(sheet, 0);
+		return PropertySheetSetActivePage(sheet, 0);
 	}
 
 	/// <summary>
 	/// SetActivePage: refuses an index outside the sheet or a page whose OnKillActive says no, creates the page's
 	/// window on its first showing, then runs OnSetActive; the page already shown is shown again.
 	/// </summary>
-	internal static int dha(CPropertySheet* sheet, int nPage)
+	internal static int PropertySheetSetActivePage(CPropertySheet* sheet, int nPage)
 	{
 		PropertySheet state = SheetOf(sheet);
 		if (nPage < 0 || nPage >= state.Pages.Count)
@@ -372,14 +367,14 @@ internal unsafe partial class Module1
 		int result = RunPageHandler((void*)state.Pages[before], (button == 0) ? SlotWizardBack : ((button == 1) ? SlotWizardNext : SlotWizardFinish));
 		if (result == 0 && state.Active == before)
 		{
-			dha(sheet, (button == 0) ? (before - 1) : (before + 1));
+			PropertySheetSetActivePage(sheet, (button == 0) ? (before - 1) : (before + 1));
 		}
 		else if (result != 0 && result != -1)
 		{
 			int target = state.Pages.FindIndex(page => *(int*)(page + 64) == result);
 			if (target >= 0)
 			{
-				dha(sheet, target);
+				PropertySheetSetActivePage(sheet, target);
 			}
 		}
 	}
@@ -426,7 +421,7 @@ internal unsafe partial class Module1
 			}
 			else if (msg == 32U) // WM_SETCURSOR
 			{
-				return ((delegate*<void*, CWnd*, uint, uint, int>)handler)(obj, dhy((int)wParam), (uint)lParam & 65535U, ((uint)lParam >> 16) & 65535U);
+				return ((delegate*<void*, CWnd*, uint, uint, int>)handler)(obj, WndFromHandle((int)wParam), (uint)lParam & 65535U, ((uint)lParam >> 16) & 65535U);
 			}
 			else
 			{
@@ -461,22 +456,22 @@ internal unsafe partial class Module1
 		}
 	}
 
-	internal static int djc(CWinApp* app)
+	internal static int WinAppInitApplication(CWinApp* app)
 	{
 		return 1;
 	}
 
-	internal static int dio(CWinApp* app)
+	internal static int WinAppExitInstance(CWinApp* app)
 	{
 		return 0;
 	}
 
-	internal static void din(CWinApp* app)
+	internal static void WinAppTeardown(CWinApp* app)
 	{
 		*(int*)((nuint)moduleState + 4U) = 0;
 	}
 
-	internal static int dim(CWinThread* thread, tagMSG* pMsg)
+	internal static int WinThreadPreTranslateMessage(CWinThread* thread, tagMSG* pMsg)
 	{
 		return 0;
 	}
@@ -495,7 +490,7 @@ internal unsafe partial class Module1
 		return wrapper;
 	}
 
-	internal static CWnd* dhy(int hWnd)
+	internal static CWnd* WndFromHandle(int hWnd)
 	{
 		Window window = HandleObject<Window>(hWnd);
 		if (window == null)
@@ -514,12 +509,12 @@ internal unsafe partial class Module1
 		return HandleObject<Window>(*(int*)((nint)wnd + 32));
 	}
 
-	internal static CWnd* ddv(CWnd* wnd, int nID)
+	internal static CWnd* WndGetDlgItem(CWnd* wnd, int nID)
 	{
-		return dhy(GetDlgItem(*(int*)((nint)wnd + 32), nID));
+		return WndFromHandle(GetDlgItem(*(int*)((nint)wnd + 32), nID));
 	}
 
-	internal static int ddw(CWnd* wnd, int bEnable)
+	internal static int WndEnableWindow(CWnd* wnd, int bEnable)
 	{
 		Window window = WindowOf(wnd);
 		int wasDisabled = window.Enabled ? 0 : 1;
@@ -527,44 +522,44 @@ internal unsafe partial class Module1
 		return wasDisabled;
 	}
 
-	internal static uint ddx(CWnd* wnd, int nIDButton)
+	internal static uint WndIsDlgButtonChecked(CWnd* wnd, int nIDButton)
 	{
 		return (uint)HandleObject<Window>(GetDlgItem(*(int*)((nint)wnd + 32), nIDButton)).Check;
 	}
 
-	internal static void ddy(CWnd* wnd, int nIDButton, uint nCheck)
+	internal static void WndCheckDlgButton(CWnd* wnd, int nIDButton, uint nCheck)
 	{
 		HandleObject<Window>(GetDlgItem(*(int*)((nint)wnd + 32), nIDButton)).Check = (int)nCheck;
 	}
 
-	internal static int dhb(CWnd* button)
+	internal static int ButtonGetCheck(CWnd* button)
 	{
 		return WindowOf(button).Check;
 	}
 
-	internal static int diq(CWnd* wnd)
+	internal static int WndGetDlgCtrlID(CWnd* wnd)
 	{
 		return (wnd == null) ? 0 : (WindowOf(wnd)?.Id ?? 0);
 	}
 
-	internal static int dei(CWnd* wnd)
+	internal static int WndDefault(CWnd* wnd)
 	{
 		return 0;
 	}
 
-	internal static CHeaderCtrl* dhe(CListCtrl* list)
+	internal static CHeaderCtrl* ListCtrlGetHeaderCtrl(CListCtrl* list)
 	{
-		return (CHeaderCtrl*)dhy(GetDlgItem(*(int*)((nint)list + 32), 0));
+		return (CHeaderCtrl*)WndFromHandle(GetDlgItem(*(int*)((nint)list + 32), 0));
 	}
 
-	internal static void dcz(CSliderCtrl* slider, int nMin, int nMax, int bRedraw)
+	internal static void SliderCtrlSetRange(CSliderCtrl* slider, int nMin, int nMax, int bRedraw)
 	{
 		Window window = WindowOf(slider);
 		window.RangeMinimum = nMin;
 		window.RangeMaximum = nMax;
 	}
 
-	internal static void dhc(CSliderCtrl* slider, int nMin, int nMax)
+	internal static void SliderCtrlSetSelection(CSliderCtrl* slider, int nMin, int nMax)
 	{
 		Window window = WindowOf(slider);
 		window.SelectionStart = nMin;
@@ -574,7 +569,7 @@ internal unsafe partial class Module1
 	/// <summary>
 	/// CTreeCtrl::SetItem, honouring TVIF_IMAGE (2) and TVIF_SELECTEDIMAGE (32) of the mask.
 	/// </summary>
-	internal static int dhw(CTreeCtrl* tree, _TREEITEM* hItem, uint nMask, int lpszItem, int nImage, int nSelectedImage, uint nState, uint nStateMask, int lParam)
+	internal static int TreeCtrlSetItem(CTreeCtrl* tree, _TREEITEM* hItem, uint nMask, int lpszItem, int nImage, int nSelectedImage, uint nState, uint nStateMask, int lParam)
 	{
 		TreeItem item = HandleObject<TreeItem>((nint)hItem);
 		if (item == null || item.Window != *(int*)((nint)tree + 32))
@@ -592,28 +587,28 @@ internal unsafe partial class Module1
 		return 1;
 	}
 
-	internal static CImageList* dic(int hImageList)
+	internal static CImageList* ImageListFromHandle(int hImageList)
 	{
 		return (CImageList*)WrapperOf(hImageList, 4);
 	}
 
-	internal static CMenu* dfu(int hMenu)
+	internal static CMenu* MenuFromHandle(int hMenu)
 	{
 		return (CMenu*)WrapperOf(hMenu, 4);
 	}
 
-	internal static CGdiObject* dis(void* hObject)
+	internal static CGdiObject* GdiObjectFromHandle(void* hObject)
 	{
 		return (CGdiObject*)WrapperOf((int)hObject, 4);
 	}
 
-	internal static int dfv(CMenu* menu, int hMenu)
+	internal static int MenuAttach(CMenu* menu, int hMenu)
 	{
 		*(int*)((nint)menu + 4) = hMenu;
 		return (hMenu != 0) ? 1 : 0;
 	}
 
-	internal static int dil(CGdiObject* gdiObject, void* hObject)
+	internal static int GdiObjectAttach(CGdiObject* gdiObject, void* hObject)
 	{
 		*(int*)((nint)gdiObject + 4) = (int)hObject;
 		return (hObject != null) ? 1 : 0;
@@ -622,12 +617,12 @@ internal unsafe partial class Module1
 	/// <summary>
 	/// CToolBar::LoadToolBar: there are no toolbar resources here, so it only checks that the toolbar has its window.
 	/// </summary>
-	internal static int ckq(CToolBar* toolBar, char* lpszResourceName)
+	internal static int ToolBarLoadToolBar(CToolBar* toolBar, char* lpszResourceName)
 	{
 		return (WindowOf(toolBar) != null) ? 1 : 0;
 	}
 
-	internal static void dgx(int application)
+	internal static void BeginWaitCursor(int application)
 	{
 		if (HandleObject<object>(application) != null)
 		{
@@ -639,7 +634,7 @@ internal unsafe partial class Module1
 	/// CAsyncSocket::Create on a real socket (SOCK_STREAM 1, else datagram), its handle kept at +4; a failure
 	/// leaves winsock's error code for WSAGetLastError.
 	/// </summary>
-	internal static int dgt(CAsyncSocket* socket, uint nSocketPort, int nSocketType, int lEvent, char* lpszSocketAddress)
+	internal static int AsyncSocketCreate(CAsyncSocket* socket, uint nSocketPort, int nSocketType, int lEvent, char* lpszSocketAddress)
 	{
 		Socket created = new Socket(AddressFamily.InterNetwork, (nSocketType == 1) ? SocketType.Stream : SocketType.Dgram, ProtocolType.Unspecified);
 		try

@@ -16,10 +16,10 @@ public unsafe class HelperTests
 	public void ListComboTreeAndSliderHelpers()
 	{
 		int parent = CreateChildWindow(0, 0);
-		CListCtrl* list = (CListCtrl*)dhy(GetDlgItem(parent, 1));
-		CComboBox* combo = (CComboBox*)dhy(GetDlgItem(parent, 2));
-		CTreeCtrl* tree = (CTreeCtrl*)dhy(GetDlgItem(parent, 3));
-		CSliderCtrl* slider = (CSliderCtrl*)dhy(GetDlgItem(parent, 4));
+		CListCtrl* list = (CListCtrl*)WndFromHandle(GetDlgItem(parent, 1));
+		CComboBox* combo = (CComboBox*)WndFromHandle(GetDlgItem(parent, 2));
+		CTreeCtrl* tree = (CTreeCtrl*)WndFromHandle(GetDlgItem(parent, 3));
+		CSliderCtrl* slider = (CSliderCtrl*)WndFromHandle(GetDlgItem(parent, 4));
 		fixed (char* first = "Raid 0", second = "Raid 1", search = "raid 1")
 		{
 			AddListRow(list, 0, second);
@@ -35,7 +35,7 @@ public unsafe class HelperTests
 			Assert.Equal(1, SetListItem(list, (tagLVITEMW*)listItem));
 			Assert.Equal(new[] { "Raid 0", "raid 1" }, WindowAt(*(int*)((nint)list + 32)).Rows);
 			WindowAt(*(int*)((nint)list + 32)).Columns = 2;
-			Assert.Equal(2, GetHeaderItemCount(dhe(list)));
+			Assert.Equal(2, GetHeaderItemCount(ListCtrlGetHeaderCtrl(list)));
 			Assert.Equal(0, AddComboString(combo, first));
 			Assert.Equal(1, AddComboString(combo, second));
 			Assert.Equal(1, FindComboString(combo, -1, search));
@@ -65,7 +65,7 @@ public unsafe class HelperTests
 			Assert.Equal(1, DeleteTreeItem(tree, root, 0U));
 			Assert.True(GetChildTreeItem(tree, root) == null && GetNextTreeItem(tree, null, 0U) == null);
 		}
-		dcz(slider, 0, 50, 1);
+		SliderCtrlSetRange(slider, 0, 50, 1);
 		SetSliderPosition(slider, 40);
 		Assert.Equal(40, GetSliderPosition(slider));
 		SetSliderPosition(slider, 70);
@@ -78,7 +78,7 @@ public unsafe class HelperTests
 	public void MenuToolbarGdiWindowAndResourceHelpers()
 	{
 		CWinRaidApp* app = Start();
-		CWnd* wnd = dhy(CreateChildWindow(0, 0));
+		CWnd* wnd = WndFromHandle(CreateChildWindow(0, 0));
 		CMenu* menu = NewObject<CMenu>();
 		fixed (char* open = "Open", close = "Close")
 		{
@@ -91,7 +91,7 @@ public unsafe class HelperTests
 		Assert.Equal(1U, GetMenuItemTotal(menu));
 		SetWindowMenu(wnd, menu);
 		Assert.True(GetMenuHandle(GetWindowMenu(wnd)) == GetMenuHandle(menu));
-		CToolBar* toolBar = (CToolBar*)dhy(CreateChildWindow(0, 0));
+		CToolBar* toolBar = (CToolBar*)WndFromHandle(CreateChildWindow(0, 0));
 		Assert.Equal(1, LoadToolBarByResourceId(toolBar, 128U));
 		SetToolBarButtonEnabled(AsToolBarCtrl(toolBar), 57600, 0);
 		Assert.Contains(57600, WindowAt(*(int*)((nint)toolBar + 32)).DisabledButtons);

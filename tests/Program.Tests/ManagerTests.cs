@@ -52,34 +52,34 @@ public unsafe class ManagerTests
 	{
 		Start();
 		Assert.Equal(13, SheetOf(ManagerSheet).Pages.Count);
-		dha(ManagerSheet, 3);
+		PropertySheetSetActivePage(ManagerSheet, 3);
 		Window events = PageControl(3, 136);
 		Assert.Equal(1386, events.Id);
 		events.Rows.Add("event");
 		events.Columns = 2;
-		dha(ManagerSheet, 7);
+		PropertySheetSetActivePage(ManagerSheet, 7);
 		Assert.Empty(events.Rows);
 		Assert.Equal(1, events.Columns);
 		PageControl(7, 136).Rows.Add("attribute");
-		dha(ManagerSheet, 8);
+		PropertySheetSetActivePage(ManagerSheet, 8);
 		Assert.Empty(PageControl(7, 136).Rows);
 		PageControl(8, 136).Rows.Add("identify");
 		PageControl(8, 136).Columns = 3;
-		dha(ManagerSheet, 10);
+		PropertySheetSetActivePage(ManagerSheet, 10);
 		Assert.Empty(PageControl(8, 136).Rows);
 		Assert.Equal(0, PageControl(8, 136).Columns);
 		PageControl(10, 220).Enabled = false;
 		NotifyParent(*(int*)((nint)Page(10) + 168), -16);
 		Assert.True(PageControl(10, 220).Enabled);
-		dha(ManagerSheet, 11);
+		PropertySheetSetActivePage(ManagerSheet, 11);
 		Window smartOption = WindowAt(GetDlgItem(*(int*)((nint)Page(11) + 32), 1381));
 		smartOption.Enabled = false;
 		ClickButton(*(int*)((nint)Page(11) + 32), 1380);
 		Assert.True(smartOption.Enabled);
-		dha(ManagerSheet, 12);
+		PropertySheetSetActivePage(ManagerSheet, 12);
 		Window members = WindowAt(*(int*)((nint)Page(12) + 32));
 		Assert.Equal(new[] { 1U }, members.Timers);
-		dha(ManagerSheet, 0);
+		PropertySheetSetActivePage(ManagerSheet, 0);
 		Assert.Empty(members.Timers);
 	}
 
@@ -87,13 +87,13 @@ public unsafe class ManagerTests
 	public void ArraySmartOptionIsTakenOnlyWhenChecked()
 	{
 		Start();
-		dha(ManagerSheet, 11);
+		PropertySheetSetActivePage(ManagerSheet, 11);
 		*(int*)((nint)Page(11) + 136) = 5;
-		dha(ManagerSheet, 12);
+		PropertySheetSetActivePage(ManagerSheet, 12);
 		Assert.Equal(5, *(int*)((nint)Page(11) + 136));
-		dha(ManagerSheet, 11);
-		ddy(Page(11), 1381, 1);
-		dha(ManagerSheet, 12);
+		PropertySheetSetActivePage(ManagerSheet, 11);
+		WndCheckDlgButton(Page(11), 1381, 1);
+		PropertySheetSetActivePage(ManagerSheet, 12);
 		Assert.Equal(-1, *(int*)((nint)Page(11) + 136));
 	}
 

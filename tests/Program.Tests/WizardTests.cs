@@ -25,7 +25,7 @@ public unsafe class WizardTests
 		Press(1);
 		SelectRow(Control(1, 1149), 0);
 		Press(1);
-		ddy(Page(2), 1151, 1);
+		WndCheckDlgButton(Page(2), 1151, 1);
 		Press(1);
 		WindowAt(Control(3, 1157)).Selected = setType;
 		Press(1);
@@ -59,7 +59,7 @@ public unsafe class WizardTests
 	{
 		ChooseSetType(1);
 		Assert.Equal(7, Active);
-		Assert.Equal(1, (int)ddx(Page(7), 1167));
+		Assert.Equal(1, (int)WndIsDlgButtonChecked(Page(7), 1167));
 		Press(1);
 		Assert.Equal(11, Active);
 		SetSliderPosition((CSliderCtrl*)((nint)Page(11) + 136), 60);
@@ -79,15 +79,15 @@ public unsafe class WizardTests
 	public void Raid1WithDuplicationFromSourceAndTarget()
 	{
 		ChooseSetType(1);
-		ddy(Page(7), 1166, 1);
+		WndCheckDlgButton(Page(7), 1166, 1);
 		Press(1);
 		Assert.Equal(13, Active);
-		dha(Wizard, 9);
+		PropertySheetSetActivePage(Wizard, 9);
 		Pick(9, 1167, SourceRemoveButton, 2);
 		Assert.Equal(new[] { "SATA-120GS0A1", "SATA-120GS0A2", "SATA-250GS1B2" }, WindowAt(Control(9, 1167)).Rows);
 		Press(1);
 		Assert.Equal(13, Active);
-		dha(Wizard, 10);
+		PropertySheetSetActivePage(Wizard, 10);
 		Press(1);
 		Assert.Equal(8, Active);
 		Assert.Equal(new[] { "SATA-250GS1B1" }, WindowAt(Control(8, 1177)).Rows);
@@ -101,16 +101,16 @@ public unsafe class WizardTests
 	public void SpareChoiceIsKeptForTheArrayAndThePage()
 	{
 		ChooseSetType(1);
-		dha(Wizard, 14);
-		Assert.Equal(1, (int)ddx(Page(14), 1191));
-		ddy(Page(14), 1191, 0);
-		ddy(Page(14), 1190, 1);
+		PropertySheetSetActivePage(Wizard, 14);
+		Assert.Equal(1, (int)WndIsDlgButtonChecked(Page(14), 1191));
+		WndCheckDlgButton(Page(14), 1191, 0);
+		WndCheckDlgButton(Page(14), 1190, 1);
 		Press(1);
 		Assert.Equal(1, Active);
 		Assert.Equal(1, Field(7472));
-		dha(Wizard, 14);
-		Assert.Equal(1, (int)ddx(Page(14), 1190));
-		Assert.Equal(0, (int)ddx(Page(14), 1191));
+		PropertySheetSetActivePage(Wizard, 14);
+		Assert.Equal(1, (int)WndIsDlgButtonChecked(Page(14), 1190));
+		Assert.Equal(0, (int)WndIsDlgButtonChecked(Page(14), 1191));
 	}
 
 	[Fact]
@@ -126,7 +126,7 @@ public unsafe class WizardTests
 		}
 		foreach (int setType in new[] { 0, 2, 5 })
 		{
-			dha(Wizard, 4);
+			PropertySheetSetActivePage(Wizard, 4);
 			*(int*)((nint)theRaidWizard + 7452) = setType;
 			Press(1);
 			Assert.Equal(5, Active);
@@ -144,11 +144,11 @@ public unsafe class WizardTests
 		foreach (int action in new[] { 1150, 1151, 0 })
 		{
 			*(int*)((nint)theRaidWizard + 7448) = action;
-			dha(Wizard, 2);
-			Assert.Equal((action == 1150) ? 1 : 0, (int)ddx(Page(2), 1150));
-			Assert.Equal((action == 1150) ? 0 : 1, (int)ddx(Page(2), 1151));
+			PropertySheetSetActivePage(Wizard, 2);
+			Assert.Equal((action == 1150) ? 1 : 0, (int)WndIsDlgButtonChecked(Page(2), 1150));
+			Assert.Equal((action == 1150) ? 0 : 1, (int)WndIsDlgButtonChecked(Page(2), 1151));
 		}
-		ddy(Page(2), 1151, 0);
+		WndCheckDlgButton(Page(2), 1151, 0);
 		Press(1);
 		Assert.Equal(1150, Field(7448));
 		Assert.Equal(3, Active);
@@ -180,7 +180,7 @@ public unsafe class WizardTests
 	public void RemovingAMiddleAndALastRecord()
 	{
 		ChooseSetType(1);
-		dha(Wizard, 9);
+		PropertySheetSetActivePage(Wizard, 9);
 		Pick(9, 1167, SourceRemoveButton, 1);
 		Pick(9, 1167, SourceRemoveButton, 2);
 		Assert.Equal(new[] { "SATA-120GS0A1", "SATA-250GS1B1" }, WindowAt(Control(9, 1167)).Rows);
@@ -196,7 +196,7 @@ public unsafe class WizardTests
 	{
 		ChooseSetType(0);
 		Press(1);
-		dha(Wizard, 8);
+		PropertySheetSetActivePage(Wizard, 8);
 		int[,] lists = { { 5, 1201, 1376 }, { 5, 1202, 1377 }, { 8, 1174, 1175 }, { 8, 1177, 1176 } };
 		for (int index = 0; index < 4; index++)
 		{
