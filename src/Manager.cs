@@ -68,7 +68,7 @@ internal partial class Module1
 		return exitCode;
 	}
 
-	internal unsafe static AFX_MSGMAP* ckv()
+	internal unsafe static AFX_MSGMAP* GetRaidAppThisMessageMap()
 	{
 		return BuildMessageMap();
 	}
@@ -108,12 +108,12 @@ internal partial class Module1
 		return dialog;
 	}
 
-	internal unsafe static void cit(TheDialog* dialog)
+	internal unsafe static void DestroyMainDialog(TheDialog* dialog)
 	{
 		DestroyWindow(*(int*)((nuint)dialog + 32U));
 	}
 
-	internal unsafe static AFX_MSGMAP* cir()
+	internal unsafe static AFX_MSGMAP* GetMainDialogThisMessageMap()
 	{
 		if (mainDialogMessageMap == null)
 		{
@@ -217,7 +217,7 @@ internal partial class Module1
 		OpenDialog(dialog, 128U, SendConfigurationTemplateId, (nint)(delegate*<CSendConfiguration*, AFX_MSGMAP*>)&GetSendConfigurationMessageMap, (nint)(delegate*<CSendConfiguration*, CDataExchange*, void>)&DoSendConfigurationDataExchange);
 	}
 
-	internal unsafe static AFX_MSGMAP* cli()
+	internal unsafe static AFX_MSGMAP* GetAboutThisMessageMap()
 	{
 		if (aboutMessageMap == null)
 		{
@@ -226,12 +226,12 @@ internal partial class Module1
 		return aboutMessageMap;
 	}
 
-	internal unsafe static AFX_MSGMAP* clt()
+	internal unsafe static AFX_MSGMAP* GetHelpBoxThisMessageMap()
 	{
 		return BuildMessageMap();
 	}
 
-	internal unsafe static AFX_MSGMAP* chb()
+	internal unsafe static AFX_MSGMAP* GetSendConfigurationThisMessageMap()
 	{
 		return BuildMessageMap();
 	}
@@ -243,117 +243,117 @@ internal partial class Module1
 		return (CObject*)page;
 	}
 
-	internal unsafe static AFX_MSGMAP* bzz()
+	internal unsafe static AFX_MSGMAP* GetMyComputerThisMessageMap()
 	{
 		return BuildMessageMap();
 	}
 
-	internal unsafe static CPropPageVxd* cag(CPropPageVxd* page)
+	internal unsafe static CPropPageVxd* ConstructVxdPage(CPropPageVxd* page)
 	{
 		ConstructPropertyPage(page, ManagerPageTemplateId + 1, (nint)(delegate*<CPropPageVxd*, AFX_MSGMAP*>)&GetVxdPageMessageMap, (nint)(delegate*<CPropPageVxd*, CDataExchange*, void>)&DoVxdPageDataExchange);
 		return page;
 	}
 
-	internal unsafe static AFX_MSGMAP* cal()
+	internal unsafe static AFX_MSGMAP* GetVxdPageThisMessageMap()
 	{
 		return BuildMessageMap();
 	}
 
-	internal unsafe static CPropPageAdapter* car(CPropPageAdapter* page)
+	internal unsafe static CPropPageAdapter* ConstructAdapterPage(CPropPageAdapter* page)
 	{
 		ConstructPropertyPage(page, ManagerPageTemplateId + 2, (nint)(delegate*<CPropPageAdapter*, AFX_MSGMAP*>)&GetAdapterPageMessageMap, (nint)(delegate*<CPropPageAdapter*, CDataExchange*, void>)&DoAdapterPageDataExchange, 0, 0, (nint)(delegate*<CPropPageAdapter*, int>)&OnAdapterPageSetActive);
 		return page;
 	}
 
-	internal unsafe static AFX_MSGMAP* caw()
+	internal unsafe static AFX_MSGMAP* GetAdapterPageThisMessageMap()
 	{
 		return BuildMessageMap();
 	}
 
-	internal unsafe static CPropPageEvents* cbd(CPropPageEvents* page)
+	internal unsafe static CPropPageEvents* ConstructEventsPage(CPropPageEvents* page)
 	{
 		ConstructPropertyPage(page, ManagerPageTemplateId + 3, (nint)(delegate*<CPropPageEvents*, AFX_MSGMAP*>)&GetEventsPageMessageMap, (nint)(delegate*<CPropPageEvents*, CDataExchange*, void>)&DoEventsPageDataExchange, 0, 0, (nint)(delegate*<CPropPageEvents*, int>)&OnEventsPageSetActive);
 		return page;
 	}
 
-	internal unsafe static AFX_MSGMAP* cbi()
+	internal unsafe static AFX_MSGMAP* GetEventsPageThisMessageMap()
 	{
 		return BuildMessageMap();
 	}
 
-	internal unsafe static CPropPageChannel* cbp(CPropPageChannel* page)
+	internal unsafe static CPropPageChannel* ConstructChannelPage(CPropPageChannel* page)
 	{
 		ConstructPropertyPage(page, ManagerPageTemplateId + 4, (nint)(delegate*<CPropPageChannel*, AFX_MSGMAP*>)&GetChannelPageMessageMap, (nint)(delegate*<CPropPageChannel*, CDataExchange*, void>)&DoChannelPageDataExchange);
 		return page;
 	}
 
-	internal unsafe static AFX_MSGMAP* cbu()
+	internal unsafe static AFX_MSGMAP* GetChannelPageThisMessageMap()
 	{
 		return BuildMessageMap();
 	}
 
-	internal unsafe static CPropPageChannel2* ccb(CPropPageChannel2* page)
+	internal unsafe static CPropPageChannel2* ConstructChannel2Page(CPropPageChannel2* page)
 	{
 		ConstructPropertyPage(page, ManagerPageTemplateId + 5, (nint)(delegate*<CPropPageChannel2*, AFX_MSGMAP*>)&GetChannel2PageMessageMap, (nint)(delegate*<CPropPageChannel2*, CDataExchange*, void>)&DoChannel2PageDataExchange);
 		return page;
 	}
 
-	internal unsafe static AFX_MSGMAP* ccg()
+	internal unsafe static AFX_MSGMAP* GetChannel2PageThisMessageMap()
 	{
 		return BuildMessageMap();
 	}
 
-	internal unsafe static CPropPageDevice* ccm(CPropPageDevice* page)
+	internal unsafe static CPropPageDevice* ConstructDevicePage(CPropPageDevice* page)
 	{
 		ConstructPropertyPage(page, ManagerPageTemplateId + 6, (nint)(delegate*<CPropPageDevice*, AFX_MSGMAP*>)&GetDevicePageMessageMap, (nint)(delegate*<CPropPageDevice*, CDataExchange*, void>)&DoDevicePageDataExchange, 0, 0, (nint)(delegate*<CPropPageDevice*, int>)&OnDevicePageSetActive);
 		return page;
 	}
 
-	internal unsafe static AFX_MSGMAP* ccr()
+	internal unsafe static AFX_MSGMAP* GetDevicePageThisMessageMap()
 	{
 		return BuildMessageMap();
 	}
 
-	internal unsafe static CPropPageDeviceSmart* ccz(CPropPageDeviceSmart* page)
+	internal unsafe static CPropPageDeviceSmart* ConstructDeviceSmartPage(CPropPageDeviceSmart* page)
 	{
 		ConstructPropertyPage(page, ManagerPageTemplateId + 7, (nint)(delegate*<CPropPageDeviceSmart*, AFX_MSGMAP*>)&GetDeviceSmartPageMessageMap, (nint)(delegate*<CPropPageDeviceSmart*, CDataExchange*, void>)&DoDeviceSmartPageDataExchange, 0, 0, (nint)(delegate*<CPropPageDeviceSmart*, int>)&OnDeviceSmartPageSetActive);
 		return page;
 	}
 
-	internal unsafe static AFX_MSGMAP* cde()
+	internal unsafe static AFX_MSGMAP* GetDeviceSmartPageThisMessageMap()
 	{
 		return BuildMessageMap();
 	}
 
-	internal unsafe static CPropPageDeviceIdentify* cdq(CPropPageDeviceIdentify* page)
+	internal unsafe static CPropPageDeviceIdentify* ConstructDeviceIdentifyPage(CPropPageDeviceIdentify* page)
 	{
 		ConstructPropertyPage(page, ManagerPageTemplateId + 8, (nint)(delegate*<CPropPageDeviceIdentify*, AFX_MSGMAP*>)&GetDeviceIdentifyPageMessageMap, (nint)(delegate*<CPropPageDeviceIdentify*, CDataExchange*, void>)&DoDeviceIdentifyPageDataExchange, 0, 0, (nint)(delegate*<CPropPageDeviceIdentify*, int>)&OnDeviceIdentifyPageSetActive);
 		return page;
 	}
 
-	internal unsafe static AFX_MSGMAP* cdv()
+	internal unsafe static AFX_MSGMAP* GetDeviceIdentifyPageThisMessageMap()
 	{
 		return BuildMessageMap();
 	}
 
-	internal unsafe static CPropPageArrays* cec(CPropPageArrays* page)
+	internal unsafe static CPropPageArrays* ConstructArraysPage(CPropPageArrays* page)
 	{
 		ConstructPropertyPage(page, ManagerPageTemplateId + 9, (nint)(delegate*<CPropPageArrays*, AFX_MSGMAP*>)&GetArraysPageMessageMap, (nint)(delegate*<CPropPageArrays*, CDataExchange*, void>)&DoArraysPageDataExchange, 0, 0, (nint)(delegate*<CPropPageArrays*, int>)&OnArraysPageSetActive);
 		return page;
 	}
 
-	internal unsafe static AFX_MSGMAP* ceh()
+	internal unsafe static AFX_MSGMAP* GetArraysPageThisMessageMap()
 	{
 		return BuildMessageMap();
 	}
 
-	internal unsafe static CPropPageArray* ceo(CPropPageArray* page)
+	internal unsafe static CPropPageArray* ConstructArrayPage(CPropPageArray* page)
 	{
 		ConstructPropertyPage(page, ManagerPageTemplateId + 10, (nint)(delegate*<CPropPageArray*, AFX_MSGMAP*>)&GetArrayPageMessageMap, (nint)(delegate*<CPropPageArray*, CDataExchange*, void>)&DoArrayPageDataExchange, 0, 0, (nint)(delegate*<CPropPageArray*, int>)&OnArrayPageSetActive);
 		return page;
 	}
 
-	internal unsafe static AFX_MSGMAP* cet()
+	internal unsafe static AFX_MSGMAP* GetArrayPageThisMessageMap()
 	{
 		if (arrayPageMessageMap == null)
 		{
@@ -362,13 +362,13 @@ internal partial class Module1
 		return arrayPageMessageMap;
 	}
 
-	internal unsafe static CPropPageArraySmart* cfd(CPropPageArraySmart* page)
+	internal unsafe static CPropPageArraySmart* ConstructArraySmartPage(CPropPageArraySmart* page)
 	{
 		ConstructPropertyPage(page, ManagerPageTemplateId + 11, (nint)(delegate*<CPropPageArraySmart*, AFX_MSGMAP*>)&GetArraySmartPageMessageMap, (nint)(delegate*<CPropPageArraySmart*, CDataExchange*, void>)&DoArraySmartPageDataExchange, 0, 0, (nint)(delegate*<CPropPageArraySmart*, int>)&OnArraySmartPageKillActive);
 		return page;
 	}
 
-	internal unsafe static AFX_MSGMAP* cfi()
+	internal unsafe static AFX_MSGMAP* GetArraySmartPageThisMessageMap()
 	{
 		if (arraySmartPageMessageMap == null)
 		{
@@ -377,13 +377,13 @@ internal partial class Module1
 		return arraySmartPageMessageMap;
 	}
 
-	internal unsafe static CPropPageArrayMbrs* cfr(CPropPageArrayMbrs* page)
+	internal unsafe static CPropPageArrayMbrs* ConstructArrayMbrsPage(CPropPageArrayMbrs* page)
 	{
 		ConstructPropertyPage(page, ManagerPageTemplateId + 12, (nint)(delegate*<CPropPageArrayMbrs*, AFX_MSGMAP*>)&GetArrayMbrsPageMessageMap, (nint)(delegate*<CPropPageArrayMbrs*, CDataExchange*, void>)&DoArrayMbrsPageDataExchange, 0, (nint)(delegate*<CPropPageArrayMbrs*, int>)&OnArrayMbrsPageSetActive, (nint)(delegate*<CPropPageArrayMbrs*, int>)&OnArrayMbrsPageDestroy);
 		return page;
 	}
 
-	internal unsafe static AFX_MSGMAP* cfw()
+	internal unsafe static AFX_MSGMAP* GetArrayMbrsPageThisMessageMap()
 	{
 		return BuildMessageMap();
 	}

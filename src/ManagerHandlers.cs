@@ -6,7 +6,7 @@ internal partial class Module1
 {
 	internal unsafe static AFX_MSGMAP* GetMyComputerMessageMap(CPropPageMyComputer* page)
 	{
-		return bzz();
+		return GetMyComputerThisMessageMap();
 	}
 
 	internal unsafe static int OnMyComputerSetActive(CPropPageMyComputer* page)
@@ -21,7 +21,7 @@ internal partial class Module1
 		CPropPageVxd* page;
 		try
 		{
-			page = (ptr != null) ? cag(ptr) : null;
+			page = (ptr != null) ? ConstructVxdPage(ptr) : null;
 			constructed = true;
 		}
 		finally
@@ -45,7 +45,7 @@ internal partial class Module1
 
 	internal unsafe static AFX_MSGMAP* GetVxdPageMessageMap(CPropPageVxd* page)
 	{
-		return cal();
+		return GetVxdPageThisMessageMap();
 	}
 
 	internal unsafe static CObject* CreateAdapterPage()
@@ -55,7 +55,7 @@ internal partial class Module1
 		CPropPageAdapter* page;
 		try
 		{
-			page = (ptr != null) ? car(ptr) : null;
+			page = (ptr != null) ? ConstructAdapterPage(ptr) : null;
 			constructed = true;
 		}
 		finally
@@ -79,7 +79,7 @@ internal partial class Module1
 
 	internal unsafe static AFX_MSGMAP* GetAdapterPageMessageMap(CPropPageAdapter* page)
 	{
-		return caw();
+		return GetAdapterPageThisMessageMap();
 	}
 
 	internal unsafe static int OnAdapterPageSetActive(CPropPageAdapter* page)
@@ -94,7 +94,7 @@ internal partial class Module1
 		CPropPageEvents* page;
 		try
 		{
-			page = (ptr != null) ? cbd(ptr) : null;
+			page = (ptr != null) ? ConstructEventsPage(ptr) : null;
 			constructed = true;
 		}
 		finally
@@ -119,7 +119,7 @@ internal partial class Module1
 
 	internal unsafe static AFX_MSGMAP* GetEventsPageMessageMap(CPropPageEvents* page)
 	{
-		return cbi();
+		return GetEventsPageThisMessageMap();
 	}
 
 	internal unsafe static int OnEventsPageSetActive(CPropPageEvents* page)
@@ -139,7 +139,7 @@ internal partial class Module1
 		CPropPageChannel* page;
 		try
 		{
-			page = (ptr != null) ? cbp(ptr) : null;
+			page = (ptr != null) ? ConstructChannelPage(ptr) : null;
 			constructed = true;
 		}
 		finally
@@ -163,7 +163,7 @@ internal partial class Module1
 
 	internal unsafe static AFX_MSGMAP* GetChannelPageMessageMap(CPropPageChannel* page)
 	{
-		return cbu();
+		return GetChannelPageThisMessageMap();
 	}
 
 	internal unsafe static CObject* CreateChannel2Page()
@@ -173,7 +173,7 @@ internal partial class Module1
 		CPropPageChannel2* page;
 		try
 		{
-			page = (ptr != null) ? ccb(ptr) : null;
+			page = (ptr != null) ? ConstructChannel2Page(ptr) : null;
 			constructed = true;
 		}
 		finally
@@ -209,7 +209,7 @@ internal partial class Module1
 
 	internal unsafe static AFX_MSGMAP* GetChannel2PageMessageMap(CPropPageChannel2* page)
 	{
-		return ccg();
+		return GetChannel2PageThisMessageMap();
 	}
 
 	internal unsafe static CObject* CreateDevicePage()
@@ -219,7 +219,7 @@ internal partial class Module1
 		CPropPageDevice* page;
 		try
 		{
-			page = (ptr != null) ? ccm(ptr) : null;
+			page = (ptr != null) ? ConstructDevicePage(ptr) : null;
 			constructed = true;
 		}
 		finally
@@ -243,7 +243,7 @@ internal partial class Module1
 
 	internal unsafe static AFX_MSGMAP* GetDevicePageMessageMap(CPropPageDevice* page)
 	{
-		return ccr();
+		return GetDevicePageThisMessageMap();
 	}
 
 	internal unsafe static void FillDeviceStrings(CPropPageDevice* page, TheDevice_t* theDev, NativeHandle* @string)
@@ -264,7 +264,7 @@ internal partial class Module1
 		CPropPageDeviceSmart* page;
 		try
 		{
-			page = (ptr != null) ? ccz(ptr) : null;
+			page = (ptr != null) ? ConstructDeviceSmartPage(ptr) : null;
 			constructed = true;
 		}
 		finally
@@ -289,7 +289,7 @@ internal partial class Module1
 
 	internal unsafe static AFX_MSGMAP* GetDeviceSmartPageMessageMap(CPropPageDeviceSmart* page)
 	{
-		return cde();
+		return GetDeviceSmartPageThisMessageMap();
 	}
 
 	internal unsafe static void FillDeviceSmartStrings(CPropPageDeviceSmart* page, TheDevice_t* theDev, NativeHandle* @string)
@@ -311,7 +311,7 @@ internal partial class Module1
 		CPropPageDeviceIdentify* page;
 		try
 		{
-			page = (ptr != null) ? cdq(ptr) : null;
+			page = (ptr != null) ? ConstructDeviceIdentifyPage(ptr) : null;
 			constructed = true;
 		}
 		finally
@@ -336,7 +336,7 @@ internal partial class Module1
 
 	internal unsafe static AFX_MSGMAP* GetDeviceIdentifyPageMessageMap(CPropPageDeviceIdentify* page)
 	{
-		return cdv();
+		return GetDeviceIdentifyPageThisMessageMap();
 	}
 
 	internal unsafe static int OnDeviceIdentifyPageSetActive(CPropPageDeviceIdentify* page)
@@ -363,7 +363,7 @@ internal partial class Module1
 		CPropPageArrays* page;
 		try
 		{
-			page = (ptr != null) ? cec(ptr) : null;
+			page = (ptr != null) ? ConstructArraysPage(ptr) : null;
 			constructed = true;
 		}
 		finally
@@ -387,7 +387,7 @@ internal partial class Module1
 
 	internal unsafe static AFX_MSGMAP* GetArraysPageMessageMap(CPropPageArrays* page)
 	{
-		return ceh();
+		return GetArraysPageThisMessageMap();
 	}
 
 	internal unsafe static int OnArraysPageSetActive(CPropPageArrays* page)
@@ -402,7 +402,7 @@ internal partial class Module1
 		CPropPageArray* page;
 		try
 		{
-			page = (ptr != null) ? ceo(ptr) : null;
+			page = (ptr != null) ? ConstructArrayPage(ptr) : null;
 			constructed = true;
 		}
 		finally
@@ -428,7 +428,7 @@ internal partial class Module1
 
 	internal unsafe static AFX_MSGMAP* GetArrayPageMessageMap(CPropPageArray* page)
 	{
-		return cet();
+		return GetArrayPageThisMessageMap();
 	}
 
 	internal unsafe static int OnArrayPageSetActive(CPropPageArray* page)
@@ -449,7 +449,7 @@ internal partial class Module1
 		CPropPageArraySmart* page;
 		try
 		{
-			page = (ptr != null) ? cfd(ptr) : null;
+			page = (ptr != null) ? ConstructArraySmartPage(ptr) : null;
 			constructed = true;
 		}
 		finally
@@ -473,7 +473,7 @@ internal partial class Module1
 
 	internal unsafe static AFX_MSGMAP* GetArraySmartPageMessageMap(CPropPageArraySmart* page)
 	{
-		return cfi();
+		return GetArraySmartPageThisMessageMap();
 	}
 
 	internal unsafe static void EnableArraySmartControl(CPropPageArraySmart* page)
@@ -497,7 +497,7 @@ internal partial class Module1
 		CPropPageArrayMbrs* page;
 		try
 		{
-			page = (ptr != null) ? cfr(ptr) : null;
+			page = (ptr != null) ? ConstructArrayMbrsPage(ptr) : null;
 			constructed = true;
 		}
 		finally
@@ -522,7 +522,7 @@ internal partial class Module1
 
 	internal unsafe static AFX_MSGMAP* GetArrayMbrsPageMessageMap(CPropPageArrayMbrs* page)
 	{
-		return cfw();
+		return GetArrayMbrsPageThisMessageMap();
 	}
 
 	internal unsafe static int OnArrayMbrsPageDestroy(CPropPageArrayMbrs* page)
@@ -583,7 +583,7 @@ internal partial class Module1
 
 	internal unsafe static AFX_MSGMAP* GetSendConfigurationMessageMap(CSendConfiguration* config)
 	{
-		return chb();
+		return GetSendConfigurationThisMessageMap();
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -740,7 +740,7 @@ internal partial class Module1
 
 	internal unsafe static AFX_MSGMAP* GetMainDialogMessageMap(TheDialog* dialog)
 	{
-		return cir();
+		return GetMainDialogThisMessageMap();
 	}
 
 	internal unsafe static int HandleMainDialogNotify(TheDialog* dialog, uint id, tagNMHDR* pNMHDR, int* pResult)
@@ -938,7 +938,7 @@ internal partial class Module1
 
 	internal unsafe static AFX_MSGMAP* GetRaidAppMessageMap(CWinRaidApp* app)
 	{
-		return ckv();
+		return GetRaidAppThisMessageMap();
 	}
 
 	internal unsafe static void InitializeRaidApplication(CWinRaidApp* app)
@@ -952,7 +952,7 @@ internal partial class Module1
 
 	internal unsafe static AFX_MSGMAP* GetAboutMessageMap(CAboutDlg* dialog)
 	{
-		return cli();
+		return GetAboutThisMessageMap();
 	}
 
 	internal unsafe static int OnAboutSetCursor(CAboutDlg* dialog, CWnd* pWnd, uint nHitTest, uint message)
@@ -971,7 +971,7 @@ internal partial class Module1
 
 	internal unsafe static AFX_MSGMAP* GetHelpBoxMessageMap(CHelpBox* helpBox)
 	{
-		return clt();
+		return GetHelpBoxThisMessageMap();
 	}
 
 	internal unsafe static int ExitRaidApplication(CWinRaidApp* app)
@@ -989,7 +989,7 @@ internal partial class Module1
 	{
 		if (theDialog != null)
 		{
-			cit(theDialog);
+			DestroyMainDialog(theDialog);
 		}
 		WinAppTeardown((CWinApp*)app);
 	}
@@ -1070,7 +1070,7 @@ internal partial class Module1
 		CWizardWelcome* page;
 		try
 		{
-			page = (ptr != null) ? cmv(ptr) : null;
+			page = (ptr != null) ? ConstructWizardWelcomePage(ptr) : null;
 			constructed = true;
 		}
 		finally
@@ -1095,7 +1095,7 @@ internal partial class Module1
 
 	internal unsafe static AFX_MSGMAP* GetWizardWelcomeMessageMap(CWizardWelcome* page)
 	{
-		return cna();
+		return GetWizardWelcomeThisMessageMap();
 	}
 
 	internal unsafe static int OnWizardWelcomeSetActive(CWizardWelcome* page)

@@ -37,24 +37,24 @@ internal unsafe partial class Module1
 		return theRaidWizard;
 	}
 
-	internal static CWizardWelcome* cmv(CWizardWelcome* page)
+	internal static CWizardWelcome* ConstructWizardWelcomePage(CWizardWelcome* page)
 	{
 		ConstructPropertyPage(page, 1050, (nint)(delegate*<CWizardWelcome*, AFX_MSGMAP*>)&GetWizardWelcomeMessageMap, (nint)(delegate*<CWizardWelcome*, CDataExchange*, void>)&DoWizardWelcomeDataExchange, 0, (nint)(delegate*<CWizardWelcome*, int>)&OnWizardWelcomeSetActive, (nint)(delegate*<CWizardWelcome*, int>)&WelcomePageShow);
 		return page;
 	}
 
-	internal static AFX_MSGMAP* cna()
+	internal static AFX_MSGMAP* GetWizardWelcomeThisMessageMap()
 	{
 		return BuildMessageMap();
 	}
 
-	internal static CWizardSelController* cnj(CWizardSelController* page)
+	internal static CWizardSelController* ConstructControllerSelectionPage(CWizardSelController* page)
 	{
 		ConstructPropertyPage(page, 1051, (nint)(delegate*<CWizardSelController*, AFX_MSGMAP*>)&ControllerSelectionMessageMap, (nint)(delegate*<CWizardSelController*, CDataExchange*, void>)&BindControllerSelectionControls, (nint)(delegate*<CWizardSelController*, int>)&ControllerSelectionInit, 0, (nint)(delegate*<CWizardSelController*, int>)&ControllerSelectionShow, (nint)(delegate*<CWizardSelController*, int>)&ControllerSelectionNext, (nint)(delegate*<CWizardSelController*, int>)&ControllerSelectionBack);
 		return page;
 	}
 
-	internal static AFX_MSGMAP* cno()
+	internal static AFX_MSGMAP* GetControllerSelectionThisMessageMap()
 	{
 		if (controllerSelectionMessageMap == null)
 		{
@@ -112,7 +112,7 @@ internal unsafe partial class Module1
 				*(int*)disk = controller;
 				*(int*)((nint)disk + 4) = channel;
 				*(int*)((nint)disk + 8) = device;
-				cqb((TheDevice_t*)((nint)disk + 12), theDev);
+				CopyDevice((TheDevice_t*)((nint)disk + 12), theDev);
 				CopyDiskInfo((DiskInfo*)((nint)theRaidWizard + 50336 + count * 612), disk);
 				count = count + 1;
 			}
@@ -122,46 +122,46 @@ internal unsafe partial class Module1
 		*(int*)((nint)theRaidWizard + 13608) = 0;
 	}
 
-	internal static CWizardSelAction* cny(CWizardSelAction* page)
+	internal static CWizardSelAction* ConstructActionSelectionPage(CWizardSelAction* page)
 	{
 		ConstructPropertyPage(page, 1052, (nint)(delegate*<CWizardSelAction*, AFX_MSGMAP*>)&ActionSelectionMessageMap, (nint)(delegate*<CWizardSelAction*, CDataExchange*, void>)&BindActionSelectionControls, 0, (nint)(delegate*<CWizardSelAction*, int>)&ActionSelectionFinish, (nint)(delegate*<CWizardSelAction*, int>)&ActionSelectionShow, (nint)(delegate*<CWizardSelAction*, int>)&ActionSelectionNext);
 		return page;
 	}
 
-	internal static AFX_MSGMAP* cod()
+	internal static AFX_MSGMAP* GetActionSelectionThisMessageMap()
 	{
 		return BuildMessageMap();
 	}
 
-	internal static CWizardCreateRaidSet* com(CWizardCreateRaidSet* page)
+	internal static CWizardCreateRaidSet* ConstructCreateRaidSetPage(CWizardCreateRaidSet* page)
 	{
 		ConstructPropertyPage(page, 1053, (nint)(delegate*<CWizardCreateRaidSet*, AFX_MSGMAP*>)&CreateRaidSetMessageMap, (nint)(delegate*<CWizardCreateRaidSet*, CDataExchange*, void>)&BindCreateRaidSetControls, 0, 0, (nint)(delegate*<CWizardCreateRaidSet*, int>)&CreateRaidSetShow, (nint)(delegate*<CWizardCreateRaidSet*, int>)&CreateRaidSetValidate, (nint)(delegate*<CWizardCreateRaidSet*, int>)&CreateRaidSetNextPage);
 		return page;
 	}
 
-	internal static AFX_MSGMAP* cor()
+	internal static AFX_MSGMAP* GetCreateRaidSetThisMessageMap()
 	{
 		return BuildMessageMap();
 	}
 
-	internal static CWizardRaid0StripeSize* cpb(CWizardRaid0StripeSize* page)
+	internal static CWizardRaid0StripeSize* ConstructRaid0StripeSizePage(CWizardRaid0StripeSize* page)
 	{
 		ConstructPropertyPage(page, 1055, (nint)(delegate*<CWizardRaid0StripeSize*, AFX_MSGMAP*>)&Raid0StripeSizeMessageMap, (nint)(delegate*<CWizardRaid0StripeSize*, CDataExchange*, void>)&BindRaid0StripeSizeControls, 0, (nint)(delegate*<CWizardRaid0StripeSize*, int>)&Raid0StripeSizeFinish, 0, (nint)(delegate*<CWizardRaid0StripeSize*, int>)&Raid0StripeSizeBack, (nint)(delegate*<CWizardRaid0StripeSize*, int>)&Raid0StripeSizeNextPage);
 		return page;
 	}
 
-	internal static AFX_MSGMAP* cpg()
+	internal static AFX_MSGMAP* GetRaid0StripeSizeThisMessageMap()
 	{
 		return BuildMessageMap();
 	}
 
-	internal static CWizardRaid0SelDisks* cpq(CWizardRaid0SelDisks* page)
+	internal static CWizardRaid0SelDisks* ConstructRaid0SelectDisksPage(CWizardRaid0SelDisks* page)
 	{
 		ConstructPropertyPage(page, 1056, (nint)(delegate*<CWizardRaid0SelDisks*, AFX_MSGMAP*>)&Raid0SelectDisksMessageMap, (nint)(delegate*<CWizardRaid0SelDisks*, CDataExchange*, void>)&BindRaid0SelectDisksControls, (nint)(delegate*<CWizardRaid0SelDisks*, int>)&Raid0SelectDisksInit, (nint)(delegate*<CWizardRaid0SelDisks*, int>)&Raid0SelectDisksActivate, (nint)(delegate*<CWizardRaid0SelDisks*, int>)&Raid0SelectDisksShow, (nint)(delegate*<CWizardRaid0SelDisks*, int>)&Raid0SelectDisksBack, (nint)(delegate*<CWizardRaid0SelDisks*, int>)&Raid0SelectDisksNext);
 		return page;
 	}
 
-	internal static AFX_MSGMAP* cpv()
+	internal static AFX_MSGMAP* GetRaid0SelectDisksThisMessageMap()
 	{
 		if (raid0SelectDisksMessageMap == null)
 		{
@@ -188,35 +188,35 @@ internal unsafe partial class Module1
 		ShowDiskLists((CPropertyPage*)page, 1376, 1377);
 	}
 
-	internal static CWizardRaid0Create* cqn(CWizardRaid0Create* page)
+	internal static CWizardRaid0Create* ConstructRaid0CreatePage(CWizardRaid0Create* page)
 	{
 		ConstructPropertyPage(page, 1057, (nint)(delegate*<CWizardRaid0Create*, AFX_MSGMAP*>)&Raid0CreateMessageMap, (nint)(delegate*<CWizardRaid0Create*, CDataExchange*, void>)&BindRaid0CreateControls, 0, 0, (nint)(delegate*<CWizardRaid0Create*, int>)&Raid0CreateShow, 0, 0, (nint)(delegate*<CWizardRaid0Create*, int>)&Raid0CreateFinish);
 		return page;
 	}
 
-	internal static AFX_MSGMAP* cqs()
+	internal static AFX_MSGMAP* GetRaid0CreateThisMessageMap()
 	{
 		return BuildMessageMap();
 	}
 
-	internal static CWizardRaid1Duplicate* crb(CWizardRaid1Duplicate* page)
+	internal static CWizardRaid1Duplicate* ConstructRaid1DuplicatePage(CWizardRaid1Duplicate* page)
 	{
 		ConstructPropertyPage(page, 1058, (nint)(delegate*<CWizardRaid1Duplicate*, AFX_MSGMAP*>)&Raid1DuplicateMessageMap, (nint)(delegate*<CWizardRaid1Duplicate*, CDataExchange*, void>)&BindRaid1DuplicateControls, 0, (nint)(delegate*<CWizardRaid1Duplicate*, int>)&Raid1DuplicateActivate, (nint)(delegate*<CWizardRaid1Duplicate*, int>)&Raid1DuplicateShow, (nint)(delegate*<CWizardRaid1Duplicate*, int>)&Raid1DuplicateBack, (nint)(delegate*<CWizardRaid1Duplicate*, int>)&Raid1DuplicateNextPage);
 		return page;
 	}
 
-	internal static AFX_MSGMAP* crg()
+	internal static AFX_MSGMAP* GetRaid1DuplicateThisMessageMap()
 	{
 		return BuildMessageMap();
 	}
 
-	internal static CWizardRaid1SelDisks* crp(CWizardRaid1SelDisks* page)
+	internal static CWizardRaid1SelDisks* ConstructRaid1SelectDisksPage(CWizardRaid1SelDisks* page)
 	{
 		ConstructPropertyPage(page, 1059, (nint)(delegate*<CWizardRaid1SelDisks*, AFX_MSGMAP*>)&Raid1SelectDisksMessageMap, (nint)(delegate*<CWizardRaid1SelDisks*, CDataExchange*, void>)&BindRaid1SelectDisksControls, (nint)(delegate*<CWizardRaid1SelDisks*, int>)&Raid1SelectDisksInit, (nint)(delegate*<CWizardRaid1SelDisks*, int>)&Raid1SelectDisksActivate, (nint)(delegate*<CWizardRaid1SelDisks*, int>)&Raid1SelectDisksShow, (nint)(delegate*<CWizardRaid1SelDisks*, int>)&Raid1SelectDisksBack, (nint)(delegate*<CWizardRaid1SelDisks*, int>)&Raid1SelectDisksNext);
 		return page;
 	}
 
-	internal static AFX_MSGMAP* cru()
+	internal static AFX_MSGMAP* GetRaid1SelectDisksThisMessageMap()
 	{
 		if (raid1SelectDisksMessageMap == null)
 		{
@@ -243,13 +243,13 @@ internal unsafe partial class Module1
 		ShowDiskLists((CPropertyPage*)page, 1175, 1176);
 	}
 
-	internal static CWizardRaid1SelSource* csi(CWizardRaid1SelSource* page)
+	internal static CWizardRaid1SelSource* ConstructRaid1SelectSourcePage(CWizardRaid1SelSource* page)
 	{
 		ConstructPropertyPage(page, 1060, (nint)(delegate*<CWizardRaid1SelSource*, AFX_MSGMAP*>)&Raid1SelectSourceMessageMap, (nint)(delegate*<CWizardRaid1SelSource*, CDataExchange*, void>)&BindRaid1SelectSourceControls, (nint)(delegate*<CWizardRaid1SelSource*, int>)&Raid1SelectSourceInit, (nint)(delegate*<CPropertyPage*, int>)&ShowOfferedDiskList, (nint)(delegate*<CWizardRaid1SelSource*, int>)&Raid1SelectSourceShow, (nint)(delegate*<CWizardRaid1SelSource*, int>)&Raid1SelectSourceNext);
 		return page;
 	}
 
-	internal static AFX_MSGMAP* csn()
+	internal static AFX_MSGMAP* GetRaid1SelectSourceThisMessageMap()
 	{
 		if (raid1SelectSourceMessageMap == null)
 		{
@@ -258,13 +258,13 @@ internal unsafe partial class Module1
 		return raid1SelectSourceMessageMap;
 	}
 
-	internal static CWizardRaid1SelTarget* csy(CWizardRaid1SelTarget* page)
+	internal static CWizardRaid1SelTarget* ConstructRaid1SelectTargetPage(CWizardRaid1SelTarget* page)
 	{
 		ConstructPropertyPage(page, 1061, (nint)(delegate*<CWizardRaid1SelTarget*, AFX_MSGMAP*>)&Raid1SelectTargetMessageMap, (nint)(delegate*<CWizardRaid1SelTarget*, CDataExchange*, void>)&BindRaid1SelectTargetControls, (nint)(delegate*<CWizardRaid1SelTarget*, int>)&Raid1SelectTargetInit, (nint)(delegate*<CPropertyPage*, int>)&ShowOfferedDiskList, (nint)(delegate*<CWizardRaid1SelTarget*, int>)&Raid1SelectTargetShow, (nint)(delegate*<CWizardRaid1SelTarget*, int>)&Raid1SelectTargetNext);
 		return page;
 	}
 
-	internal static AFX_MSGMAP* ctd()
+	internal static AFX_MSGMAP* GetRaid1SelectTargetThisMessageMap()
 	{
 		if (raid1SelectTargetMessageMap == null)
 		{
@@ -273,46 +273,46 @@ internal unsafe partial class Module1
 		return raid1SelectTargetMessageMap;
 	}
 
-	internal static CWizardRaid1RebuildRate* cto(CWizardRaid1RebuildRate* page)
+	internal static CWizardRaid1RebuildRate* ConstructRaid1RebuildRatePage(CWizardRaid1RebuildRate* page)
 	{
 		ConstructPropertyPage(page, 1062, (nint)(delegate*<CWizardRaid1RebuildRate*, AFX_MSGMAP*>)&Raid1RebuildRateMessageMap, (nint)(delegate*<CWizardRaid1RebuildRate*, CDataExchange*, void>)&BindRaid1RebuildRateControls, 0, (nint)(delegate*<CWizardRaid1RebuildRate*, int>)&Raid1RebuildRateInit, (nint)(delegate*<CWizardRaid1RebuildRate*, int>)&Raid1RebuildRateShow, (nint)(delegate*<CWizardRaid1RebuildRate*, int>)&Raid1RebuildRateBack, (nint)(delegate*<CWizardRaid1RebuildRate*, int>)&Raid1RebuildRateNextPage);
 		return page;
 	}
 
-	internal static AFX_MSGMAP* ctt()
+	internal static AFX_MSGMAP* GetRaid1RebuildRateThisMessageMap()
 	{
 		return BuildMessageMap();
 	}
 
-	internal static CWizardRaid1CreateNoDup* cuc(CWizardRaid1CreateNoDup* page)
+	internal static CWizardRaid1CreateNoDup* ConstructRaid1CreateNoDupPage(CWizardRaid1CreateNoDup* page)
 	{
 		ConstructPropertyPage(page, 1063, (nint)(delegate*<CWizardRaid1CreateNoDup*, AFX_MSGMAP*>)&Raid1CreateNoDupMessageMap, (nint)(delegate*<CWizardRaid1CreateNoDup*, CDataExchange*, void>)&BindRaid1CreateNoDupControls, 0, 0, (nint)(delegate*<CWizardRaid1CreateNoDup*, int>)&Raid1CreateNoDupShow, 0, 0, (nint)(delegate*<CWizardRaid1CreateNoDup*, int>)&Raid1CreateNoDupFinish);
 		return page;
 	}
 
-	internal static AFX_MSGMAP* cuh()
+	internal static AFX_MSGMAP* GetRaid1CreateNoDupThisMessageMap()
 	{
 		return BuildMessageMap();
 	}
 
-	internal static CWizardRaid1CreateDup* cuq(CWizardRaid1CreateDup* page)
+	internal static CWizardRaid1CreateDup* ConstructRaid1CreateDupPage(CWizardRaid1CreateDup* page)
 	{
 		ConstructPropertyPage(page, 1064, (nint)(delegate*<CWizardRaid1CreateDup*, AFX_MSGMAP*>)&Raid1CreateDupMessageMap, (nint)(delegate*<CWizardRaid1CreateDup*, CDataExchange*, void>)&BindRaid1CreateDupControls, 0, 0, (nint)(delegate*<CWizardRaid1CreateDup*, int>)&Raid1CreateDupShow, 0, 0, (nint)(delegate*<CWizardRaid1CreateDup*, int>)&Raid1CreateDupFinish);
 		return page;
 	}
 
-	internal static AFX_MSGMAP* cuv()
+	internal static AFX_MSGMAP* GetRaid1CreateDupThisMessageMap()
 	{
 		return BuildMessageMap();
 	}
 
-	internal static CWizardRaid1Spare* cve(CWizardRaid1Spare* page)
+	internal static CWizardRaid1Spare* ConstructRaid1SparePage(CWizardRaid1Spare* page)
 	{
 		ConstructPropertyPage(page, 1065, (nint)(delegate*<CWizardRaid1Spare*, AFX_MSGMAP*>)&Raid1SpareMessageMap, (nint)(delegate*<CWizardRaid1Spare*, CDataExchange*, void>)&BindRaid1SpareControls, 0, (nint)(delegate*<CWizardRaid1Spare*, int>)&Raid1SpareInit, (nint)(delegate*<CWizardRaid1Spare*, int>)&Raid1SpareShow, (nint)(delegate*<CWizardRaid1Spare*, int>)&Raid1SpareNext);
 		return page;
 	}
 
-	internal static AFX_MSGMAP* cvj()
+	internal static AFX_MSGMAP* GetRaid1SpareThisMessageMap()
 	{
 		return BuildMessageMap();
 	}
@@ -381,19 +381,19 @@ internal unsafe partial class Module1
 	/// <summary>
 	/// Copies a 600-byte device record; its strings are immutable CStrings, shared by the copy.
 	/// </summary>
-	internal static TheDevice_t* cqb(TheDevice_t* target, TheDevice_t* source)
+	internal static TheDevice_t* CopyDevice(TheDevice_t* target, TheDevice_t* source)
 	{
 		Buffer.MemoryCopy(source, target, 600, 600);
 		return target;
 	}
 
-	internal static TheDevice_t* btk(TheDevice_t* theDev)
+	internal static TheDevice_t* ConstructDevice(TheDevice_t* theDev)
 	{
 		new Span<byte>(theDev, 600).Clear();
 		return theDev;
 	}
 
-	internal static void bro(TheDevice_t* theDev)
+	internal static void DestroyDevice(TheDevice_t* theDev)
 	{
 		*(int*)((nint)theDev + 532) = 0;
 		*(int*)((nint)theDev + 536) = 0;
@@ -403,7 +403,7 @@ internal unsafe partial class Module1
 	/// Creates the array the wizard describes on the controller: controller (+7444), set type (+7452), the
 	/// members (+7480, count +7464), rebuild rate (+7476), duplicate (+7468) and spare (+7472) flags.
 	/// </summary>
-	internal static int czs(CWizardRaid* wizard)
+	internal static int CreateRaidArray(CWizardRaid* wizard)
 	{
 		return ControllerCreateArray(*(int*)((nint)wizard + 7444), *(int*)((nint)wizard + 7452), (DiskInfo*)((nint)wizard + 7480), *(int*)((nint)wizard + 7464), *(int*)((nint)wizard + 7476), *(int*)((nint)wizard + 7468), *(int*)((nint)wizard + 7472));
 	}

@@ -27,7 +27,7 @@ internal unsafe partial class Module1 {
         bool constructed = false;
         try {
             if (memory != null)
-                result = cnj(memory);
+                result = ConstructControllerSelectionPage(memory);
             constructed = true;
         }
         finally
@@ -55,7 +55,7 @@ internal unsafe partial class Module1 {
     }
     internal static AFX_MSGMAP* ControllerSelectionMessageMap(CWizardSelController* page)
     {
-        return cno();
+        return GetControllerSelectionThisMessageMap();
     }
     internal static int ControllerSelectionShow(CWizardSelController* page)
     {
@@ -79,7 +79,7 @@ internal unsafe partial class Module1 {
         return PropertyPageOnWizardNext((CPropertyPage* )page);
     }
     /// <summary>
-    /// Same factory shape, with 136 bytes constructed by cny.
+    /// Same factory shape, with 136 bytes constructed by ConstructActionSelectionPage.
     /// </summary>
     internal static CObject* CreateActionSelectionPage()
     {
@@ -88,7 +88,7 @@ internal unsafe partial class Module1 {
         bool constructed = false;
         try {
             if (memory != null)
-                result = cny(memory);
+                result = ConstructActionSelectionPage(memory);
             constructed = true;
         }
         finally
@@ -109,7 +109,7 @@ internal unsafe partial class Module1 {
     }
     internal static AFX_MSGMAP* ActionSelectionMessageMap(CWizardSelAction* page)
     {
-        return cod();
+        return GetActionSelectionThisMessageMap();
     }
     /// <summary>
     /// Posts message 1136 with lParam 3 to the window whose handle is stored at wizard offset 32.
@@ -150,7 +150,7 @@ internal unsafe partial class Module1 {
         return PropertyPageOnWizardNext((CPropertyPage* )page);
     }
     /// <summary>
-    /// Same factory shape, with 304 bytes constructed by com.
+    /// Same factory shape, with 304 bytes constructed by ConstructCreateRaidSetPage.
     /// </summary>
     internal static CObject* CreateCreateRaidSetPage()
     {
@@ -159,7 +159,7 @@ internal unsafe partial class Module1 {
         bool constructed = false;
         try {
             if (memory != null)
-                result = com(memory);
+                result = ConstructCreateRaidSetPage(memory);
             constructed = true;
         }
         finally
@@ -187,7 +187,7 @@ internal unsafe partial class Module1 {
     }
     internal static AFX_MSGMAP* CreateRaidSetMessageMap(CWizardCreateRaidSet* page)
     {
-        return cor();
+        return GetCreateRaidSetThisMessageMap();
     }
     internal static int CreateRaidSetShow(CWizardCreateRaidSet* page)
     {
@@ -223,7 +223,7 @@ internal unsafe partial class Module1 {
         return PropertyPageOnWizardNext((CPropertyPage* )page);
     }
     /// <summary>
-    /// Same factory shape, with 220 bytes constructed by cpb.
+    /// Same factory shape, with 220 bytes constructed by ConstructRaid0StripeSizePage.
     /// </summary>
     internal static CObject* CreateRaid0StripeSizePage()
     {
@@ -232,7 +232,7 @@ internal unsafe partial class Module1 {
         bool constructed = false;
         try {
             if (memory != null)
-                result = cpb(memory);
+                result = ConstructRaid0StripeSizePage(memory);
             constructed = true;
         }
         finally
@@ -254,7 +254,7 @@ internal unsafe partial class Module1 {
     }
     internal static AFX_MSGMAP* Raid0StripeSizeMessageMap(CWizardRaid0StripeSize* page)
     {
-        return cpg();
+        return GetRaid0StripeSizeThisMessageMap();
     }
     /// <summary>
     /// Posts the same 1136 message with lParam 3 to the sheet window, then returns PropertyPageOnSetActive's result.
@@ -282,7 +282,7 @@ internal unsafe partial class Module1 {
         return PropertyPageOnWizardNext((CPropertyPage* )page);
     }
     /// <summary>
-    /// Same factory shape, with 304 bytes constructed by cpq.
+    /// Same factory shape, with 304 bytes constructed by ConstructRaid0SelectDisksPage.
     /// </summary>
     internal static CObject* CreateRaid0SelectDisksPage()
     {
@@ -291,7 +291,7 @@ internal unsafe partial class Module1 {
         bool constructed = false;
         try {
             if (memory != null)
-                result = cpq(memory);
+                result = ConstructRaid0SelectDisksPage(memory);
             constructed = true;
         }
         finally
@@ -316,7 +316,7 @@ internal unsafe partial class Module1 {
     }
     internal static AFX_MSGMAP* Raid0SelectDisksMessageMap(CWizardRaid0SelDisks* page)
     {
-        return cpv();
+        return GetRaid0SelectDisksThisMessageMap();
     }
     /// <summary>
     /// After DialogOnInitDialog, passes 0 through WndEnableWindow for controls 1376 and 1377. Both keep that value until one
@@ -363,8 +363,8 @@ internal unsafe partial class Module1 {
                 *(int* )((nint)target + 4) = *(int* )((nint)source + 4);
                 *(int* )((nint)target + 8) = *(int* )((nint)source + 8);
                 // The three leading ints are copied field by field and the device member at offset
-                // 12 goes through cqb, the same steps CopyDiskInfo takes.
-                cqb((TheDevice_t* )((nint)target + 12), (TheDevice_t* )((nint)source + 12));
+                // 12 goes through CopyDevice, the same steps CopyDiskInfo takes.
+                CopyDevice((TheDevice_t* )((nint)target + 12), (TheDevice_t* )((nint)source + 12));
                 index = index + 1;
                 offset = offset + 612;
             }             while ((index < *(int* )((nint)theRaidWizard + 13600)));
@@ -373,14 +373,14 @@ internal unsafe partial class Module1 {
     }
     /// <summary>
     /// Copies a DiskInfo record: ints at offsets 0, 4 and 8 directly, the member at offset 12
-    /// through cqb. Returns target.
+    /// through CopyDevice. Returns target.
     /// </summary>
     internal static DiskInfo* CopyDiskInfo(DiskInfo* target, DiskInfo* source)
     {
         *(int* )target = *(int* )source;
         *(int* )((nint)target + 4) = *(int* )((nint)source + 4);
         *(int* )((nint)target + 8) = *(int* )((nint)source + 8);
-        cqb((TheDevice_t* )((nint)target + 12), (TheDevice_t* )((nint)source + 12));
+        CopyDevice((TheDevice_t* )((nint)target + 12), (TheDevice_t* )((nint)source + 12));
         return target;
     }
     /// <summary>
@@ -405,7 +405,7 @@ internal unsafe partial class Module1 {
                 *(int* )target = *(int* )source;
                 *(int* )((nint)target + 4) = *(int* )((nint)source + 4);
                 *(int* )((nint)target + 8) = *(int* )((nint)source + 8);
-                cqb((TheDevice_t* )((nint)target + 12), (TheDevice_t* )((nint)source + 12));
+                CopyDevice((TheDevice_t* )((nint)target + 12), (TheDevice_t* )((nint)source + 12));
                 index = index + 1;
                 offset = offset + 612;
             }             while ((index < *(int* )((nint)theRaidWizard + 13608)));
@@ -415,19 +415,19 @@ internal unsafe partial class Module1 {
         return PropertyPageOnWizardNext((CPropertyPage* )page);
     }
     /// <summary>
-    /// Calls btk on the device member at offset 12 and returns the same record pointer.
+    /// Calls ConstructDevice on the device member at offset 12 and returns the same record pointer.
     /// </summary>
     internal static DiskInfo* ResetDiskDevice(DiskInfo* disk)
     {
-        btk((TheDevice_t* )((nint)disk + 12));
+        ConstructDevice((TheDevice_t* )((nint)disk + 12));
         return disk;
     }
     /// <summary>
-    /// Calls bro on the device member at offset 12.
+    /// Calls DestroyDevice on the device member at offset 12.
     /// </summary>
     internal static void ReleaseDiskDevice(DiskInfo* disk)
     {
-        bro((TheDevice_t* )((nint)disk + 12));
+        DestroyDevice((TheDevice_t* )((nint)disk + 12));
     }
     /// <summary>
     /// Sends message 4108 to the list whose handle is at page offset 252, with start value
@@ -458,7 +458,7 @@ internal unsafe partial class Module1 {
         *pResult = 0;
     }
     /// <summary>
-    /// Same factory shape, with 220 bytes constructed by cqn.
+    /// Same factory shape, with 220 bytes constructed by ConstructRaid0CreatePage.
     /// </summary>
     internal static CObject* CreateRaid0CreatePage()
     {
@@ -467,7 +467,7 @@ internal unsafe partial class Module1 {
         bool constructed = false;
         try {
             if (memory != null)
-                result = cqn(memory);
+                result = ConstructRaid0CreatePage(memory);
             constructed = true;
         }
         finally
@@ -489,22 +489,22 @@ internal unsafe partial class Module1 {
     }
     internal static AFX_MSGMAP* Raid0CreateMessageMap(CWizardRaid0Create* page)
     {
-        return cqs();
+        return GetRaid0CreateThisMessageMap();
     }
     internal static int Raid0CreateShow(CWizardRaid0Create* page)
     {
         return PropertyPageOnKillActive((CPropertyPage* )page);
     }
     /// <summary>
-    /// Calls czs on the wizard, then returns 1055, the same value Raid0SelectDisksNext returns.
+    /// Calls CreateRaidArray on the wizard, then returns 1055, the same value Raid0SelectDisksNext returns.
     /// </summary>
     internal static int Raid0CreateFinish(CWizardRaid0Create* page)
     {
-        czs(theRaidWizard);
+        CreateRaidArray(theRaidWizard);
         return 1055;
     }
     /// <summary>
-    /// Same factory shape, with 136 bytes constructed by crb.
+    /// Same factory shape, with 136 bytes constructed by ConstructRaid1DuplicatePage.
     /// </summary>
     internal static CObject* CreateRaid1DuplicatePage()
     {
@@ -513,7 +513,7 @@ internal unsafe partial class Module1 {
         bool constructed = false;
         try {
             if (memory != null)
-                result = crb(memory);
+                result = ConstructRaid1DuplicatePage(memory);
             constructed = true;
         }
         finally
@@ -534,7 +534,7 @@ internal unsafe partial class Module1 {
     }
     internal static AFX_MSGMAP* Raid1DuplicateMessageMap(CWizardRaid1Duplicate* page)
     {
-        return crg();
+        return GetRaid1DuplicateThisMessageMap();
     }
     /// <summary>
     /// After the 1136 post, sets controls 1166 and 1167 from the flag at 7468. Nonzero gives 1166
@@ -576,7 +576,7 @@ internal unsafe partial class Module1 {
         return PropertyPageOnWizardNext((CPropertyPage* )page);
     }
     /// <summary>
-    /// Same factory shape, with 304 bytes constructed by crp.
+    /// Same factory shape, with 304 bytes constructed by ConstructRaid1SelectDisksPage.
     /// </summary>
     internal static CObject* CreateRaid1SelectDisksPage()
     {
@@ -585,7 +585,7 @@ internal unsafe partial class Module1 {
         bool constructed = false;
         try {
             if (memory != null)
-                result = crp(memory);
+                result = ConstructRaid1SelectDisksPage(memory);
             constructed = true;
         }
         finally
@@ -608,7 +608,7 @@ internal unsafe partial class Module1 {
     }
     internal static AFX_MSGMAP* Raid1SelectDisksMessageMap(CWizardRaid1SelDisks* page)
     {
-        return cru();
+        return GetRaid1SelectDisksThisMessageMap();
     }
     /// <summary>
     /// After DialogOnInitDialog, controls 1175 and 1176 start with 0 through WndEnableWindow and change only in the
@@ -647,7 +647,7 @@ internal unsafe partial class Module1 {
                 *(int* )target = *(int* )source;
                 *(int* )((nint)target + 4) = *(int* )((nint)source + 4);
                 *(int* )((nint)target + 8) = *(int* )((nint)source + 8);
-                cqb((TheDevice_t* )((nint)target + 12), (TheDevice_t* )((nint)source + 12));
+                CopyDevice((TheDevice_t* )((nint)target + 12), (TheDevice_t* )((nint)source + 12));
                 index = index + 1;
                 offset = offset + 612;
             }             while ((index < *(int* )((nint)theRaidWizard + 13600)));
@@ -675,7 +675,7 @@ internal unsafe partial class Module1 {
                 *(int* )target = *(int* )source;
                 *(int* )((nint)target + 4) = *(int* )((nint)source + 4);
                 *(int* )((nint)target + 8) = *(int* )((nint)source + 8);
-                cqb((TheDevice_t* )((nint)target + 12), (TheDevice_t* )((nint)source + 12));
+                CopyDevice((TheDevice_t* )((nint)target + 12), (TheDevice_t* )((nint)source + 12));
                 index = index + 1;
                 offset = offset + 612;
             }             while ((index < *(int* )((nint)theRaidWizard + 13608)));
@@ -711,7 +711,7 @@ internal unsafe partial class Module1 {
         *pResult = 0;
     }
     /// <summary>
-    /// Same factory shape, with 220 bytes constructed by csi.
+    /// Same factory shape, with 220 bytes constructed by ConstructRaid1SelectSourcePage.
     /// </summary>
     internal static CObject* CreateRaid1SelectSourcePage()
     {
@@ -720,7 +720,7 @@ internal unsafe partial class Module1 {
         bool constructed = false;
         try {
             if (memory != null)
-                result = csi(memory);
+                result = ConstructRaid1SelectSourcePage(memory);
             constructed = true;
         }
         finally
@@ -742,7 +742,7 @@ internal unsafe partial class Module1 {
     }
     internal static AFX_MSGMAP* Raid1SelectSourceMessageMap(CWizardRaid1SelSource* page)
     {
-        return csn();
+        return GetRaid1SelectSourceThisMessageMap();
     }
     /// <summary>
     /// Only runs DialogOnInitDialog, then returns 1 regardless of its result.
@@ -779,7 +779,7 @@ internal unsafe partial class Module1 {
                 *(int* )target = *(int* )source;
                 *(int* )((nint)target + 4) = *(int* )((nint)source + 4);
                 *(int* )((nint)target + 8) = *(int* )((nint)source + 8);
-                cqb((TheDevice_t* )((nint)target + 12), (TheDevice_t* )((nint)source + 12));
+                CopyDevice((TheDevice_t* )((nint)target + 12), (TheDevice_t* )((nint)source + 12));
                 index = index + 1;
                 offset = offset + 612;
             }             while ((index < *(int* )((nint)theRaidWizard + 13600)));
@@ -819,7 +819,7 @@ internal unsafe partial class Module1 {
         *(int* )removedDisk = *(int* )selectedDisk;
         *(int* )((nint)removedDisk + 4) = *(int* )((nint)selectedDisk + 4);
         *(int* )((nint)removedDisk + 8) = *(int* )((nint)selectedDisk + 8);
-        cqb((TheDevice_t* )((nint)removedDisk + 12), (TheDevice_t* )((nint)selectedDisk + 12));
+        CopyDevice((TheDevice_t* )((nint)removedDisk + 12), (TheDevice_t* )((nint)selectedDisk + 12));
         nint removedCount = (nint)theRaidWizard + 13608;
         *(int* )removedCount = *(int* )removedCount + 1;
         index = selected;
@@ -839,7 +839,7 @@ internal unsafe partial class Module1 {
                 *(int* )current = *(int* )next;
                 *(int* )((nint)current + 4) = *(int* )((nint)next + 4);
                 *(int* )((nint)current + 8) = *(int* )((nint)next + 8);
-                cqb((TheDevice_t* )((nint)current + 12), (TheDevice_t* )((nint)next + 12));
+                CopyDevice((TheDevice_t* )((nint)current + 12), (TheDevice_t* )((nint)next + 12));
                 index = index + 1;
                 offset = offset + 612;
             }             while ((index < *(int* )((nint)theRaidWizard + 13604) - 1));
@@ -859,7 +859,7 @@ internal unsafe partial class Module1 {
         *pResult = 0;
     }
     /// <summary>
-    /// Same factory shape, with 220 bytes constructed by csy.
+    /// Same factory shape, with 220 bytes constructed by ConstructRaid1SelectTargetPage.
     /// </summary>
     internal static CObject* CreateRaid1SelectTargetPage()
     {
@@ -868,7 +868,7 @@ internal unsafe partial class Module1 {
         bool constructed = false;
         try {
             if (memory != null)
-                result = csy(memory);
+                result = ConstructRaid1SelectTargetPage(memory);
             constructed = true;
         }
         finally
@@ -890,7 +890,7 @@ internal unsafe partial class Module1 {
     }
     internal static AFX_MSGMAP* Raid1SelectTargetMessageMap(CWizardRaid1SelTarget* page)
     {
-        return ctd();
+        return GetRaid1SelectTargetThisMessageMap();
     }
     internal static int Raid1SelectTargetInit(CWizardRaid1SelTarget* page)
     {
@@ -924,7 +924,7 @@ internal unsafe partial class Module1 {
                 *(int* )target = *(int* )source;
                 *(int* )((nint)target + 4) = *(int* )((nint)source + 4);
                 *(int* )((nint)target + 8) = *(int* )((nint)source + 8);
-                cqb((TheDevice_t* )((nint)target + 12), (TheDevice_t* )((nint)source + 12));
+                CopyDevice((TheDevice_t* )((nint)target + 12), (TheDevice_t* )((nint)source + 12));
                 index = index + 1;
                 offset = offset + 612;
             }             while ((index < *(int* )((nint)theRaidWizard + 13600)));
@@ -937,7 +937,7 @@ internal unsafe partial class Module1 {
         *pResult = 0;
     }
     /// <summary>
-    /// Same factory shape, with 220 bytes constructed by cto.
+    /// Same factory shape, with 220 bytes constructed by ConstructRaid1RebuildRatePage.
     /// </summary>
     internal static CObject* CreateRaid1RebuildRatePage()
     {
@@ -946,7 +946,7 @@ internal unsafe partial class Module1 {
         bool constructed = false;
         try {
             if (memory != null)
-                result = cto(memory);
+                result = ConstructRaid1RebuildRatePage(memory);
             constructed = true;
         }
         finally
@@ -968,7 +968,7 @@ internal unsafe partial class Module1 {
     }
     internal static AFX_MSGMAP* Raid1RebuildRateMessageMap(CWizardRaid1RebuildRate* page)
     {
-        return ctt();
+        return GetRaid1RebuildRateThisMessageMap();
     }
     /// <summary>
     /// Posts the 1136 message, then sets up the control object at offset 136. SliderCtrlSetRange gets 0, 100 and
@@ -1003,7 +1003,7 @@ internal unsafe partial class Module1 {
         return PropertyPageOnWizardNext((CPropertyPage* )page);
     }
     /// <summary>
-    /// Same factory shape, with 136 bytes constructed by cuc.
+    /// Same factory shape, with 136 bytes constructed by ConstructRaid1CreateNoDupPage.
     /// </summary>
     internal static CObject* CreateRaid1CreateNoDupPage()
     {
@@ -1012,7 +1012,7 @@ internal unsafe partial class Module1 {
         bool constructed = false;
         try {
             if (memory != null)
-                result = cuc(memory);
+                result = ConstructRaid1CreateNoDupPage(memory);
             constructed = true;
         }
         finally
@@ -1033,7 +1033,7 @@ internal unsafe partial class Module1 {
     }
     internal static AFX_MSGMAP* Raid1CreateNoDupMessageMap(CWizardRaid1CreateNoDup* page)
     {
-        return cuh();
+        return GetRaid1CreateNoDupThisMessageMap();
     }
     internal static int Raid1CreateNoDupShow(CWizardRaid1CreateNoDup* page)
     {
@@ -1041,12 +1041,12 @@ internal unsafe partial class Module1 {
     }
     internal static int Raid1CreateNoDupFinish(CWizardRaid1CreateNoDup* page)
     {
-        // Calls czs on the wizard, then returns 1058; Raid1CreateDupFinish does the same.
-        czs(theRaidWizard);
+        // Calls CreateRaidArray on the wizard, then returns 1058; Raid1CreateDupFinish does the same.
+        CreateRaidArray(theRaidWizard);
         return 1058;
     }
     /// <summary>
-    /// Same factory shape, with 136 bytes constructed by cuq.
+    /// Same factory shape, with 136 bytes constructed by ConstructRaid1CreateDupPage.
     /// </summary>
     internal static CObject* CreateRaid1CreateDupPage()
     {
@@ -1055,7 +1055,7 @@ internal unsafe partial class Module1 {
         bool constructed = false;
         try {
             if (memory != null)
-                result = cuq(memory);
+                result = ConstructRaid1CreateDupPage(memory);
             constructed = true;
         }
         finally
@@ -1076,7 +1076,7 @@ internal unsafe partial class Module1 {
     }
     internal static AFX_MSGMAP* Raid1CreateDupMessageMap(CWizardRaid1CreateDup* page)
     {
-        return cuv();
+        return GetRaid1CreateDupThisMessageMap();
     }
     internal static int Raid1CreateDupShow(CWizardRaid1CreateDup* page)
     {
@@ -1084,11 +1084,11 @@ internal unsafe partial class Module1 {
     }
     internal static int Raid1CreateDupFinish(CWizardRaid1CreateDup* page)
     {
-        czs(theRaidWizard);
+        CreateRaidArray(theRaidWizard);
         return 1058;
     }
     /// <summary>
-    /// Same factory shape, with 136 bytes constructed by cve.
+    /// Same factory shape, with 136 bytes constructed by ConstructRaid1SparePage.
     /// </summary>
     internal static CObject* CreateRaid1SparePage()
     {
@@ -1097,7 +1097,7 @@ internal unsafe partial class Module1 {
         bool constructed = false;
         try {
             if (memory != null)
-                result = cve(memory);
+                result = ConstructRaid1SparePage(memory);
             constructed = true;
         }
         finally
@@ -1118,7 +1118,7 @@ internal unsafe partial class Module1 {
     }
     internal static AFX_MSGMAP* Raid1SpareMessageMap(CWizardRaid1Spare* page)
     {
-        return cvj();
+        return GetRaid1SpareThisMessageMap();
     }
     /// <summary>
     /// After the 1136 post, sets controls 1190 and 1191 from the flag at 7472. Nonzero gives 1190
@@ -1143,7 +1143,7 @@ internal unsafe partial class Module1 {
     }
     internal static int Raid1SpareNext(CWizardRaid1Spare* page)
     {
-        // Keeps control 1190's state in 7472 for Raid1SpareInit and czs, then passes page index 1
+        // Keeps control 1190's state in 7472 for Raid1SpareInit and CreateRaidArray, then passes page index 1
         // to PropertySheetSetActivePage, the same index ControllerSelectionBack uses, and returns PropertyPageOnWizardBack's result rather than PropertyPageOnWizardNext's.
         *(int* )((nint)theRaidWizard + 7472) = (WndIsDlgButtonChecked((CWnd* )page, 1190) != 0) ? 1 : 0;
         PropertySheetSetActivePage((CPropertySheet* )theRaidWizard, 1);
