@@ -117,7 +117,7 @@ internal partial class Module1
 	{
 		if (mainDialogMessageMap == null)
 		{
-			mainDialogMessageMap = BuildMessageMap(78, -530, -1, (nint)(delegate*<TheDialog*, uint, tagNMHDR*, int*, int>)&HandleMainDialogNotify, 132, 0, 0, (nint)(delegate*<TheDialog*, uint, int, int>)&GetMainDialogResultCode, 273, 0, 57664, (nint)(delegate*<TheDialog*, void>)&OnAppAbout, 273, 0, 57670, (nint)(delegate*<TheDialog*, void>)&OnHelpBox, 273, 0, SendConfigurationCommand, (nint)(delegate*<TheDialog*, void>)&OnSendConfiguration);
+			mainDialogMessageMap = BuildMessageMap(78, -530, -1, (nint)(delegate*<TheDialog*, uint, tagNMHDR*, int*, int>)&OnMainDialogToolTipNeedText, 132, 0, 0, (nint)(delegate*<TheDialog*, uint, int, int>)&OnMainDialogNcHitTest, 273, 0, 57664, (nint)(delegate*<TheDialog*, void>)&OnAppAbout, 273, 0, 57670, (nint)(delegate*<TheDialog*, void>)&OnHelpBox, 273, 0, SendConfigurationCommand, (nint)(delegate*<TheDialog*, void>)&OnSendConfiguration);
 		}
 		return mainDialogMessageMap;
 	}
@@ -239,7 +239,7 @@ internal partial class Module1
 	internal unsafe static CObject* CreateMyComputerPage()
 	{
 		CPropPageMyComputer* page = (CPropPageMyComputer*)@new(136U);
-		ConstructPropertyPage(page, ManagerPageTemplateId, (nint)(delegate*<CPropPageMyComputer*, AFX_MSGMAP*>)&GetMyComputerMessageMap, 0, 0, 0, (nint)(delegate*<CPropPageMyComputer*, int>)&OnMyComputerSetActive);
+		ConstructPropertyPage(page, ManagerPageTemplateId, (nint)(delegate*<CPropPageMyComputer*, AFX_MSGMAP*>)&GetMyComputerMessageMap, 0, 0, 0, (nint)(delegate*<CPropPageMyComputer*, int>)&OnMyComputerKillActive);
 		return (CObject*)page;
 	}
 
@@ -261,7 +261,7 @@ internal partial class Module1
 
 	internal unsafe static CPropPageAdapter* ConstructAdapterPage(CPropPageAdapter* page)
 	{
-		ConstructPropertyPage(page, ManagerPageTemplateId + 2, (nint)(delegate*<CPropPageAdapter*, AFX_MSGMAP*>)&GetAdapterPageMessageMap, (nint)(delegate*<CPropPageAdapter*, CDataExchange*, void>)&DoAdapterPageDataExchange, 0, 0, (nint)(delegate*<CPropPageAdapter*, int>)&OnAdapterPageSetActive);
+		ConstructPropertyPage(page, ManagerPageTemplateId + 2, (nint)(delegate*<CPropPageAdapter*, AFX_MSGMAP*>)&GetAdapterPageMessageMap, (nint)(delegate*<CPropPageAdapter*, CDataExchange*, void>)&DoAdapterPageDataExchange, 0, 0, (nint)(delegate*<CPropPageAdapter*, int>)&OnAdapterPageKillActive);
 		return page;
 	}
 
@@ -272,7 +272,7 @@ internal partial class Module1
 
 	internal unsafe static CPropPageEvents* ConstructEventsPage(CPropPageEvents* page)
 	{
-		ConstructPropertyPage(page, ManagerPageTemplateId + 3, (nint)(delegate*<CPropPageEvents*, AFX_MSGMAP*>)&GetEventsPageMessageMap, (nint)(delegate*<CPropPageEvents*, CDataExchange*, void>)&DoEventsPageDataExchange, 0, 0, (nint)(delegate*<CPropPageEvents*, int>)&OnEventsPageSetActive);
+		ConstructPropertyPage(page, ManagerPageTemplateId + 3, (nint)(delegate*<CPropPageEvents*, AFX_MSGMAP*>)&GetEventsPageMessageMap, (nint)(delegate*<CPropPageEvents*, CDataExchange*, void>)&DoEventsPageDataExchange, 0, 0, (nint)(delegate*<CPropPageEvents*, int>)&OnEventsPageKillActive);
 		return page;
 	}
 
@@ -305,7 +305,7 @@ internal partial class Module1
 
 	internal unsafe static CPropPageDevice* ConstructDevicePage(CPropPageDevice* page)
 	{
-		ConstructPropertyPage(page, ManagerPageTemplateId + 6, (nint)(delegate*<CPropPageDevice*, AFX_MSGMAP*>)&GetDevicePageMessageMap, (nint)(delegate*<CPropPageDevice*, CDataExchange*, void>)&DoDevicePageDataExchange, 0, 0, (nint)(delegate*<CPropPageDevice*, int>)&OnDevicePageSetActive);
+		ConstructPropertyPage(page, ManagerPageTemplateId + 6, (nint)(delegate*<CPropPageDevice*, AFX_MSGMAP*>)&GetDevicePageMessageMap, (nint)(delegate*<CPropPageDevice*, CDataExchange*, void>)&DoDevicePageDataExchange, 0, 0, (nint)(delegate*<CPropPageDevice*, int>)&OnDevicePageKillActive);
 		return page;
 	}
 
@@ -316,7 +316,7 @@ internal partial class Module1
 
 	internal unsafe static CPropPageDeviceSmart* ConstructDeviceSmartPage(CPropPageDeviceSmart* page)
 	{
-		ConstructPropertyPage(page, ManagerPageTemplateId + 7, (nint)(delegate*<CPropPageDeviceSmart*, AFX_MSGMAP*>)&GetDeviceSmartPageMessageMap, (nint)(delegate*<CPropPageDeviceSmart*, CDataExchange*, void>)&DoDeviceSmartPageDataExchange, 0, 0, (nint)(delegate*<CPropPageDeviceSmart*, int>)&OnDeviceSmartPageSetActive);
+		ConstructPropertyPage(page, ManagerPageTemplateId + 7, (nint)(delegate*<CPropPageDeviceSmart*, AFX_MSGMAP*>)&GetDeviceSmartPageMessageMap, (nint)(delegate*<CPropPageDeviceSmart*, CDataExchange*, void>)&DoDeviceSmartPageDataExchange, 0, 0, (nint)(delegate*<CPropPageDeviceSmart*, int>)&OnDeviceSmartPageKillActive);
 		return page;
 	}
 
@@ -327,7 +327,7 @@ internal partial class Module1
 
 	internal unsafe static CPropPageDeviceIdentify* ConstructDeviceIdentifyPage(CPropPageDeviceIdentify* page)
 	{
-		ConstructPropertyPage(page, ManagerPageTemplateId + 8, (nint)(delegate*<CPropPageDeviceIdentify*, AFX_MSGMAP*>)&GetDeviceIdentifyPageMessageMap, (nint)(delegate*<CPropPageDeviceIdentify*, CDataExchange*, void>)&DoDeviceIdentifyPageDataExchange, 0, 0, (nint)(delegate*<CPropPageDeviceIdentify*, int>)&OnDeviceIdentifyPageSetActive);
+		ConstructPropertyPage(page, ManagerPageTemplateId + 8, (nint)(delegate*<CPropPageDeviceIdentify*, AFX_MSGMAP*>)&GetDeviceIdentifyPageMessageMap, (nint)(delegate*<CPropPageDeviceIdentify*, CDataExchange*, void>)&DoDeviceIdentifyPageDataExchange, 0, 0, (nint)(delegate*<CPropPageDeviceIdentify*, int>)&OnDeviceIdentifyPageKillActive);
 		return page;
 	}
 
@@ -338,7 +338,7 @@ internal partial class Module1
 
 	internal unsafe static CPropPageArrays* ConstructArraysPage(CPropPageArrays* page)
 	{
-		ConstructPropertyPage(page, ManagerPageTemplateId + 9, (nint)(delegate*<CPropPageArrays*, AFX_MSGMAP*>)&GetArraysPageMessageMap, (nint)(delegate*<CPropPageArrays*, CDataExchange*, void>)&DoArraysPageDataExchange, 0, 0, (nint)(delegate*<CPropPageArrays*, int>)&OnArraysPageSetActive);
+		ConstructPropertyPage(page, ManagerPageTemplateId + 9, (nint)(delegate*<CPropPageArrays*, AFX_MSGMAP*>)&GetArraysPageMessageMap, (nint)(delegate*<CPropPageArrays*, CDataExchange*, void>)&DoArraysPageDataExchange, 0, 0, (nint)(delegate*<CPropPageArrays*, int>)&OnArraysPageKillActive);
 		return page;
 	}
 
@@ -349,7 +349,7 @@ internal partial class Module1
 
 	internal unsafe static CPropPageArray* ConstructArrayPage(CPropPageArray* page)
 	{
-		ConstructPropertyPage(page, ManagerPageTemplateId + 10, (nint)(delegate*<CPropPageArray*, AFX_MSGMAP*>)&GetArrayPageMessageMap, (nint)(delegate*<CPropPageArray*, CDataExchange*, void>)&DoArrayPageDataExchange, 0, 0, (nint)(delegate*<CPropPageArray*, int>)&OnArrayPageSetActive);
+		ConstructPropertyPage(page, ManagerPageTemplateId + 10, (nint)(delegate*<CPropPageArray*, AFX_MSGMAP*>)&GetArrayPageMessageMap, (nint)(delegate*<CPropPageArray*, CDataExchange*, void>)&DoArrayPageDataExchange, 0, 0, (nint)(delegate*<CPropPageArray*, int>)&OnArrayPageKillActive);
 		return page;
 	}
 
@@ -379,7 +379,7 @@ internal partial class Module1
 
 	internal unsafe static CPropPageArrayMbrs* ConstructArrayMbrsPage(CPropPageArrayMbrs* page)
 	{
-		ConstructPropertyPage(page, ManagerPageTemplateId + 12, (nint)(delegate*<CPropPageArrayMbrs*, AFX_MSGMAP*>)&GetArrayMbrsPageMessageMap, (nint)(delegate*<CPropPageArrayMbrs*, CDataExchange*, void>)&DoArrayMbrsPageDataExchange, 0, (nint)(delegate*<CPropPageArrayMbrs*, int>)&OnArrayMbrsPageSetActive, (nint)(delegate*<CPropPageArrayMbrs*, int>)&OnArrayMbrsPageDestroy);
+		ConstructPropertyPage(page, ManagerPageTemplateId + 12, (nint)(delegate*<CPropPageArrayMbrs*, AFX_MSGMAP*>)&GetArrayMbrsPageMessageMap, (nint)(delegate*<CPropPageArrayMbrs*, CDataExchange*, void>)&DoArrayMbrsPageDataExchange, 0, (nint)(delegate*<CPropPageArrayMbrs*, int>)&OnArrayMbrsPageSetActive, (nint)(delegate*<CPropPageArrayMbrs*, int>)&OnArrayMbrsPageKillActive);
 		return page;
 	}
 
@@ -389,7 +389,7 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Starts the member timer (id 1, every second) that OnArrayMbrsPageDestroy kills through +136.
+	/// Starts the member timer (id 1, every second) that OnArrayMbrsPageKillActive kills through +136.
 	/// </summary>
 	internal unsafe static int OnArrayMbrsPageSetActive(CPropPageArrayMbrs* page)
 	{

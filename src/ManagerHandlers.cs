@@ -9,7 +9,7 @@ internal partial class Module1
 		return GetMyComputerThisMessageMap();
 	}
 
-	internal unsafe static int OnMyComputerSetActive(CPropPageMyComputer* page)
+	internal unsafe static int OnMyComputerKillActive(CPropPageMyComputer* page)
 	{
 		return PropertyPageOnKillActive((CPropertyPage*)page);
 	}
@@ -82,7 +82,7 @@ internal partial class Module1
 		return GetAdapterPageThisMessageMap();
 	}
 
-	internal unsafe static int OnAdapterPageSetActive(CPropPageAdapter* page)
+	internal unsafe static int OnAdapterPageKillActive(CPropPageAdapter* page)
 	{
 		return PropertyPageOnKillActive((CPropertyPage*)page);
 	}
@@ -122,7 +122,7 @@ internal partial class Module1
 		return GetEventsPageThisMessageMap();
 	}
 
-	internal unsafe static int OnEventsPageSetActive(CPropPageEvents* page)
+	internal unsafe static int OnEventsPageKillActive(CPropPageEvents* page)
 	{
 		if (SendMessageW(*(int*)((nuint)page + (nuint)168U), 4100U, 0U, 0) != 0)
 		{
@@ -252,7 +252,7 @@ internal partial class Module1
 		StringAppend(@string, (TextView*)((nuint)theDev + (nuint)536U));
 	}
 
-	internal unsafe static int OnDevicePageSetActive(CPropPageDevice* page)
+	internal unsafe static int OnDevicePageKillActive(CPropPageDevice* page)
 	{
 		return PropertyPageOnKillActive((CPropertyPage*)page);
 	}
@@ -298,7 +298,7 @@ internal partial class Module1
 		StringAppend(@string, (TextView*)((nuint)theDev + (nuint)536U));
 	}
 
-	internal unsafe static int OnDeviceSmartPageSetActive(CPropPageDeviceSmart* page)
+	internal unsafe static int OnDeviceSmartPageKillActive(CPropPageDeviceSmart* page)
 	{
 		SendMessageW(*(int*)((nuint)page + (nuint)168U), 331U, 0U, 0);
 		return PropertyPageOnKillActive((CPropertyPage*)page);
@@ -339,7 +339,7 @@ internal partial class Module1
 		return GetDeviceIdentifyPageThisMessageMap();
 	}
 
-	internal unsafe static int OnDeviceIdentifyPageSetActive(CPropPageDeviceIdentify* page)
+	internal unsafe static int OnDeviceIdentifyPageKillActive(CPropPageDeviceIdentify* page)
 	{
 		int columnCount = SendMessageW(*(int*)((nuint)ListCtrlGetHeaderCtrl((CListCtrl*)((nuint)page + (nuint)136U)) + (nuint)32U), 4608U, 0U, 0);
 		SendMessageW(*(int*)((nuint)page + (nuint)168U), 4105U, 0U, 0);
@@ -390,7 +390,7 @@ internal partial class Module1
 		return GetArraysPageThisMessageMap();
 	}
 
-	internal unsafe static int OnArraysPageSetActive(CPropPageArrays* page)
+	internal unsafe static int OnArraysPageKillActive(CPropPageArrays* page)
 	{
 		return PropertyPageOnKillActive((CPropertyPage*)page);
 	}
@@ -431,7 +431,7 @@ internal partial class Module1
 		return GetArrayPageThisMessageMap();
 	}
 
-	internal unsafe static int OnArrayPageSetActive(CPropPageArray* page)
+	internal unsafe static int OnArrayPageKillActive(CPropPageArray* page)
 	{
 		return PropertyPageOnKillActive((CPropertyPage*)page);
 	}
@@ -525,7 +525,7 @@ internal partial class Module1
 		return GetArrayMbrsPageThisMessageMap();
 	}
 
-	internal unsafe static int OnArrayMbrsPageDestroy(CPropPageArrayMbrs* page)
+	internal unsafe static int OnArrayMbrsPageKillActive(CPropPageArrayMbrs* page)
 	{
 		KillTimer(*(int*)((nuint)page + (nuint)32U), (uint)(*(int*)((nuint)page + (nuint)136U)));
 		return PropertyPageOnKillActive((CPropertyPage*)page);
@@ -599,7 +599,7 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool IsStringMatch(NativeHandle* str1, char* psz2)
+	internal unsafe static bool IsStringNotEqualTo(NativeHandle* str1, char* psz2)
 	{
 		return StringCompare(str1, psz2) != 0;
 	}
@@ -619,7 +619,7 @@ internal partial class Module1
 		return AsyncSocketCreate((CAsyncSocket*)socket, nSocketPort, nSocketType, 63, lpszSocketAddress);
 	}
 
-	internal unsafe static HWND__* GetSafeWindowHandle2(CWnd* wnd)
+	internal unsafe static HWND__* GetSafeWindowHandle(CWnd* wnd)
 	{
 		int handle;
 		if (wnd == null)
@@ -678,7 +678,7 @@ internal partial class Module1
 		return SendMessageW(*(int*)((nuint)list + (nuint)32U), 4172U, 0U, pItem);
 	}
 
-	internal unsafe static uint GetListItemCount2(CListCtrl* list)
+	internal unsafe static uint GetListItemCount(CListCtrl* list)
 	{
 		return (uint)SendMessageW(*(int*)((nuint)list + (nuint)32U), 4100U, 0U, 0);
 	}
@@ -743,14 +743,14 @@ internal partial class Module1
 		return GetMainDialogThisMessageMap();
 	}
 
-	internal unsafe static int HandleMainDialogNotify(TheDialog* dialog, uint id, tagNMHDR* pNMHDR, int* pResult)
+	internal unsafe static int OnMainDialogToolTipNeedText(TheDialog* dialog, uint id, tagNMHDR* pNMHDR, int* pResult)
 	{
 		*(int*)((nuint)pNMHDR + (nuint)12U) = (ushort)(*(int*)((nuint)pNMHDR + (nuint)4U));
 		*(int*)((nuint)pNMHDR + (nuint)176U) = *(int*)((nuint)AfxGetModuleState() + (nuint)12U);
 		return 1;
 	}
 
-	internal unsafe static int GetMainDialogResultCode(TheDialog* dialog, uint wParam, int lParam)
+	internal unsafe static int OnMainDialogNcHitTest(TheDialog* dialog, uint wParam, int lParam)
 	{
 		return 2;
 	}

@@ -39,7 +39,7 @@ internal unsafe partial class Module1
 
 	internal static CWizardWelcome* ConstructWizardWelcomePage(CWizardWelcome* page)
 	{
-		ConstructPropertyPage(page, 1050, (nint)(delegate*<CWizardWelcome*, AFX_MSGMAP*>)&GetWizardWelcomeMessageMap, (nint)(delegate*<CWizardWelcome*, CDataExchange*, void>)&DoWizardWelcomeDataExchange, 0, (nint)(delegate*<CWizardWelcome*, int>)&OnWizardWelcomeSetActive, (nint)(delegate*<CWizardWelcome*, int>)&WelcomePageShow);
+		ConstructPropertyPage(page, 1050, (nint)(delegate*<CWizardWelcome*, AFX_MSGMAP*>)&GetWizardWelcomeMessageMap, (nint)(delegate*<CWizardWelcome*, CDataExchange*, void>)&DoWizardWelcomeDataExchange, 0, (nint)(delegate*<CWizardWelcome*, int>)&OnWizardWelcomeSetActive, (nint)(delegate*<CWizardWelcome*, int>)&OnWizardWelcomeKillActive);
 		return page;
 	}
 
@@ -50,7 +50,7 @@ internal unsafe partial class Module1
 
 	internal static CWizardSelController* ConstructControllerSelectionPage(CWizardSelController* page)
 	{
-		ConstructPropertyPage(page, 1051, (nint)(delegate*<CWizardSelController*, AFX_MSGMAP*>)&ControllerSelectionMessageMap, (nint)(delegate*<CWizardSelController*, CDataExchange*, void>)&BindControllerSelectionControls, (nint)(delegate*<CWizardSelController*, int>)&ControllerSelectionInit, 0, (nint)(delegate*<CWizardSelController*, int>)&ControllerSelectionShow, (nint)(delegate*<CWizardSelController*, int>)&ControllerSelectionNext, (nint)(delegate*<CWizardSelController*, int>)&ControllerSelectionBack);
+		ConstructPropertyPage(page, 1051, (nint)(delegate*<CWizardSelController*, AFX_MSGMAP*>)&ControllerSelectionMessageMap, (nint)(delegate*<CWizardSelController*, CDataExchange*, void>)&BindControllerSelectionControls, (nint)(delegate*<CWizardSelController*, int>)&ControllerSelectionInit, 0, (nint)(delegate*<CWizardSelController*, int>)&ControllerSelectionKillActive, (nint)(delegate*<CWizardSelController*, int>)&ControllerSelectionNext, (nint)(delegate*<CWizardSelController*, int>)&ControllerSelectionBack);
 		return page;
 	}
 
@@ -124,7 +124,7 @@ internal unsafe partial class Module1
 
 	internal static CWizardSelAction* ConstructActionSelectionPage(CWizardSelAction* page)
 	{
-		ConstructPropertyPage(page, 1052, (nint)(delegate*<CWizardSelAction*, AFX_MSGMAP*>)&ActionSelectionMessageMap, (nint)(delegate*<CWizardSelAction*, CDataExchange*, void>)&BindActionSelectionControls, 0, (nint)(delegate*<CWizardSelAction*, int>)&ActionSelectionFinish, (nint)(delegate*<CWizardSelAction*, int>)&ActionSelectionShow, (nint)(delegate*<CWizardSelAction*, int>)&ActionSelectionNext);
+		ConstructPropertyPage(page, 1052, (nint)(delegate*<CWizardSelAction*, AFX_MSGMAP*>)&ActionSelectionMessageMap, (nint)(delegate*<CWizardSelAction*, CDataExchange*, void>)&BindActionSelectionControls, 0, (nint)(delegate*<CWizardSelAction*, int>)&ActionSelectionSetActive, (nint)(delegate*<CWizardSelAction*, int>)&ActionSelectionKillActive, (nint)(delegate*<CWizardSelAction*, int>)&ActionSelectionNext);
 		return page;
 	}
 
@@ -135,7 +135,7 @@ internal unsafe partial class Module1
 
 	internal static CWizardCreateRaidSet* ConstructCreateRaidSetPage(CWizardCreateRaidSet* page)
 	{
-		ConstructPropertyPage(page, 1053, (nint)(delegate*<CWizardCreateRaidSet*, AFX_MSGMAP*>)&CreateRaidSetMessageMap, (nint)(delegate*<CWizardCreateRaidSet*, CDataExchange*, void>)&BindCreateRaidSetControls, 0, 0, (nint)(delegate*<CWizardCreateRaidSet*, int>)&CreateRaidSetShow, (nint)(delegate*<CWizardCreateRaidSet*, int>)&CreateRaidSetValidate, (nint)(delegate*<CWizardCreateRaidSet*, int>)&CreateRaidSetNextPage);
+		ConstructPropertyPage(page, 1053, (nint)(delegate*<CWizardCreateRaidSet*, AFX_MSGMAP*>)&CreateRaidSetMessageMap, (nint)(delegate*<CWizardCreateRaidSet*, CDataExchange*, void>)&BindCreateRaidSetControls, 0, 0, (nint)(delegate*<CWizardCreateRaidSet*, int>)&CreateRaidSetKillActive, (nint)(delegate*<CWizardCreateRaidSet*, int>)&CreateRaidSetNext, (nint)(delegate*<CWizardCreateRaidSet*, int>)&CreateRaidSetBack);
 		return page;
 	}
 
@@ -146,7 +146,7 @@ internal unsafe partial class Module1
 
 	internal static CWizardRaid0StripeSize* ConstructRaid0StripeSizePage(CWizardRaid0StripeSize* page)
 	{
-		ConstructPropertyPage(page, 1055, (nint)(delegate*<CWizardRaid0StripeSize*, AFX_MSGMAP*>)&Raid0StripeSizeMessageMap, (nint)(delegate*<CWizardRaid0StripeSize*, CDataExchange*, void>)&BindRaid0StripeSizeControls, 0, (nint)(delegate*<CWizardRaid0StripeSize*, int>)&Raid0StripeSizeFinish, 0, (nint)(delegate*<CWizardRaid0StripeSize*, int>)&Raid0StripeSizeBack, (nint)(delegate*<CWizardRaid0StripeSize*, int>)&Raid0StripeSizeNextPage);
+		ConstructPropertyPage(page, 1055, (nint)(delegate*<CWizardRaid0StripeSize*, AFX_MSGMAP*>)&Raid0StripeSizeMessageMap, (nint)(delegate*<CWizardRaid0StripeSize*, CDataExchange*, void>)&BindRaid0StripeSizeControls, 0, (nint)(delegate*<CWizardRaid0StripeSize*, int>)&Raid0StripeSizeSetActive, 0, (nint)(delegate*<CWizardRaid0StripeSize*, int>)&Raid0StripeSizeNext, (nint)(delegate*<CWizardRaid0StripeSize*, int>)&Raid0StripeSizeBack);
 		return page;
 	}
 
@@ -157,7 +157,7 @@ internal unsafe partial class Module1
 
 	internal static CWizardRaid0SelDisks* ConstructRaid0SelectDisksPage(CWizardRaid0SelDisks* page)
 	{
-		ConstructPropertyPage(page, 1056, (nint)(delegate*<CWizardRaid0SelDisks*, AFX_MSGMAP*>)&Raid0SelectDisksMessageMap, (nint)(delegate*<CWizardRaid0SelDisks*, CDataExchange*, void>)&BindRaid0SelectDisksControls, (nint)(delegate*<CWizardRaid0SelDisks*, int>)&Raid0SelectDisksInit, (nint)(delegate*<CWizardRaid0SelDisks*, int>)&Raid0SelectDisksActivate, (nint)(delegate*<CWizardRaid0SelDisks*, int>)&Raid0SelectDisksShow, (nint)(delegate*<CWizardRaid0SelDisks*, int>)&Raid0SelectDisksBack, (nint)(delegate*<CWizardRaid0SelDisks*, int>)&Raid0SelectDisksNext);
+		ConstructPropertyPage(page, 1056, (nint)(delegate*<CWizardRaid0SelDisks*, AFX_MSGMAP*>)&Raid0SelectDisksMessageMap, (nint)(delegate*<CWizardRaid0SelDisks*, CDataExchange*, void>)&BindRaid0SelectDisksControls, (nint)(delegate*<CWizardRaid0SelDisks*, int>)&Raid0SelectDisksInit, (nint)(delegate*<CWizardRaid0SelDisks*, int>)&Raid0SelectDisksSetActive, (nint)(delegate*<CWizardRaid0SelDisks*, int>)&Raid0SelectDisksKillActive, (nint)(delegate*<CWizardRaid0SelDisks*, int>)&Raid0SelectDisksNext, (nint)(delegate*<CWizardRaid0SelDisks*, int>)&Raid0SelectDisksBack);
 		return page;
 	}
 
@@ -170,7 +170,7 @@ internal unsafe partial class Module1
 		return raid0SelectDisksMessageMap;
 	}
 
-	internal static int Raid0SelectDisksActivate(CWizardRaid0SelDisks* page)
+	internal static int Raid0SelectDisksSetActive(CWizardRaid0SelDisks* page)
 	{
 		ShowDiskLists((CPropertyPage*)page, 1376, 1377);
 		return PropertyPageOnSetActive((CPropertyPage*)page);
@@ -190,7 +190,7 @@ internal unsafe partial class Module1
 
 	internal static CWizardRaid0Create* ConstructRaid0CreatePage(CWizardRaid0Create* page)
 	{
-		ConstructPropertyPage(page, 1057, (nint)(delegate*<CWizardRaid0Create*, AFX_MSGMAP*>)&Raid0CreateMessageMap, (nint)(delegate*<CWizardRaid0Create*, CDataExchange*, void>)&BindRaid0CreateControls, 0, 0, (nint)(delegate*<CWizardRaid0Create*, int>)&Raid0CreateShow, 0, 0, (nint)(delegate*<CWizardRaid0Create*, int>)&Raid0CreateFinish);
+		ConstructPropertyPage(page, 1057, (nint)(delegate*<CWizardRaid0Create*, AFX_MSGMAP*>)&Raid0CreateMessageMap, (nint)(delegate*<CWizardRaid0Create*, CDataExchange*, void>)&BindRaid0CreateControls, 0, 0, (nint)(delegate*<CWizardRaid0Create*, int>)&Raid0CreateKillActive, 0, 0, (nint)(delegate*<CWizardRaid0Create*, int>)&Raid0CreateFinish);
 		return page;
 	}
 
@@ -201,7 +201,7 @@ internal unsafe partial class Module1
 
 	internal static CWizardRaid1Duplicate* ConstructRaid1DuplicatePage(CWizardRaid1Duplicate* page)
 	{
-		ConstructPropertyPage(page, 1058, (nint)(delegate*<CWizardRaid1Duplicate*, AFX_MSGMAP*>)&Raid1DuplicateMessageMap, (nint)(delegate*<CWizardRaid1Duplicate*, CDataExchange*, void>)&BindRaid1DuplicateControls, 0, (nint)(delegate*<CWizardRaid1Duplicate*, int>)&Raid1DuplicateActivate, (nint)(delegate*<CWizardRaid1Duplicate*, int>)&Raid1DuplicateShow, (nint)(delegate*<CWizardRaid1Duplicate*, int>)&Raid1DuplicateBack, (nint)(delegate*<CWizardRaid1Duplicate*, int>)&Raid1DuplicateNextPage);
+		ConstructPropertyPage(page, 1058, (nint)(delegate*<CWizardRaid1Duplicate*, AFX_MSGMAP*>)&Raid1DuplicateMessageMap, (nint)(delegate*<CWizardRaid1Duplicate*, CDataExchange*, void>)&BindRaid1DuplicateControls, 0, (nint)(delegate*<CWizardRaid1Duplicate*, int>)&Raid1DuplicateSetActive, (nint)(delegate*<CWizardRaid1Duplicate*, int>)&Raid1DuplicateKillActive, (nint)(delegate*<CWizardRaid1Duplicate*, int>)&Raid1DuplicateNext, (nint)(delegate*<CWizardRaid1Duplicate*, int>)&Raid1DuplicateBack);
 		return page;
 	}
 
@@ -212,7 +212,7 @@ internal unsafe partial class Module1
 
 	internal static CWizardRaid1SelDisks* ConstructRaid1SelectDisksPage(CWizardRaid1SelDisks* page)
 	{
-		ConstructPropertyPage(page, 1059, (nint)(delegate*<CWizardRaid1SelDisks*, AFX_MSGMAP*>)&Raid1SelectDisksMessageMap, (nint)(delegate*<CWizardRaid1SelDisks*, CDataExchange*, void>)&BindRaid1SelectDisksControls, (nint)(delegate*<CWizardRaid1SelDisks*, int>)&Raid1SelectDisksInit, (nint)(delegate*<CWizardRaid1SelDisks*, int>)&Raid1SelectDisksActivate, (nint)(delegate*<CWizardRaid1SelDisks*, int>)&Raid1SelectDisksShow, (nint)(delegate*<CWizardRaid1SelDisks*, int>)&Raid1SelectDisksBack, (nint)(delegate*<CWizardRaid1SelDisks*, int>)&Raid1SelectDisksNext);
+		ConstructPropertyPage(page, 1059, (nint)(delegate*<CWizardRaid1SelDisks*, AFX_MSGMAP*>)&Raid1SelectDisksMessageMap, (nint)(delegate*<CWizardRaid1SelDisks*, CDataExchange*, void>)&BindRaid1SelectDisksControls, (nint)(delegate*<CWizardRaid1SelDisks*, int>)&Raid1SelectDisksInit, (nint)(delegate*<CWizardRaid1SelDisks*, int>)&Raid1SelectDisksSetActive, (nint)(delegate*<CWizardRaid1SelDisks*, int>)&Raid1SelectDisksKillActive, (nint)(delegate*<CWizardRaid1SelDisks*, int>)&Raid1SelectDisksNext, (nint)(delegate*<CWizardRaid1SelDisks*, int>)&Raid1SelectDisksBack);
 		return page;
 	}
 
@@ -225,7 +225,7 @@ internal unsafe partial class Module1
 		return raid1SelectDisksMessageMap;
 	}
 
-	internal static int Raid1SelectDisksActivate(CWizardRaid1SelDisks* page)
+	internal static int Raid1SelectDisksSetActive(CWizardRaid1SelDisks* page)
 	{
 		ShowDiskLists((CPropertyPage*)page, 1175, 1176);
 		return PropertyPageOnSetActive((CPropertyPage*)page);
@@ -245,7 +245,7 @@ internal unsafe partial class Module1
 
 	internal static CWizardRaid1SelSource* ConstructRaid1SelectSourcePage(CWizardRaid1SelSource* page)
 	{
-		ConstructPropertyPage(page, 1060, (nint)(delegate*<CWizardRaid1SelSource*, AFX_MSGMAP*>)&Raid1SelectSourceMessageMap, (nint)(delegate*<CWizardRaid1SelSource*, CDataExchange*, void>)&BindRaid1SelectSourceControls, (nint)(delegate*<CWizardRaid1SelSource*, int>)&Raid1SelectSourceInit, (nint)(delegate*<CPropertyPage*, int>)&ShowOfferedDiskList, (nint)(delegate*<CWizardRaid1SelSource*, int>)&Raid1SelectSourceShow, (nint)(delegate*<CWizardRaid1SelSource*, int>)&Raid1SelectSourceNext);
+		ConstructPropertyPage(page, 1060, (nint)(delegate*<CWizardRaid1SelSource*, AFX_MSGMAP*>)&Raid1SelectSourceMessageMap, (nint)(delegate*<CWizardRaid1SelSource*, CDataExchange*, void>)&BindRaid1SelectSourceControls, (nint)(delegate*<CWizardRaid1SelSource*, int>)&Raid1SelectSourceInit, (nint)(delegate*<CPropertyPage*, int>)&ShowOfferedDiskList, (nint)(delegate*<CWizardRaid1SelSource*, int>)&Raid1SelectSourceKillActive, (nint)(delegate*<CWizardRaid1SelSource*, int>)&Raid1SelectSourceNext);
 		return page;
 	}
 
@@ -253,14 +253,14 @@ internal unsafe partial class Module1
 	{
 		if (raid1SelectSourceMessageMap == null)
 		{
-			raid1SelectSourceMessageMap = BuildMessageMap(78, -101, 1167, (nint)(delegate*<CWizardRaid1SelSource*, tagNMHDR*, int*, void>)&Raid1SelectSourceOnHelp, 273, 0, SourceRemoveButton, (nint)(delegate*<CWizardRaid1SelSource*, int>)&Raid1SelectSourceRemoveDisk);
+			raid1SelectSourceMessageMap = BuildMessageMap(78, -101, 1167, (nint)(delegate*<CWizardRaid1SelSource*, tagNMHDR*, int*, void>)&Raid1SelectSourceListChanged, 273, 0, SourceRemoveButton, (nint)(delegate*<CWizardRaid1SelSource*, int>)&Raid1SelectSourceRemoveDisk);
 		}
 		return raid1SelectSourceMessageMap;
 	}
 
 	internal static CWizardRaid1SelTarget* ConstructRaid1SelectTargetPage(CWizardRaid1SelTarget* page)
 	{
-		ConstructPropertyPage(page, 1061, (nint)(delegate*<CWizardRaid1SelTarget*, AFX_MSGMAP*>)&Raid1SelectTargetMessageMap, (nint)(delegate*<CWizardRaid1SelTarget*, CDataExchange*, void>)&BindRaid1SelectTargetControls, (nint)(delegate*<CWizardRaid1SelTarget*, int>)&Raid1SelectTargetInit, (nint)(delegate*<CPropertyPage*, int>)&ShowOfferedDiskList, (nint)(delegate*<CWizardRaid1SelTarget*, int>)&Raid1SelectTargetShow, (nint)(delegate*<CWizardRaid1SelTarget*, int>)&Raid1SelectTargetNext);
+		ConstructPropertyPage(page, 1061, (nint)(delegate*<CWizardRaid1SelTarget*, AFX_MSGMAP*>)&Raid1SelectTargetMessageMap, (nint)(delegate*<CWizardRaid1SelTarget*, CDataExchange*, void>)&BindRaid1SelectTargetControls, (nint)(delegate*<CWizardRaid1SelTarget*, int>)&Raid1SelectTargetInit, (nint)(delegate*<CPropertyPage*, int>)&ShowOfferedDiskList, (nint)(delegate*<CWizardRaid1SelTarget*, int>)&Raid1SelectTargetKillActive, (nint)(delegate*<CWizardRaid1SelTarget*, int>)&Raid1SelectTargetNext);
 		return page;
 	}
 
@@ -268,14 +268,14 @@ internal unsafe partial class Module1
 	{
 		if (raid1SelectTargetMessageMap == null)
 		{
-			raid1SelectTargetMessageMap = BuildMessageMap(78, -101, 1168, (nint)(delegate*<CWizardRaid1SelTarget*, tagNMHDR*, int*, void>)&Raid1SelectTargetOnHelp);
+			raid1SelectTargetMessageMap = BuildMessageMap(78, -101, 1168, (nint)(delegate*<CWizardRaid1SelTarget*, tagNMHDR*, int*, void>)&Raid1SelectTargetListChanged);
 		}
 		return raid1SelectTargetMessageMap;
 	}
 
 	internal static CWizardRaid1RebuildRate* ConstructRaid1RebuildRatePage(CWizardRaid1RebuildRate* page)
 	{
-		ConstructPropertyPage(page, 1062, (nint)(delegate*<CWizardRaid1RebuildRate*, AFX_MSGMAP*>)&Raid1RebuildRateMessageMap, (nint)(delegate*<CWizardRaid1RebuildRate*, CDataExchange*, void>)&BindRaid1RebuildRateControls, 0, (nint)(delegate*<CWizardRaid1RebuildRate*, int>)&Raid1RebuildRateInit, (nint)(delegate*<CWizardRaid1RebuildRate*, int>)&Raid1RebuildRateShow, (nint)(delegate*<CWizardRaid1RebuildRate*, int>)&Raid1RebuildRateBack, (nint)(delegate*<CWizardRaid1RebuildRate*, int>)&Raid1RebuildRateNextPage);
+		ConstructPropertyPage(page, 1062, (nint)(delegate*<CWizardRaid1RebuildRate*, AFX_MSGMAP*>)&Raid1RebuildRateMessageMap, (nint)(delegate*<CWizardRaid1RebuildRate*, CDataExchange*, void>)&BindRaid1RebuildRateControls, 0, (nint)(delegate*<CWizardRaid1RebuildRate*, int>)&Raid1RebuildRateSetActive, (nint)(delegate*<CWizardRaid1RebuildRate*, int>)&Raid1RebuildRateKillActive, (nint)(delegate*<CWizardRaid1RebuildRate*, int>)&Raid1RebuildRateNext, (nint)(delegate*<CWizardRaid1RebuildRate*, int>)&Raid1RebuildRateBack);
 		return page;
 	}
 
@@ -286,7 +286,7 @@ internal unsafe partial class Module1
 
 	internal static CWizardRaid1CreateNoDup* ConstructRaid1CreateNoDupPage(CWizardRaid1CreateNoDup* page)
 	{
-		ConstructPropertyPage(page, 1063, (nint)(delegate*<CWizardRaid1CreateNoDup*, AFX_MSGMAP*>)&Raid1CreateNoDupMessageMap, (nint)(delegate*<CWizardRaid1CreateNoDup*, CDataExchange*, void>)&BindRaid1CreateNoDupControls, 0, 0, (nint)(delegate*<CWizardRaid1CreateNoDup*, int>)&Raid1CreateNoDupShow, 0, 0, (nint)(delegate*<CWizardRaid1CreateNoDup*, int>)&Raid1CreateNoDupFinish);
+		ConstructPropertyPage(page, 1063, (nint)(delegate*<CWizardRaid1CreateNoDup*, AFX_MSGMAP*>)&Raid1CreateNoDupMessageMap, (nint)(delegate*<CWizardRaid1CreateNoDup*, CDataExchange*, void>)&BindRaid1CreateNoDupControls, 0, 0, (nint)(delegate*<CWizardRaid1CreateNoDup*, int>)&Raid1CreateNoDupKillActive, 0, 0, (nint)(delegate*<CWizardRaid1CreateNoDup*, int>)&Raid1CreateNoDupFinish);
 		return page;
 	}
 
@@ -297,7 +297,7 @@ internal unsafe partial class Module1
 
 	internal static CWizardRaid1CreateDup* ConstructRaid1CreateDupPage(CWizardRaid1CreateDup* page)
 	{
-		ConstructPropertyPage(page, 1064, (nint)(delegate*<CWizardRaid1CreateDup*, AFX_MSGMAP*>)&Raid1CreateDupMessageMap, (nint)(delegate*<CWizardRaid1CreateDup*, CDataExchange*, void>)&BindRaid1CreateDupControls, 0, 0, (nint)(delegate*<CWizardRaid1CreateDup*, int>)&Raid1CreateDupShow, 0, 0, (nint)(delegate*<CWizardRaid1CreateDup*, int>)&Raid1CreateDupFinish);
+		ConstructPropertyPage(page, 1064, (nint)(delegate*<CWizardRaid1CreateDup*, AFX_MSGMAP*>)&Raid1CreateDupMessageMap, (nint)(delegate*<CWizardRaid1CreateDup*, CDataExchange*, void>)&BindRaid1CreateDupControls, 0, 0, (nint)(delegate*<CWizardRaid1CreateDup*, int>)&Raid1CreateDupKillActive, 0, 0, (nint)(delegate*<CWizardRaid1CreateDup*, int>)&Raid1CreateDupFinish);
 		return page;
 	}
 
@@ -308,7 +308,7 @@ internal unsafe partial class Module1
 
 	internal static CWizardRaid1Spare* ConstructRaid1SparePage(CWizardRaid1Spare* page)
 	{
-		ConstructPropertyPage(page, 1065, (nint)(delegate*<CWizardRaid1Spare*, AFX_MSGMAP*>)&Raid1SpareMessageMap, (nint)(delegate*<CWizardRaid1Spare*, CDataExchange*, void>)&BindRaid1SpareControls, 0, (nint)(delegate*<CWizardRaid1Spare*, int>)&Raid1SpareInit, (nint)(delegate*<CWizardRaid1Spare*, int>)&Raid1SpareShow, (nint)(delegate*<CWizardRaid1Spare*, int>)&Raid1SpareNext);
+		ConstructPropertyPage(page, 1065, (nint)(delegate*<CWizardRaid1Spare*, AFX_MSGMAP*>)&Raid1SpareMessageMap, (nint)(delegate*<CWizardRaid1Spare*, CDataExchange*, void>)&BindRaid1SpareControls, 0, (nint)(delegate*<CWizardRaid1Spare*, int>)&Raid1SpareSetActive, (nint)(delegate*<CWizardRaid1Spare*, int>)&Raid1SpareKillActive, (nint)(delegate*<CWizardRaid1Spare*, int>)&Raid1SpareNext);
 		return page;
 	}
 

@@ -1,22 +1,24 @@
 /*
  * Handlers for each page of a property-sheet wizard. Every page has a factory that allocates and
- * constructs it, a runtime-class accessor, a message-map accessor, a control binder, and show,
- * next and back handlers. The pages share no state of their own; they read and write int fields of
- * the global theRaidWizard at fixed byte offsets. These hold the action control ID at 7448, a
- * set-type value at 7452, flags at 7468 and 7472, a rate at 7476, and three 60-slot lists of
- * 612-byte DiskInfo records at 13616, 50336 and 87056, with counts at 13600, 13604 and 13608. Next
- * handlers copy the 13616 list into the 50336 list. Back handlers copy 87056 records back, then
- * pass a page index to PropertySheetSetActivePage before returning PropertyPageOnWizardNext's result.
+ * constructs it, a runtime-class accessor, a message-map accessor, a control binder, and
+ * kill-active, next and back handlers. The pages share no state of their own; they read and write
+ * int fields of the global theRaidWizard at fixed byte offsets. These hold the action control ID at
+ * 7448, a set-type value at 7452, flags at 7468 and 7472, a rate at 7476, and three 60-slot lists of
+ * 612-byte DiskInfo records at 13616, 50336 and 87056, with counts at 13600, 13604 and 13608. The
+ * disk pages' Back handlers and the source and target pages' Next handlers copy the 13616 list into
+ * the 50336 list. The disk pages' Next handlers copy the 87056 records into the members at 7480,
+ * then pass a page index to PropertySheetSetActivePage before returning PropertyPageOnWizardNext's
+ * result.
  */
 using System;
 using Microsoft.VisualC;
 
 internal unsafe partial class Module1 {
     /// <summary>
-    /// Forwards to PropertyPageOnKillActive with the page cast to its property-page base; every Show handler below does
-    /// the same.
+    /// Forwards to PropertyPageOnKillActive with the page cast to its property-page base; every
+    /// KillActive handler below does the same.
     /// </summary>
-    internal static int WelcomePageShow(CWizardWelcome* page)
+    internal static int OnWizardWelcomeKillActive(CWizardWelcome* page)
     {
         return PropertyPageOnKillActive((CPropertyPage* )page);
     }
@@ -57,13 +59,13 @@ internal unsafe partial class Module1 {
     {
         return GetControllerSelectionThisMessageMap();
     }
-    internal static int ControllerSelectionShow(CWizardSelController* page)
+    internal static int ControllerSelectionKillActive(CWizardSelController* page)
     {
         return PropertyPageOnKillActive((CPropertyPage* )page);
     }
     /// <summary>
-    /// Copies the int at page offset 220 into wizard offset 7444 before PropertyPageOnWizardBack runs, so later pages
-    /// can read the value from the wizard instead of from this page.
+    /// Copies the int at page offset 220 into wizard offset 7444 before PropertyPageOnWizardBack
+    /// runs, so later pages can read the value from the wizard instead of from this page.
     /// </summary>
     internal static int ControllerSelectionNext(CWizardSelController* page)
     {
@@ -71,7 +73,8 @@ internal unsafe partial class Module1 {
         return PropertyPageOnWizardBack((CPropertyPage* )page);
     }
     /// <summary>
-    /// Passes page index 1 to PropertySheetSetActivePage on the wizard sheet, then returns PropertyPageOnWizardNext's result.
+    /// Passes page index 1 to PropertySheetSetActivePage on the wizard sheet, then returns
+    /// PropertyPageOnWizardNext's result.
     /// </summary>
     internal static int ControllerSelectionBack(CWizardSelController* page)
     {
@@ -116,7 +119,7 @@ internal unsafe partial class Module1 {
     /// Then sets controls 1150 and 1151 from the ID that ActionSelectionNext saved at 7448. Only
     /// the value 1150 gives 1150 the 1; any other value, including an unset 0, gives 1151 the 1.
     /// </summary>
-    internal static int ActionSelectionFinish(CWizardSelAction* page)
+    internal static int ActionSelectionSetActive(CWizardSelAction* page)
     {
         PostMessageW(*(int* )((nint)theRaidWizard + 32), 1136, 0, 3);
         if (*(int* )((nint)theRaidWizard + 7448) == 1150) {
@@ -129,13 +132,14 @@ internal unsafe partial class Module1 {
         }
         return PropertyPageOnSetActive((CPropertyPage* )page);
     }
-    internal static int ActionSelectionShow(CWizardSelAction* page)
+    internal static int ActionSelectionKillActive(CWizardSelAction* page)
     {
         return PropertyPageOnKillActive((CPropertyPage* )page);
     }
     /// <summary>
     /// Control 1151 is tested first. Its ID, or 1150 otherwise, is stored at 7448 and page index 3
-    /// or 2 goes to PropertySheetSetActivePage. Storing the ID itself lets ActionSelectionFinish compare it directly.
+    /// or 2 goes to PropertySheetSetActivePage. Storing the ID itself lets ActionSelectionSetActive
+    /// compare it directly.
     /// </summary>
     internal static int ActionSelectionNext(CWizardSelAction* page)
     {
@@ -189,11 +193,11 @@ internal unsafe partial class Module1 {
     {
         return GetCreateRaidSetThisMessageMap();
     }
-    internal static int CreateRaidSetShow(CWizardCreateRaidSet* page)
+    internal static int CreateRaidSetKillActive(CWizardCreateRaidSet* page)
     {
         // Sends message 392 to the control at offset 220 and saves the reply at 7452. Because this
-        // runs when the page is shown, 7452 keeps the value as it stood then, and
-        // Raid0StripeSizeBack later branches on it.
+        // runs when the page is left, 7452 keeps the value as it stood then, and
+        // Raid0StripeSizeNext later branches on it.
         int selectedType = SendMessageW(*(int* )((nint)page + 252), 392, 0, 0);
         *(int* )((nint)theRaidWizard + 7452) = selectedType;
         return PropertyPageOnKillActive((CPropertyPage* )page);
@@ -201,15 +205,15 @@ internal unsafe partial class Module1 {
     /// <summary>
     /// Returns the fixed value 1052 without calling any base handler.
     /// </summary>
-    internal static int CreateRaidSetNextPage(CWizardCreateRaidSet* page)
+    internal static int CreateRaidSetBack(CWizardCreateRaidSet* page)
     {
         return 1052;
     }
-    internal static int CreateRaidSetValidate(CWizardCreateRaidSet* page)
+    internal static int CreateRaidSetNext(CWizardCreateRaidSet* page)
     {
         // Queries the same control again rather than using 7452. A reply of 0 or 2 passes page
-        // index 4 to PropertySheetSetActivePage; 1 returns 1058 at once without calling PropertyPageOnWizardNext; any other reply, including a
-        // negative one, passes index 15.
+        // index 4 to PropertySheetSetActivePage; 1 returns 1058 at once without calling
+        // PropertyPageOnWizardNext; any other reply, including a negative one, passes index 15.
         int selectedType = SendMessageW(*(int* )((nint)page + 252), 392, 0, 0);
         if (selectedType == 0 || selectedType == 2) {
             PropertySheetSetActivePage((CPropertySheet* )theRaidWizard, 4);
@@ -257,21 +261,23 @@ internal unsafe partial class Module1 {
         return GetRaid0StripeSizeThisMessageMap();
     }
     /// <summary>
-    /// Posts the same 1136 message with lParam 3 to the sheet window, then returns PropertyPageOnSetActive's result.
+    /// Posts the same 1136 message with lParam 3 to the sheet window, then returns
+    /// PropertyPageOnSetActive's result.
     /// </summary>
-    internal static int Raid0StripeSizeFinish(CWizardRaid0StripeSize* page)
+    internal static int Raid0StripeSizeSetActive(CWizardRaid0StripeSize* page)
     {
         PostMessageW(*(int* )((nint)theRaidWizard + 32), 1136, 0, 3);
         return PropertyPageOnSetActive((CPropertyPage* )page);
     }
-    internal static int Raid0StripeSizeNextPage(CWizardRaid0StripeSize* page)
+    internal static int Raid0StripeSizeBack(CWizardRaid0StripeSize* page)
     {
         return 1053;
     }
-    internal static int Raid0StripeSizeBack(CWizardRaid0StripeSize* page)
+    internal static int Raid0StripeSizeNext(CWizardRaid0StripeSize* page)
     {
-        // Reads the value CreateRaidSetShow saved. 0 goes to page index 5 and 2 goes to index 17.
-        // Any other value calls no PropertySheetSetActivePage and only returns PropertyPageOnWizardNext's result.
+        // Reads the value CreateRaidSetKillActive saved. 0 goes to page index 5 and 2 goes to index 17.
+        // Any other value calls no PropertySheetSetActivePage and only returns
+        // PropertyPageOnWizardNext's result.
         int selectedType = *(int* )((nint)theRaidWizard + 7452);
         if (selectedType == 0) {
             PropertySheetSetActivePage((CPropertySheet* )theRaidWizard, 5);
@@ -319,8 +325,8 @@ internal unsafe partial class Module1 {
         return GetRaid0SelectDisksThisMessageMap();
     }
     /// <summary>
-    /// After DialogOnInitDialog, passes 0 through WndEnableWindow for controls 1376 and 1377. Both keep that value until one
-    /// of the list-change handlers below runs; it always returns 1.
+    /// After DialogOnInitDialog, passes 0 through WndEnableWindow for controls 1376 and 1377. Both
+    /// keep that value until one of the list-change handlers below runs; it always returns 1.
     /// </summary>
     internal static int Raid0SelectDisksInit(CWizardRaid0SelDisks* page)
     {
@@ -329,7 +335,7 @@ internal unsafe partial class Module1 {
         WndEnableWindow(WndGetDlgItem((CWnd* )page, 1377), 0);
         return 1;
     }
-    internal static int Raid0SelectDisksShow(CWizardRaid0SelDisks* page)
+    internal static int Raid0SelectDisksKillActive(CWizardRaid0SelDisks* page)
     {
         return PropertyPageOnKillActive((CPropertyPage* )page);
     }
@@ -339,7 +345,7 @@ internal unsafe partial class Module1 {
     /// 1055. Example: with a count of 3, slots at byte offsets 0, 612 and 1224 from each base are
     /// copied.
     /// </summary>
-    internal static int Raid0SelectDisksNext(CWizardRaid0SelDisks* page)
+    internal static int Raid0SelectDisksBack(CWizardRaid0SelDisks* page)
     {
         *(int* )((nint)theRaidWizard + 13608) = 0;
         *(int* )((nint)theRaidWizard + 13604) = *(int* )((nint)theRaidWizard + 13600);
@@ -385,9 +391,10 @@ internal unsafe partial class Module1 {
     }
     /// <summary>
     /// Copies the first 13608 records of the 87056 list into slots starting at wizard offset 7480,
-    /// 612 bytes apart. Then copies the count at 13608 into 7464 and passes page index 6 to PropertySheetSetActivePage.
+    /// 612 bytes apart. Then copies the count at 13608 into 7464 and passes page index 6 to
+    /// PropertySheetSetActivePage.
     /// </summary>
-    internal static int Raid0SelectDisksBack(CWizardRaid0SelDisks* page)
+    internal static int Raid0SelectDisksNext(CWizardRaid0SelDisks* page)
     {
         DiskInfo* target;
         DiskInfo* source;
@@ -431,8 +438,8 @@ internal unsafe partial class Module1 {
     }
     /// <summary>
     /// Sends message 4108 to the list whose handle is at page offset 252, with start value
-    /// uint.MaxValue (-1 as an int) and flag 2. Any reply other than -1 passes 1 through WndEnableWindow for
-    /// control 1376; a reply of -1 passes 0. *pResult is 0 either way.
+    /// uint.MaxValue (-1 as an int) and flag 2. Any reply other than -1 passes 1 through
+    /// WndEnableWindow for control 1376; a reply of -1 passes 0. *pResult is 0 either way.
     /// </summary>
     internal static void Raid0OnSourceListChanged(CWizardRaid0SelDisks* page, tagNMHDR* pNMHDR, int* pResult)
     {
@@ -491,12 +498,13 @@ internal unsafe partial class Module1 {
     {
         return GetRaid0CreateThisMessageMap();
     }
-    internal static int Raid0CreateShow(CWizardRaid0Create* page)
+    internal static int Raid0CreateKillActive(CWizardRaid0Create* page)
     {
         return PropertyPageOnKillActive((CPropertyPage* )page);
     }
     /// <summary>
-    /// Calls CreateRaidArray on the wizard, then returns 1055, the same value Raid0SelectDisksNext returns.
+    /// Calls CreateRaidArray on the wizard, then returns 1055, the same value Raid0SelectDisksBack
+    /// returns.
     /// </summary>
     internal static int Raid0CreateFinish(CWizardRaid0Create* page)
     {
@@ -538,9 +546,9 @@ internal unsafe partial class Module1 {
     }
     /// <summary>
     /// After the 1136 post, sets controls 1166 and 1167 from the flag at 7468. Nonzero gives 1166
-    /// the 1; zero gives 1167 the 1. Raid1DuplicateBack writes this flag.
+    /// the 1; zero gives 1167 the 1. Raid1DuplicateNext writes this flag.
     /// </summary>
-    internal static int Raid1DuplicateActivate(CWizardRaid1Duplicate* page)
+    internal static int Raid1DuplicateSetActive(CWizardRaid1Duplicate* page)
     {
         PostMessageW(*(int* )((nint)theRaidWizard + 32), 1136, 0, 3);
         if (*(int* )((nint)theRaidWizard + 7468) != 0) {
@@ -553,15 +561,15 @@ internal unsafe partial class Module1 {
         }
         return PropertyPageOnSetActive((CPropertyPage* )page);
     }
-    internal static int Raid1DuplicateShow(CWizardRaid1Duplicate* page)
+    internal static int Raid1DuplicateKillActive(CWizardRaid1Duplicate* page)
     {
         return PropertyPageOnKillActive((CPropertyPage* )page);
     }
-    internal static int Raid1DuplicateNextPage(CWizardRaid1Duplicate* page)
+    internal static int Raid1DuplicateBack(CWizardRaid1Duplicate* page)
     {
         return 1053;
     }
-    internal static int Raid1DuplicateBack(CWizardRaid1Duplicate* page)
+    internal static int Raid1DuplicateNext(CWizardRaid1Duplicate* page)
     {
         // Stores control 1166's state in 7468 as 1 or 0. 1 selects page index 13 and 0 selects 11;
         // Raid1SelectSourceNext also branches on this flag.
@@ -611,8 +619,8 @@ internal unsafe partial class Module1 {
         return GetRaid1SelectDisksThisMessageMap();
     }
     /// <summary>
-    /// After DialogOnInitDialog, controls 1175 and 1176 start with 0 through WndEnableWindow and change only in the
-    /// list-change handlers.
+    /// After DialogOnInitDialog, controls 1175 and 1176 start with 0 through WndEnableWindow and
+    /// change only in the list-change handlers.
     /// </summary>
     internal static int Raid1SelectDisksInit(CWizardRaid1SelDisks* page)
     {
@@ -621,14 +629,14 @@ internal unsafe partial class Module1 {
         WndEnableWindow(WndGetDlgItem((CWnd* )page, 1176), 0);
         return 1;
     }
-    internal static int Raid1SelectDisksShow(CWizardRaid1SelDisks* page)
+    internal static int Raid1SelectDisksKillActive(CWizardRaid1SelDisks* page)
     {
         return PropertyPageOnKillActive((CPropertyPage* )page);
     }
     /// <summary>
-    /// Same counts reset and 13616-to-50336 copy as Raid0SelectDisksNext, but returns 1058.
+    /// Same counts reset and 13616-to-50336 copy as Raid0SelectDisksBack, but returns 1058.
     /// </summary>
-    internal static int Raid1SelectDisksNext(CWizardRaid1SelDisks* page)
+    internal static int Raid1SelectDisksBack(CWizardRaid1SelDisks* page)
     {
         *(int* )((nint)theRaidWizard + 13608) = 0;
         *(int* )((nint)theRaidWizard + 13604) = *(int* )((nint)theRaidWizard + 13600);
@@ -656,9 +664,10 @@ internal unsafe partial class Module1 {
     }
     /// <summary>
     /// Copies the 87056 records into the member slots starting at offset 7480, as
-    /// Raid0SelectDisksBack does. Afterwards 7464 takes the count and page index 12 goes to PropertySheetSetActivePage.
+    /// Raid0SelectDisksNext does. Afterwards 7464 takes the count and page index 12 goes to
+    /// PropertySheetSetActivePage.
     /// </summary>
-    internal static int Raid1SelectDisksBack(CWizardRaid1SelDisks* page)
+    internal static int Raid1SelectDisksNext(CWizardRaid1SelDisks* page)
     {
         DiskInfo* target;
         DiskInfo* source;
@@ -752,7 +761,7 @@ internal unsafe partial class Module1 {
         DialogOnInitDialog((CDialog* )page);
         return 1;
     }
-    internal static int Raid1SelectSourceShow(CWizardRaid1SelSource* page)
+    internal static int Raid1SelectSourceKillActive(CWizardRaid1SelSource* page)
     {
         return PropertyPageOnKillActive((CPropertyPage* )page);
     }
@@ -796,7 +805,8 @@ internal unsafe partial class Module1 {
     /// <summary>
     /// Removes the record selected in the list at offset 168 from the 50336 list. The record is
     /// copied to the end of the 87056 list and the count at 13608 rises by one. The records after it move
-    /// down one slot and the count at 13604 falls by one. Finally page index 9 goes to PropertySheetSetActivePage.
+    /// down one slot and the count at 13604 falls by one. Finally page index 9 goes to
+    /// PropertySheetSetActivePage.
     /// </summary>
     internal static int Raid1SelectSourceRemoveDisk(CWizardRaid1SelSource* page)
     {
@@ -853,7 +863,7 @@ internal unsafe partial class Module1 {
     /// Posts 1136 with lParam 3 to the sheet window and reports 0 through pResult; it changes no
     /// wizard field.
     /// </summary>
-    internal static void Raid1SelectSourceOnHelp(CWizardRaid1SelSource* page, tagNMHDR* pNMHDR, int* pResult)
+    internal static void Raid1SelectSourceListChanged(CWizardRaid1SelSource* page, tagNMHDR* pNMHDR, int* pResult)
     {
         PostMessageW(*(int* )((nint)theRaidWizard + 32), 1136, 0, 3);
         *pResult = 0;
@@ -897,12 +907,12 @@ internal unsafe partial class Module1 {
         DialogOnInitDialog((CDialog* )page);
         return 1;
     }
-    internal static int Raid1SelectTargetShow(CWizardRaid1SelTarget* page)
+    internal static int Raid1SelectTargetKillActive(CWizardRaid1SelTarget* page)
     {
         return PropertyPageOnKillActive((CPropertyPage* )page);
     }
     /// <summary>
-    /// Same list copy as the other Next handlers, except that the count at 13608 starts at 1
+    /// Same list copy as Raid1SelectSourceNext, except that the count at 13608 starts at 1
     /// instead of 0; returns 1059.
     /// </summary>
     internal static int Raid1SelectTargetNext(CWizardRaid1SelTarget* page)
@@ -931,7 +941,7 @@ internal unsafe partial class Module1 {
         }
         return 1059;
     }
-    internal static void Raid1SelectTargetOnHelp(CWizardRaid1SelTarget* page, tagNMHDR* pNMHDR, int* pResult)
+    internal static void Raid1SelectTargetListChanged(CWizardRaid1SelTarget* page, tagNMHDR* pNMHDR, int* pResult)
     {
         PostMessageW(*(int* )((nint)theRaidWizard + 32), 1136, 0, 3);
         *pResult = 0;
@@ -971,11 +981,11 @@ internal unsafe partial class Module1 {
         return GetRaid1RebuildRateThisMessageMap();
     }
     /// <summary>
-    /// Posts the 1136 message, then sets up the control object at offset 136. SliderCtrlSetRange gets 0, 100 and
-    /// 1, and SliderCtrlSetSelection gets 0 and 100. Two messages then go straight to its handle at offset 168: 1029
-    /// with 1 and 100, and 1044 with 10. Returns PropertyPageOnSetActive's result.
+    /// Posts the 1136 message, then sets up the slider at offset 136. SliderCtrlSetRange gets 0, 100
+    /// and 1, and SliderCtrlSetSelection gets 0 and 100. Two messages then go straight to its handle
+    /// at offset 168: 1029 with 1 and 100, and 1044 with 10. Returns PropertyPageOnSetActive's result.
     /// </summary>
-    internal static int Raid1RebuildRateInit(CWizardRaid1RebuildRate* page)
+    internal static int Raid1RebuildRateSetActive(CWizardRaid1RebuildRate* page)
     {
         PostMessageW(*(int* )((nint)theRaidWizard + 32), 1136, 0, 3);
         CWizardRaid1RebuildRate* slider = (CWizardRaid1RebuildRate* )((nint)page + 136);
@@ -985,15 +995,15 @@ internal unsafe partial class Module1 {
         SendMessageW(*(int* )((nint)page + 168), 1044, 10, 0);
         return PropertyPageOnSetActive((CPropertyPage* )page);
     }
-    internal static int Raid1RebuildRateShow(CWizardRaid1RebuildRate* page)
+    internal static int Raid1RebuildRateKillActive(CWizardRaid1RebuildRate* page)
     {
         return PropertyPageOnKillActive((CPropertyPage* )page);
     }
-    internal static int Raid1RebuildRateNextPage(CWizardRaid1RebuildRate* page)
+    internal static int Raid1RebuildRateBack(CWizardRaid1RebuildRate* page)
     {
         return 1058;
     }
-    internal static int Raid1RebuildRateBack(CWizardRaid1RebuildRate* page)
+    internal static int Raid1RebuildRateNext(CWizardRaid1RebuildRate* page)
     {
         // The reply of message 1024 is stored at 7476 only when this handler runs, before page
         // index 8 goes to PropertySheetSetActivePage.
@@ -1035,7 +1045,7 @@ internal unsafe partial class Module1 {
     {
         return GetRaid1CreateNoDupThisMessageMap();
     }
-    internal static int Raid1CreateNoDupShow(CWizardRaid1CreateNoDup* page)
+    internal static int Raid1CreateNoDupKillActive(CWizardRaid1CreateNoDup* page)
     {
         return PropertyPageOnKillActive((CPropertyPage* )page);
     }
@@ -1078,7 +1088,7 @@ internal unsafe partial class Module1 {
     {
         return GetRaid1CreateDupThisMessageMap();
     }
-    internal static int Raid1CreateDupShow(CWizardRaid1CreateDup* page)
+    internal static int Raid1CreateDupKillActive(CWizardRaid1CreateDup* page)
     {
         return PropertyPageOnKillActive((CPropertyPage* )page);
     }
@@ -1124,7 +1134,7 @@ internal unsafe partial class Module1 {
     /// After the 1136 post, sets controls 1190 and 1191 from the flag at 7472. Nonzero gives 1190
     /// the 1; zero gives 1191 the 1.
     /// </summary>
-    internal static int Raid1SpareInit(CWizardRaid1Spare* page)
+    internal static int Raid1SpareSetActive(CWizardRaid1Spare* page)
     {
         PostMessageW(*(int* )((nint)theRaidWizard + 32), 1136, 0, 3);
         if (*(int* )((nint)theRaidWizard + 7472) != 0) {
@@ -1137,14 +1147,15 @@ internal unsafe partial class Module1 {
         }
         return PropertyPageOnSetActive((CPropertyPage* )page);
     }
-    internal static int Raid1SpareShow(CWizardRaid1Spare* page)
+    internal static int Raid1SpareKillActive(CWizardRaid1Spare* page)
     {
         return PropertyPageOnKillActive((CPropertyPage* )page);
     }
     internal static int Raid1SpareNext(CWizardRaid1Spare* page)
     {
-        // Keeps control 1190's state in 7472 for Raid1SpareInit and CreateRaidArray, then passes page index 1
-        // to PropertySheetSetActivePage, the same index ControllerSelectionBack uses, and returns PropertyPageOnWizardBack's result rather than PropertyPageOnWizardNext's.
+        // Keeps control 1190's state in 7472 for Raid1SpareSetActive and CreateRaidArray, then
+        // passes page index 1 to PropertySheetSetActivePage, the same index ControllerSelectionBack
+        // uses, and returns PropertyPageOnWizardBack's result rather than PropertyPageOnWizardNext's.
         *(int* )((nint)theRaidWizard + 7472) = (WndIsDlgButtonChecked((CWnd* )page, 1190) != 0) ? 1 : 0;
         PropertySheetSetActivePage((CPropertySheet* )theRaidWizard, 1);
         return PropertyPageOnWizardBack((CPropertyPage* )page);

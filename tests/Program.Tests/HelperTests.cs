@@ -27,7 +27,7 @@ public unsafe class HelperTests
 			Assert.Equal(new[] { "Raid 0", "Raid 1" }, WindowAt(*(int*)((nint)list + 32)).Rows);
 			Assert.Equal(0U, SetListExtendedStyle(list, 32U));
 			Assert.Equal(32, WindowAt(*(int*)((nint)list + 32)).ExtendedStyle);
-			Assert.Equal(2U, GetListItemCount2(list));
+			Assert.Equal(2U, GetListItemCount(list));
 			byte* listItem = stackalloc byte[64];
 			*(uint*)listItem = 1U;
 			*(int*)(listItem + 4) = 1;
@@ -134,8 +134,8 @@ public unsafe class HelperTests
 		fixed (char* text = "disk", serial = "serial S0A1", part = "S0A")
 		{
 			Assert.True(IsStringEqualTo((NativeHandle*)&disk, text));
-			Assert.False(IsStringMatch((NativeHandle*)&disk, text));
-			Assert.True(IsStringMatch((NativeHandle*)&other, text));
+			Assert.False(IsStringNotEqualTo((NativeHandle*)&disk, text));
+			Assert.True(IsStringNotEqualTo((NativeHandle*)&other, text));
 			Assert.True(wcsstr(serial, part) == serial + 7 && wcsstr(part, serial) == null);
 		}
 		long time = 86400L * 3L + 43200L;
