@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using NativeInterop;
+using ATL;
 
 internal static class Program
 {
@@ -175,7 +175,7 @@ internal partial class Module1
 		for (int chipIndex = 0; chipIndex < *(int*)controllerComputer; chipIndex++)
 		{
 			TheChip_t* chip = *(TheChip_t**)((nint)controllerComputer + 8 + chipIndex * 8);
-			_TREEITEM* chipItem = AddTreeItem(tree, computerItem, SimpleStringGetString((TextView*)chip));
+			_TREEITEM* chipItem = AddTreeItem(tree, computerItem, SimpleStringGetString((CSimpleStringT*)chip));
 			for (int channel = 0; channel < *(int*)((nint)chip + 4); channel++)
 			{
 				for (int device = 0; device < ControllerDevices; device++)
@@ -187,9 +187,9 @@ internal partial class Module1
 					}
 					int deviceText = 0;
 					uint iconIdx;
-					FillDeviceStrings(devicePage, theDev, (NativeHandle*)&deviceText);
+					FillDeviceStrings(devicePage, theDev, (CStringT*)&deviceText);
 					GetChipIconIndex(controllerComputer, chip, (uint)channel, (uint)device, &iconIdx);
-					SetTreeItemImages(tree, AddTreeItem(tree, chipItem, SimpleStringGetString((TextView*)&deviceText)), (int)iconIdx, (int)iconIdx);
+					SetTreeItemImages(tree, AddTreeItem(tree, chipItem, SimpleStringGetString((CSimpleStringT*)&deviceText)), (int)iconIdx, (int)iconIdx);
 				}
 			}
 		}

@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
-using NativeInterop;
+using ATL;
 
 internal partial class Module1
 {
@@ -246,10 +246,10 @@ internal partial class Module1
 		return GetDevicePageThisMessageMap();
 	}
 
-	internal unsafe static void FillDeviceStrings(CPropPageDevice* page, TheDevice_t* theDev, NativeHandle* @string)
+	internal unsafe static void FillDeviceStrings(CPropPageDevice* page, TheDevice_t* theDev, CStringT* @string)
 	{
-		StringAssign(@string, (NativeHandle*)((nuint)theDev + (nuint)532U));
-		StringAppend(@string, (TextView*)((nuint)theDev + (nuint)536U));
+		StringAssign(@string, (CStringT*)((nuint)theDev + (nuint)532U));
+		StringAppend(@string, (CSimpleStringT*)((nuint)theDev + (nuint)536U));
 	}
 
 	internal unsafe static int OnDevicePageKillActive(CPropPageDevice* page)
@@ -292,10 +292,10 @@ internal partial class Module1
 		return GetDeviceSmartPageThisMessageMap();
 	}
 
-	internal unsafe static void FillDeviceSmartStrings(CPropPageDeviceSmart* page, TheDevice_t* theDev, NativeHandle* @string)
+	internal unsafe static void FillDeviceSmartStrings(CPropPageDeviceSmart* page, TheDevice_t* theDev, CStringT* @string)
 	{
-		StringAssign(@string, (NativeHandle*)((nuint)theDev + (nuint)532U));
-		StringAppend(@string, (TextView*)((nuint)theDev + (nuint)536U));
+		StringAssign(@string, (CStringT*)((nuint)theDev + (nuint)532U));
+		StringAppend(@string, (CSimpleStringT*)((nuint)theDev + (nuint)536U));
 	}
 
 	internal unsafe static int OnDeviceSmartPageKillActive(CPropPageDeviceSmart* page)
@@ -571,14 +571,14 @@ internal partial class Module1
 	internal unsafe static void DoSendConfigurationDataExchange(CSendConfiguration* config, CDataExchange* pDX)
 	{
 		CSendConfiguration* ptr = (CSendConfiguration*)((nuint)config + (nuint)116U);
-		DDX_Text(pDX, 1351, (NativeHandle*)ptr);
-		DDV_MaxChars(pDX, (NativeHandle*)ptr, 99);
+		DDX_Text(pDX, 1351, (CStringT*)ptr);
+		DDV_MaxChars(pDX, (CStringT*)ptr, 99);
 		CSendConfiguration* ptr2 = (CSendConfiguration*)((nuint)config + (nuint)120U);
-		DDX_Text(pDX, 1354, (NativeHandle*)ptr2);
-		DDV_MaxChars(pDX, (NativeHandle*)ptr2, 99);
+		DDX_Text(pDX, 1354, (CStringT*)ptr2);
+		DDV_MaxChars(pDX, (CStringT*)ptr2, 99);
 		CSendConfiguration* ptr3 = (CSendConfiguration*)((nuint)config + (nuint)124U);
-		DDX_Text(pDX, 1352, (NativeHandle*)ptr3);
-		DDV_MaxChars(pDX, (NativeHandle*)ptr3, 99);
+		DDX_Text(pDX, 1352, (CStringT*)ptr3);
+		DDV_MaxChars(pDX, (CStringT*)ptr3, 99);
 	}
 
 	internal unsafe static AFX_MSGMAP* GetSendConfigurationMessageMap(CSendConfiguration* config)
@@ -587,19 +587,19 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool IsStringEqualTo(NativeHandle* str1, NativeHandle* str2)
+	internal unsafe static bool IsStringEqualTo(CStringT* str1, CStringT* str2)
 	{
-		return StringCompare(str1, SimpleStringGetString((TextView*)str2)) == 0;
+		return StringCompare(str1, SimpleStringGetString((CSimpleStringT*)str2)) == 0;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool IsStringEqualTo(NativeHandle* str1, char* psz2)
+	internal unsafe static bool IsStringEqualTo(CStringT* str1, char* psz2)
 	{
 		return StringCompare(str1, psz2) == 0;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool IsStringNotEqualTo(NativeHandle* str1, char* psz2)
+	internal unsafe static bool IsStringNotEqualTo(CStringT* str1, char* psz2)
 	{
 		return StringCompare(str1, psz2) != 0;
 	}
@@ -907,7 +907,7 @@ internal partial class Module1
 	{
 		if (*(int*)((nuint)wrapper + (nuint)4U) == 0)
 		{
-			TextView* moduleName = (TextView*)((nuint)wrapper + (nuint)12U);
+			CSimpleStringT* moduleName = (CSimpleStringT*)((nuint)wrapper + (nuint)12U);
 			HINSTANCE__* module = GetModuleHandleW(SimpleStringGetString(moduleName));
 			*(int*)((nuint)wrapper + (nuint)4U) = (int)module;
 			if (module == null)
@@ -1090,7 +1090,7 @@ internal partial class Module1
 
 	internal unsafe static void DoWizardWelcomeDataExchange(CWizardWelcome* page, CDataExchange* pDX)
 	{
-		DDX_Text(pDX, 1148, (NativeHandle*)((nuint)page + (nuint)136U));
+		DDX_Text(pDX, 1148, (CStringT*)((nuint)page + (nuint)136U));
 	}
 
 	internal unsafe static AFX_MSGMAP* GetWizardWelcomeMessageMap(CWizardWelcome* page)

@@ -1,5 +1,5 @@
 using System;
-using NativeInterop;
+using ATL;
 
 internal unsafe partial class Module1
 {
@@ -71,7 +71,7 @@ internal unsafe partial class Module1
 		DialogOnInitDialog((CDialog*)page);
 		for (int chipIndex = 0; chipIndex < *(int*)controllerComputer; chipIndex++)
 		{
-			AddListRow((CListCtrl*)((nint)page + 136), chipIndex, SimpleStringGetString((TextView*)(*(TheChip_t**)((nint)controllerComputer + 8 + chipIndex * 8))));
+			AddListRow((CListCtrl*)((nint)page + 136), chipIndex, SimpleStringGetString((CSimpleStringT*)(*(TheChip_t**)((nint)controllerComputer + 8 + chipIndex * 8))));
 		}
 		return 1;
 	}
@@ -335,8 +335,8 @@ internal unsafe partial class Module1
 		for (int index = 0; index < *(int*)((nint)theRaidWizard + countOffset); index++)
 		{
 			int deviceText = 0;
-			FillDeviceStrings(null, (TheDevice_t*)((nint)theRaidWizard + listOffset + index * 612 + 12), (NativeHandle*)&deviceText);
-			AddListRow(list, index, SimpleStringGetString((TextView*)&deviceText));
+			FillDeviceStrings(null, (TheDevice_t*)((nint)theRaidWizard + listOffset + index * 612 + 12), (CStringT*)&deviceText);
+			AddListRow(list, index, SimpleStringGetString((CSimpleStringT*)&deviceText));
 		}
 	}
 

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using System.Runtime.InteropServices;
-using NativeInterop;
+using ATL;
 
 internal struct AFX_MSGMAP { }
 internal struct AFX_MODULE_STATE { }
@@ -44,10 +44,11 @@ internal struct CComCtlWrapper
 	internal struct ImageList_ReplaceIcon_Type { }
 }
 
-namespace NativeInterop
+namespace ATL
 {
-	internal struct NativeHandle { }
-	internal struct TextView { }
+	// CString is CStringT; its base CSimpleStringT holds the text and hands out its pointer.
+	internal struct CStringT { }
+	internal struct CSimpleStringT { }
 }
 
 internal sealed class CUserException : Exception
@@ -97,24 +98,24 @@ internal unsafe partial class Module1
 		return strings[*(int*)cString];
 	}
 
-	internal static NativeHandle* StringAssign(NativeHandle* target, NativeHandle* source)
+	internal static CStringT* StringAssign(CStringT* target, CStringT* source)
 	{
 		*(int*)target = *(int*)source;
 		return target;
 	}
 
-	internal static NativeHandle* StringAppend(NativeHandle* target, TextView* source)
+	internal static CStringT* StringAppend(CStringT* target, CSimpleStringT* source)
 	{
 		*(int*)target = NewString(StringOf(target) + StringOf(source));
 		return target;
 	}
 
-	internal static int StringCompare(NativeHandle* cString, char* psz)
+	internal static int StringCompare(CStringT* cString, char* psz)
 	{
 		return Math.Sign(string.CompareOrdinal(StringOf(cString), new string(psz)));
 	}
 
-	internal static char* SimpleStringGetString(TextView* cString)
+	internal static char* SimpleStringGetString(CSimpleStringT* cString)
 	{
 		return (char*)stringBuffers[*(int*)cString];
 	}
@@ -257,7 +258,7 @@ internal unsafe partial class Module1
 		}
 	}
 
-	internal static void DDX_Text(CDataExchange* pDX, int nIDC, NativeHandle* value)
+	internal static void DDX_Text(CDataExchange* pDX, int nIDC, CStringT* value)
 	{
 		Window control = HandleObject<Window>(GetDlgItem(DialogHandleOf(pDX), nIDC));
 		if (*(nint*)pDX != 0)
@@ -270,7 +271,7 @@ internal unsafe partial class Module1
 		}
 	}
 
-	internal static void DDV_MaxChars(CDataExchange* pDX, NativeHandle* value, int nChars)
+	internal static void DDV_MaxChars(CDataExchange* pDX, CStringT* value, int nChars)
 	{
 		if (*(nint*)pDX != 0 && StringOf(value).Length > nChars)
 		{

@@ -3,7 +3,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
-using NativeInterop;
+using ATL;
 using Xunit;
 using static Module1;
 using static Support;
@@ -129,13 +129,13 @@ public unsafe class HelperTests
 	public void StringTimeSocketAndThreadHelpers()
 	{
 		int disk = NewString("disk"), same = NewString("disk"), other = NewString("disks");
-		Assert.True(IsStringEqualTo((NativeHandle*)&disk, (NativeHandle*)&same));
-		Assert.False(IsStringEqualTo((NativeHandle*)&disk, (NativeHandle*)&other));
+		Assert.True(IsStringEqualTo((CStringT*)&disk, (CStringT*)&same));
+		Assert.False(IsStringEqualTo((CStringT*)&disk, (CStringT*)&other));
 		fixed (char* text = "disk", serial = "serial S0A1", part = "S0A")
 		{
-			Assert.True(IsStringEqualTo((NativeHandle*)&disk, text));
-			Assert.False(IsStringNotEqualTo((NativeHandle*)&disk, text));
-			Assert.True(IsStringNotEqualTo((NativeHandle*)&other, text));
+			Assert.True(IsStringEqualTo((CStringT*)&disk, text));
+			Assert.False(IsStringNotEqualTo((CStringT*)&disk, text));
+			Assert.True(IsStringNotEqualTo((CStringT*)&other, text));
 			Assert.True(wcsstr(serial, part) == serial + 7 && wcsstr(part, serial) == null);
 		}
 		long time = 86400L * 3L + 43200L;
