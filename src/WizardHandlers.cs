@@ -11,7 +11,6 @@
  * result.
  */
 using System;
-using Microsoft.VisualC;
 
 internal unsafe partial class Module1 {
     /// <summary>

@@ -31,13 +31,6 @@ internal struct tagPOINT
 	public int y;
 }
 
-namespace Microsoft.VisualC
-{
-	internal static class IsConstModifier
-	{
-	}
-}
-
 internal unsafe partial class Module1
 {
 	internal sealed class Window
