@@ -16,7 +16,7 @@ internal partial class Module1
 
 	internal unsafe static CObject* CreateVxdPage()
 	{
-		CPropPageVxd* ptr = (CPropPageVxd*)(void*)@new(136U);
+		CPropPageVxd* ptr = (CPropPageVxd*)@new(136U);
 		bool constructed = false;
 		CPropPageVxd* page;
 		try
@@ -28,7 +28,7 @@ internal partial class Module1
 		{
 			if (!constructed)
 			{
-				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&FreeMemory), ptr);
+				___CxxCallUnwindDelDtor(&FreeMemory, ptr);
 			}
 		}
 		return (CObject*)page;
@@ -50,7 +50,7 @@ internal partial class Module1
 
 	internal unsafe static CObject* CreateAdapterPage()
 	{
-		CPropPageAdapter* ptr = (CPropPageAdapter*)(void*)@new(136U);
+		CPropPageAdapter* ptr = (CPropPageAdapter*)@new(136U);
 		bool constructed = false;
 		CPropPageAdapter* page;
 		try
@@ -62,7 +62,7 @@ internal partial class Module1
 		{
 			if (!constructed)
 			{
-				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&FreeMemory), ptr);
+				___CxxCallUnwindDelDtor(&FreeMemory, ptr);
 			}
 		}
 		return (CObject*)page;
@@ -89,7 +89,7 @@ internal partial class Module1
 
 	internal unsafe static CObject* CreateEventsPage()
 	{
-		CPropPageEvents* ptr = (CPropPageEvents*)(void*)@new(220U);
+		CPropPageEvents* ptr = (CPropPageEvents*)@new(220U);
 		bool constructed = false;
 		CPropPageEvents* page;
 		try
@@ -101,7 +101,7 @@ internal partial class Module1
 		{
 			if (!constructed)
 			{
-				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&FreeMemory), ptr);
+				___CxxCallUnwindDelDtor(&FreeMemory, ptr);
 			}
 		}
 		return (CObject*)page;
@@ -134,7 +134,7 @@ internal partial class Module1
 
 	internal unsafe static CObject* CreateChannelPage()
 	{
-		CPropPageChannel* ptr = (CPropPageChannel*)(void*)@new(136U);
+		CPropPageChannel* ptr = (CPropPageChannel*)@new(136U);
 		bool constructed = false;
 		CPropPageChannel* page;
 		try
@@ -146,7 +146,7 @@ internal partial class Module1
 		{
 			if (!constructed)
 			{
-				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&FreeMemory), ptr);
+				___CxxCallUnwindDelDtor(&FreeMemory, ptr);
 			}
 		}
 		return (CObject*)page;
@@ -168,7 +168,7 @@ internal partial class Module1
 
 	internal unsafe static CObject* CreateChannel2Page()
 	{
-		CPropPageChannel2* ptr = (CPropPageChannel2*)(void*)@new(1144U);
+		CPropPageChannel2* ptr = (CPropPageChannel2*)@new(1144U);
 		bool constructed = false;
 		CPropPageChannel2* page;
 		try
@@ -180,7 +180,7 @@ internal partial class Module1
 		{
 			if (!constructed)
 			{
-				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&FreeMemory), ptr);
+				___CxxCallUnwindDelDtor(&FreeMemory, ptr);
 			}
 		}
 		return (CObject*)page;
@@ -214,7 +214,7 @@ internal partial class Module1
 
 	internal unsafe static CObject* CreateDevicePage()
 	{
-		CPropPageDevice* ptr = (CPropPageDevice*)(void*)@new(136U);
+		CPropPageDevice* ptr = (CPropPageDevice*)@new(136U);
 		bool constructed = false;
 		CPropPageDevice* page;
 		try
@@ -226,7 +226,7 @@ internal partial class Module1
 		{
 			if (!constructed)
 			{
-				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&FreeMemory), ptr);
+				___CxxCallUnwindDelDtor(&FreeMemory, ptr);
 			}
 		}
 		return (CObject*)page;
@@ -259,7 +259,7 @@ internal partial class Module1
 
 	internal unsafe static CObject* CreateDeviceSmartPage()
 	{
-		CPropPageDeviceSmart* ptr = (CPropPageDeviceSmart*)(void*)@new(220U);
+		CPropPageDeviceSmart* ptr = (CPropPageDeviceSmart*)@new(220U);
 		bool constructed = false;
 		CPropPageDeviceSmart* page;
 		try
@@ -271,7 +271,7 @@ internal partial class Module1
 		{
 			if (!constructed)
 			{
-				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&FreeMemory), ptr);
+				___CxxCallUnwindDelDtor(&FreeMemory, ptr);
 			}
 		}
 		return (CObject*)page;
@@ -306,7 +306,7 @@ internal partial class Module1
 
 	internal unsafe static CObject* CreateDeviceIdentifyPage()
 	{
-		CPropPageDeviceIdentify* ptr = (CPropPageDeviceIdentify*)(void*)@new(220U);
+		CPropPageDeviceIdentify* ptr = (CPropPageDeviceIdentify*)@new(220U);
 		bool constructed = false;
 		CPropPageDeviceIdentify* page;
 		try
@@ -318,7 +318,7 @@ internal partial class Module1
 		{
 			if (!constructed)
 			{
-				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&FreeMemory), ptr);
+				___CxxCallUnwindDelDtor(&FreeMemory, ptr);
 			}
 		}
 		return (CObject*)page;
@@ -358,7 +358,7 @@ internal partial class Module1
 
 	internal unsafe static CObject* CreateArraysPage()
 	{
-		CPropPageArrays* ptr = (CPropPageArrays*)(void*)@new(136U);
+		CPropPageArrays* ptr = (CPropPageArrays*)@new(136U);
 		bool constructed = false;
 		CPropPageArrays* page;
 		try
@@ -370,7 +370,7 @@ internal partial class Module1
 		{
 			if (!constructed)
 			{
-				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&FreeMemory), ptr);
+				___CxxCallUnwindDelDtor(&FreeMemory, ptr);
 			}
 		}
 		return (CObject*)page;
@@ -397,7 +397,7 @@ internal partial class Module1
 
 	internal unsafe static CObject* CreateArrayPage()
 	{
-		CPropPageArray* ptr = (CPropPageArray*)(void*)@new(304U);
+		CPropPageArray* ptr = (CPropPageArray*)@new(304U);
 		bool constructed = false;
 		CPropPageArray* page;
 		try
@@ -409,7 +409,7 @@ internal partial class Module1
 		{
 			if (!constructed)
 			{
-				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&FreeMemory), ptr);
+				___CxxCallUnwindDelDtor(&FreeMemory, ptr);
 			}
 		}
 		return (CObject*)page;
@@ -444,7 +444,7 @@ internal partial class Module1
 
 	internal unsafe static CObject* CreateArraySmartPage()
 	{
-		CPropPageArraySmart* ptr = (CPropPageArraySmart*)(void*)@new(140U);
+		CPropPageArraySmart* ptr = (CPropPageArraySmart*)@new(140U);
 		bool constructed = false;
 		CPropPageArraySmart* page;
 		try
@@ -456,7 +456,7 @@ internal partial class Module1
 		{
 			if (!constructed)
 			{
-				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&FreeMemory), ptr);
+				___CxxCallUnwindDelDtor(&FreeMemory, ptr);
 			}
 		}
 		return (CObject*)page;
@@ -492,7 +492,7 @@ internal partial class Module1
 
 	internal unsafe static CObject* CreateArrayMbrsPage()
 	{
-		CPropPageArrayMbrs* ptr = (CPropPageArrayMbrs*)(void*)@new(224U);
+		CPropPageArrayMbrs* ptr = (CPropPageArrayMbrs*)@new(224U);
 		bool constructed = false;
 		CPropPageArrayMbrs* page;
 		try
@@ -504,7 +504,7 @@ internal partial class Module1
 		{
 			if (!constructed)
 			{
-				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&FreeMemory), ptr);
+				___CxxCallUnwindDelDtor(&FreeMemory, ptr);
 			}
 		}
 		return (CObject*)page;
@@ -570,15 +570,15 @@ internal partial class Module1
 
 	internal unsafe static void DoSendConfigurationDataExchange(CSendConfiguration* config, CDataExchange* pDX)
 	{
-		CSendConfiguration* ptr = (CSendConfiguration*)((nuint)config + (nuint)116U);
-		DDX_Text(pDX, 1351, (CStringT*)ptr);
-		DDV_MaxChars(pDX, (CStringT*)ptr, 99);
-		CSendConfiguration* ptr2 = (CSendConfiguration*)((nuint)config + (nuint)120U);
-		DDX_Text(pDX, 1354, (CStringT*)ptr2);
-		DDV_MaxChars(pDX, (CStringT*)ptr2, 99);
-		CSendConfiguration* ptr3 = (CSendConfiguration*)((nuint)config + (nuint)124U);
-		DDX_Text(pDX, 1352, (CStringT*)ptr3);
-		DDV_MaxChars(pDX, (CStringT*)ptr3, 99);
+		CStringT* ptr = (CStringT*)((nuint)config + (nuint)116U);
+		DDX_Text(pDX, 1351, ptr);
+		DDV_MaxChars(pDX, ptr, 99);
+		CStringT* ptr2 = (CStringT*)((nuint)config + (nuint)120U);
+		DDX_Text(pDX, 1354, ptr2);
+		DDV_MaxChars(pDX, ptr2, 99);
+		CStringT* ptr3 = (CStringT*)((nuint)config + (nuint)124U);
+		DDX_Text(pDX, 1352, ptr3);
+		DDV_MaxChars(pDX, ptr3, 99);
 	}
 
 	internal unsafe static AFX_MSGMAP* GetSendConfigurationMessageMap(CSendConfiguration* config)
@@ -1065,7 +1065,7 @@ internal partial class Module1
 
 	internal unsafe static CObject* CreateWizardWelcomePage()
 	{
-		CWizardWelcome* ptr = (CWizardWelcome*)(void*)@new(148U);
+		CWizardWelcome* ptr = (CWizardWelcome*)@new(148U);
 		bool constructed = false;
 		CWizardWelcome* page;
 		try
@@ -1077,7 +1077,7 @@ internal partial class Module1
 		{
 			if (!constructed)
 			{
-				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&FreeMemory), ptr);
+				___CxxCallUnwindDelDtor(&FreeMemory, ptr);
 			}
 		}
 		return (CObject*)page;

@@ -35,7 +35,7 @@ internal unsafe partial class Module1 {
         {
             if (!constructed)
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void> )(&FreeMemory), memory);
+                ___CxxCallUnwindDelDtor(&FreeMemory, memory);
             }
         }
         return (CObject* )result;
@@ -97,7 +97,7 @@ internal unsafe partial class Module1 {
         {
             if (!constructed)
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void> )(&FreeMemory), memory);
+                ___CxxCallUnwindDelDtor(&FreeMemory, memory);
             }
         }
         return (CObject* )result;
@@ -169,7 +169,7 @@ internal unsafe partial class Module1 {
         {
             if (!constructed)
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void> )(&FreeMemory), memory);
+                ___CxxCallUnwindDelDtor(&FreeMemory, memory);
             }
         }
         return (CObject* )result;
@@ -197,8 +197,7 @@ internal unsafe partial class Module1 {
         // Sends message 392 to the control at offset 220 and saves the reply at 7452. Because this
         // runs when the page is left, 7452 keeps the value as it stood then, and
         // Raid0StripeSizeNext later branches on it.
-        int selectedType = SendMessageW(*(int* )((nint)page + 252), 392, 0, 0);
-        *(int* )((nint)theRaidWizard + 7452) = selectedType;
+        *(int* )((nint)theRaidWizard + 7452) = SendMessageW(*(int* )((nint)page + 252), 392, 0, 0);
         return PropertyPageOnKillActive((CPropertyPage* )page);
     }
     /// <summary>
@@ -242,7 +241,7 @@ internal unsafe partial class Module1 {
         {
             if (!constructed)
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void> )(&FreeMemory), memory);
+                ___CxxCallUnwindDelDtor(&FreeMemory, memory);
             }
         }
         return (CObject* )result;
@@ -303,7 +302,7 @@ internal unsafe partial class Module1 {
         {
             if (!constructed)
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void> )(&FreeMemory), memory);
+                ___CxxCallUnwindDelDtor(&FreeMemory, memory);
             }
         }
         return (CObject* )result;
@@ -480,7 +479,7 @@ internal unsafe partial class Module1 {
         {
             if (!constructed)
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void> )(&FreeMemory), memory);
+                ___CxxCallUnwindDelDtor(&FreeMemory, memory);
             }
         }
         return (CObject* )result;
@@ -527,7 +526,7 @@ internal unsafe partial class Module1 {
         {
             if (!constructed)
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void> )(&FreeMemory), memory);
+                ___CxxCallUnwindDelDtor(&FreeMemory, memory);
             }
         }
         return (CObject* )result;
@@ -599,7 +598,7 @@ internal unsafe partial class Module1 {
         {
             if (!constructed)
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void> )(&FreeMemory), memory);
+                ___CxxCallUnwindDelDtor(&FreeMemory, memory);
             }
         }
         return (CObject* )result;
@@ -735,7 +734,7 @@ internal unsafe partial class Module1 {
         {
             if (!constructed)
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void> )(&FreeMemory), memory);
+                ___CxxCallUnwindDelDtor(&FreeMemory, memory);
             }
         }
         return (CObject* )result;
@@ -792,14 +791,10 @@ internal unsafe partial class Module1 {
                 offset = offset + 612;
             }             while ((index < *(int* )((nint)theRaidWizard + 13600)));
         }
-        int nextPage;
         if (*(int* )((nint)theRaidWizard + 7468) == 0) {
-            nextPage = 1058;
+            return 1058;
         }
-        else {
-            nextPage = 1064;
-        }
-        return nextPage;
+        return 1064;
     }
     /// <summary>
     /// Removes the record selected in the list at offset 168 from the 50336 list. The record is
@@ -829,8 +824,7 @@ internal unsafe partial class Module1 {
         *(int* )((nint)removedDisk + 4) = *(int* )((nint)selectedDisk + 4);
         *(int* )((nint)removedDisk + 8) = *(int* )((nint)selectedDisk + 8);
         CopyDevice((TheDevice_t* )((nint)removedDisk + 12), (TheDevice_t* )((nint)selectedDisk + 12));
-        nint removedCount = (nint)theRaidWizard + 13608;
-        *(int* )removedCount = *(int* )removedCount + 1;
+        *(int* )((nint)theRaidWizard + 13608) += 1;
         index = selected;
         // The shift runs only when the selection is before the last of the 13604 records; removing
         // the last record just lowers the count.
@@ -853,8 +847,7 @@ internal unsafe partial class Module1 {
                 offset = offset + 612;
             }             while ((index < *(int* )((nint)theRaidWizard + 13604) - 1));
         }
-        nint remainingCount = (nint)theRaidWizard + 13604;
-        *(int* )remainingCount = *(int* )remainingCount + -1;
+        *(int* )((nint)theRaidWizard + 13604) -= 1;
         PropertySheetSetActivePage((CPropertySheet* )theRaidWizard, 9);
         return PropertyPageOnWizardNext((CPropertyPage* )page);
     }
@@ -884,7 +877,7 @@ internal unsafe partial class Module1 {
         {
             if (!constructed)
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void> )(&FreeMemory), memory);
+                ___CxxCallUnwindDelDtor(&FreeMemory, memory);
             }
         }
         return (CObject* )result;
@@ -962,7 +955,7 @@ internal unsafe partial class Module1 {
         {
             if (!constructed)
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void> )(&FreeMemory), memory);
+                ___CxxCallUnwindDelDtor(&FreeMemory, memory);
             }
         }
         return (CObject* )result;
@@ -987,9 +980,9 @@ internal unsafe partial class Module1 {
     internal static int Raid1RebuildRateSetActive(CWizardRaid1RebuildRate* page)
     {
         PostMessageW(*(int* )((nint)theRaidWizard + 32), 1136, 0, 3);
-        CWizardRaid1RebuildRate* slider = (CWizardRaid1RebuildRate* )((nint)page + 136);
-        SliderCtrlSetRange((CSliderCtrl* )slider, 0, 100, 1);
-        SliderCtrlSetSelection((CSliderCtrl* )slider, 0, 100);
+        CSliderCtrl* slider = (CSliderCtrl* )((nint)page + 136);
+        SliderCtrlSetRange(slider, 0, 100, 1);
+        SliderCtrlSetSelection(slider, 0, 100);
         SendMessageW(*(int* )((nint)page + 168), 1029, 1, 100);
         SendMessageW(*(int* )((nint)page + 168), 1044, 10, 0);
         return PropertyPageOnSetActive((CPropertyPage* )page);
@@ -1006,8 +999,7 @@ internal unsafe partial class Module1 {
     {
         // The reply of message 1024 is stored at 7476 only when this handler runs, before page
         // index 8 goes to PropertySheetSetActivePage.
-        int rate = SendMessageW(*(int* )((nint)page + 168), 1024, 0, 0);
-        *(int* )((nint)theRaidWizard + 7476) = rate;
+        *(int* )((nint)theRaidWizard + 7476) = SendMessageW(*(int* )((nint)page + 168), 1024, 0, 0);
         PropertySheetSetActivePage((CPropertySheet* )theRaidWizard, 8);
         return PropertyPageOnWizardNext((CPropertyPage* )page);
     }
@@ -1028,7 +1020,7 @@ internal unsafe partial class Module1 {
         {
             if (!constructed)
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void> )(&FreeMemory), memory);
+                ___CxxCallUnwindDelDtor(&FreeMemory, memory);
             }
         }
         return (CObject* )result;
@@ -1071,7 +1063,7 @@ internal unsafe partial class Module1 {
         {
             if (!constructed)
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void> )(&FreeMemory), memory);
+                ___CxxCallUnwindDelDtor(&FreeMemory, memory);
             }
         }
         return (CObject* )result;
@@ -1113,7 +1105,7 @@ internal unsafe partial class Module1 {
         {
             if (!constructed)
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void> )(&FreeMemory), memory);
+                ___CxxCallUnwindDelDtor(&FreeMemory, memory);
             }
         }
         return (CObject* )result;
